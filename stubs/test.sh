@@ -1,0 +1,8 @@
+#!/bin/bash
+# The README's test command: builds everything and runs the tests.
+set -e
+cd "$(dirname "$0")/.."
+export TMPDIR="${TMPDIR:-/tmp}/torsavel"; mkdir -p "$TMPDIR"
+export MONO_IOMAP=all
+dotnet build TorsaVel.slnx
+dotnet test tests/TorsaVel.Tests --no-build
