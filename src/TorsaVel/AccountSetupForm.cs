@@ -168,7 +168,7 @@ namespace TorsaVel
                         this.PostageValueWarnCBox.SelectedIndex = 7;
                         break;
                     default:
-                        this.PostageValueWarnCBox.SelectedIndex = 8;
+                        this.PostageValueWarnCBox.SelectedIndex = 4;
                         break;
                 }
 

@@ -103,7 +103,7 @@ namespace TorsaVel
 			bool isValid = this.zipCodeRegex.IsMatch(tb.Text.Trim());
 			if (isValid)
 			{
-				zone = this.ZoneChart.GetZone( tb.Text.Trim(), true );
+				zone = this.ZoneChart.GetZone( tb.Text.Trim().Substring(0, 5), true );
 			}
 			
 			if (tb == this.ZIPCodeTB)

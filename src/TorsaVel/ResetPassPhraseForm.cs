@@ -165,7 +165,7 @@ namespace TorsaVel
                 this.Cursor = System.Windows.Forms.Cursors.Default;
                 return;
             }
-            if (ELS.ChallengeQuestionResponse.Status == 12509)
+            if (ELS.ResetSuspendedAccountRequestResponse.Status == 12509)
             {
                 MessageBox.Show("The answer to the challenge question is not correct.", mainform.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 SecurityQuestionAnswerTB.SelectAll();
@@ -173,7 +173,7 @@ namespace TorsaVel
             }
             else
             {
-                if (ELS.ChallengeQuestionResponse.Status == 12669)
+                if (ELS.ResetSuspendedAccountRequestResponse.Status == 12669)
                 {
                     MessageBox.Show("The new Pass Phrase cannot match up to the four previously used Pass Phrases.", mainform.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     NewPassPhraseTB.SelectAll();
