@@ -455,7 +455,7 @@ namespace TorsaVel
             catch (Exception ex)
             {
                 this.Cursor = Cursors.Default;
-                SLK.Utilities.DetailMessageBox dlg = new SLK.Utilities.DetailMessageBox("Could not open the requested web page.", ex.Message, AppTitle, Icon);
+                SYLATRO.Utilities.DetailMessageBox dlg = new SYLATRO.Utilities.DetailMessageBox("Could not open the requested web page.", ex.Message, AppTitle, Icon);
                 dlg.ShowDialog();
                 System.Windows.Forms.Application.DoEvents();
             }

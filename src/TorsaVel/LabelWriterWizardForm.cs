@@ -2,9 +2,7 @@ namespace TorsaVel
 {
     using CristiPotlog.Controls;
     using Microsoft.Win32;
-    using Rebex.Net;
-    using SLK;
-    using SLK.Utilities;
+    using SYLATRO.Utilities;
     using System;
     using System.Collections;
     using System.ComponentModel;

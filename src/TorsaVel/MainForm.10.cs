@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using USBSharpNS;
-using SLK.Utilities;
+using SYLATRO.Utilities;
 using TorsaVel.ServiceURLs;
 
 using DMWeb_11;

@@ -23,8 +23,6 @@ using SYLATRO.WindowsFormControls;
 using Controls;
 using com.quatalix.stamps;
 using NLog;
-using Rebex;
-using Rebex.Net;
 
 
 namespace TorsaVel

@@ -8,10 +8,9 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using System.Security.Cryptography;
 
-using SLK.Utilities;
+using SYLATRO.Utilities;
 using SLK.Graphics;
 
-using Rebex.Networking;
 using Rebex.Net;
 
 using DMWeb_11;

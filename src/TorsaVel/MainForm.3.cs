@@ -11,7 +11,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using NLog;
 using Rebex.Net;
-using SLK.Utilities;
+using SYLATRO.Utilities;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using Image = iTextSharp.text.Image;
@@ -19,8 +19,6 @@ using WebClient = System.Net.WebClient;
 using WebProxy = System.Net.WebProxy;
 using DYMO.DMWeb;
 using TorsaVel.VersionControlService;
-using TorsaVel.LabelImageService;
-using TorsaVel.RefundService;
 using TorsaVel.AccountInformationService;
 using System.Xml;
 
@@ -562,7 +560,9 @@ namespace TorsaVel
 
                     foreach (Bitmap labelImage in stampSafetyImages.LabelImages)
                     {
-                        Image img = Image.GetInstance(labelImage, ImageFormat.Bmp);
+                        MemoryStream bmpStream = new MemoryStream();
+                        labelImage.Save(bmpStream, ImageFormat.Bmp);
+                        Image img = Image.GetInstance(bmpStream.ToArray());
                         img.SetAbsolutePosition(0, 0);
                         img.ScalePercent((float)72 / (float)labelImage.HorizontalResolution * 100);
                         cb.AddImage(img);

@@ -440,7 +440,7 @@ namespace TorsaVel
 
 					else
 					{
-						SLK.Utilities.DetailMessageBox dmb = new SLK.Utilities.DetailMessageBox(appErrorMessage, appExceptionMessage, AppTitle, Icon);
+						SYLATRO.Utilities.DetailMessageBox dmb = new SYLATRO.Utilities.DetailMessageBox(appErrorMessage, appExceptionMessage, AppTitle, Icon);
 						dmb.Owner = this;
 						dmb.ShowDialog();
 					}

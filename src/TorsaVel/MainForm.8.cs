@@ -678,7 +678,7 @@ namespace TorsaVel
          return D.ToString();
       }
 
-      private PrintRequest GetPrePrintAuthorization(PrintRequest request)
+      internal PrintRequest GetPrePrintAuthorization(PrintRequest request)
       {
          if (!IsWin7())
          {

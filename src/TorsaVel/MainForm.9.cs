@@ -10,8 +10,6 @@ using System.Web.Services.Protocols;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Microsoft.Win32;
-using Rebex.Net;
-using Rebex.Net.Dns;
 using SYLATRO.Utilities;
 using Controls = ShadowPanel.Controls;
 

@@ -9,7 +9,6 @@ using System.Net.Sockets;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Web;
 using QuatalixAPI;
-using Rebex.Net;
 using Microsoft.Win32;
 using NLog;
 using SYLATRO.Utilities;
@@ -212,7 +211,7 @@ namespace TorsaVel
 							if (File.Exists(appDataFolder + @"\printersettings.bin"))
 							{
 								fs = File.Open(appDataFolder + @"\printersettings.bin", FileMode.Open);
-								settings = (System.Drawing.Printing.PrinterSettings)bfSettings.Deserialize(fs);
+								settings = ((PrinterDialog.clsPrinterSettings)bfSettings.Deserialize(fs)).getPrinterSettings();
 								fs.Close();
 							}
 							else
@@ -265,7 +264,7 @@ namespace TorsaVel
 						try
 						{
 							fs = File.Open(appDataFolder + @"\printersettings.bin", FileMode.Create);
-							bfSettings.Serialize(fs, PrintStampsDialog.PrinterSettings);
+							bfSettings.Serialize(fs, new PrinterDialog.clsPrinterSettings(PrintStampsDialog.PrinterSettings));
 							fs.Close();
 
 							//Delete the sheetprinter.bin if it's still there from the old approach

@@ -14,6 +14,28 @@ namespace TorsaVel
   /// </summary>
   public class QuatalixLabelServer
   {
+    /// <summary>
+    /// Status codes of the label service (AccountStatus.Status and the other responses).
+    /// </summary>
+    public enum CGIReturnCodes
+    {
+      Success = 0,
+      RequestedPassPhraseChange = 2011,
+      RequestedPassPhraseReset = 2012,
+      AccountClosedByAdmin = 2013,
+      AccountClosed = 2014,
+      AccountClosedSelfRequested = 2015,
+      AccountEmailInvalid = 2016,
+      DatabaseConnectError = 12003,
+      GeneralFailedProcess = 12004,
+      DatabaseUpdateError = 12100,
+      SerialNumberInvalid = 12101,
+      AccountInactive = 12103,
+      ServerBusy = 12136,
+      PassPhraseInvalid = 12507,
+      AccountSuspendedMultiFailedLogins = 12525,
+    }
+
     #region Public Member Declaration
     public bool AccountStatusUpdated;
     public int ClientNotificationMessageID;

@@ -745,7 +745,7 @@ namespace TorsaVel
             // to designate no postage for that wedge, the web service will fail if  
             // another valid string is passed.
             //
-            if (stampData.PostageRate.MailService == MailService.Empty)
+            if (stampData.PostageRate.MailService == MailService.None)
             {
                 // EMPTY must be paired with an EMPTY shape, which GetShapeString returns for the
                 // same input.
@@ -827,13 +827,13 @@ namespace TorsaVel
             // to designate no postage for that wedge, the web service will fail if  
             // another valid string is passed.
             //
-            if (stampData.PostageRate.MailService == MailService.Empty)
+            if (stampData.PostageRate.MailService == MailService.None)
             {
                 return "EMPTY";
             }
             // The mapping uses only the shape, except for the EMPTY case, so the same shape string
             // goes with any mail class.
-            if (stampData.PostageRate.Shape == Shape.Postcard)
+            if (stampData.PostageRate.Shape == Shape.Card)
             {
                 return "Card";
             }

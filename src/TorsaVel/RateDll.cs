@@ -475,7 +475,7 @@ namespace TorsaVel
         {
             if (mailpieceshape == Shape.Letter)
                 return SHAPE_LETTER;
-            else if (mailpieceshape == Shape.Postcard)
+            else if (mailpieceshape == Shape.Card)
                 return SHAPE_POSTCARD;
             else if (mailpieceshape == Shape.Flat)
                 return SHAPE_FLAT;
@@ -496,11 +496,11 @@ namespace TorsaVel
         }
 
         /// <summary>
-        /// Unknown discount levels fall back to retail, the same as None.
+        /// Unknown discount levels fall back to retail.
         /// </summary>
         public static int GetRateClassification(DiscountLevel discountlevel)
         {
-            if (discountlevel == DiscountLevel.None)
+            if (discountlevel == DiscountLevel.Retail)
                 return POSTAGE_RATES_RETAIL;
             else if (discountlevel == DiscountLevel.CommercialBase)
                 return POSTAGE_RATES_COMMERCIAL_BASE;

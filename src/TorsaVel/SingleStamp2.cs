@@ -4,8 +4,6 @@ using Quatalix;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
-using DMS;
-using DymoSDK.Comms;
 namespace TorsaVel
 {
     /// <summary>
