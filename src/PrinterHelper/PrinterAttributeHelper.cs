@@ -455,7 +455,7 @@ namespace PrinterHelper
 						strRetVal = (string) rk.GetValue( "driverName", "" );
 					}
 				} 
-				else if (System.Environment.OSVersion.Platform == System.PlatformID.Win32NT) 
+				else if (System.Environment.OSVersion.Platform == System.PlatformID.Win32NT || System.Environment.OSVersion.Platform == System.PlatformID.Unix) 
 				{
 						
 				

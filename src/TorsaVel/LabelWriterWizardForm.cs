@@ -1577,10 +1577,10 @@ namespace TorsaVel
                 errorMessage = "The paper size could not be set.";
             }
 
-			System.Drawing.Rectangle bounds = ppea.PageSettings.Bounds;
-            // PageSettings.Bounds is in hundredths of an inch, so the label must be 2.25 by 1.25
+			System.Drawing.Rectangle bounds = ppea.PageBounds;
+            // The page bounds are in hundredths of an inch, so the label must be 2.25 by 1.25
             // inches.
-            if (!((bounds.Height == 125) && (ppea.PageSettings.Bounds.Width == 225)))
+            if (!((bounds.Height == 125) && (bounds.Width == 225)))
             {
                 if (errorMessage.Length > 0)
                 {

@@ -5,9 +5,7 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using USBSharpNS;
 using SYLATRO.Utilities;
-using TorsaVel.ServiceURLs;
 
-using DMWeb_11;
 
 namespace TorsaVel
 {
@@ -288,7 +286,7 @@ namespace TorsaVel
                             double lbFull = 2.202 * weightInKilograms;
                             int lbInt = (int)lbFull;
                             double oz = Math.Ceiling((lbFull - lbInt) * 16);
-                            readWeight = (int)(oz * 10);
+                            readWeight = (int)((lbInt * 16 + oz) * 10);
                         }
                     }
                     usbReader.Close();

@@ -15,13 +15,9 @@ using System.Linq;
 
 using Microsoft.Win32;
 
-using com.quatalix;
-using com.quatalix.reporting;
 
 using SYLATRO.Utilities;
-using SYLATRO.WindowsFormControls;
 using Controls;
-using com.quatalix.stamps;
 using NLog;
 
 

@@ -9,14 +9,11 @@ using System.Windows.Forms;
 using System.Security.Cryptography;
 
 using SYLATRO.Utilities;
-using SLK.Graphics;
 
 using Rebex.Net;
 
-using DMWeb_11;
 
 using Controls;
-using Tame;
 
 namespace TorsaVel
 	{

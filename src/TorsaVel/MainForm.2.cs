@@ -1,5 +1,4 @@
 using Microsoft.Win32;
-using MissingPostageCatChase;
 using Rebex.Net;
 using SYLATRO.Utilities;
 using System;

@@ -17,7 +17,6 @@ using iTextSharp.text.pdf;
 using Image = iTextSharp.text.Image;
 using WebClient = System.Net.WebClient;
 using WebProxy = System.Net.WebProxy;
-using DYMO.DMWeb;
 using TorsaVel.VersionControlService;
 using TorsaVel.AccountInformationService;
 using System.Xml;

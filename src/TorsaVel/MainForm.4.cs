@@ -7,10 +7,7 @@ using System.Drawing.Imaging;
 using System.Reflection;
 using System.Web;
 using System.Windows.Forms;
-using DMWeb_11;
 using Microsoft.Win32;
-using DYMO.Postage;
-using DYMOPostage;
 using NLog;
 
 namespace TorsaVel

@@ -348,7 +348,7 @@ namespace TorsaVel
 			if (!ppea.PageSettings.PaperSize.PaperName.StartsWith("30334"))
 				RollPrinterErrorMessage = "The paper size could not be set.";
 
-			if (ppea.PageSettings.Bounds.Height != 125 || ppea.PageSettings.Bounds.Width != 225)
+			if (ppea.PageBounds.Height != 125 || ppea.PageBounds.Width != 225)
 			{
 				if (RollPrinterErrorMessage.Length > 0)
 					RollPrinterErrorMessage += "\n";

@@ -8,7 +8,6 @@ using System.IO;
 using System.Net.Sockets;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Web;
-using QuatalixAPI;
 using Microsoft.Win32;
 using NLog;
 using SYLATRO.Utilities;

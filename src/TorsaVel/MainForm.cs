@@ -12,7 +12,6 @@ using System.Runtime.InteropServices;
 using System.Web;
 using System.Web.Services.Protocols;
 using System.Windows.Forms;
-using DMWeb_11;
 using ZoneData;
 
 using System.Security.Cryptography;

@@ -71,7 +71,7 @@ namespace TorsaVel
 			this.ControlBox = false;
 			this.Controls.Add(this.PrintProgressBar);
 			this.Controls.Add(this.MessageLabel);
-			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.Name = "PrintProgressForm";

@@ -23,7 +23,8 @@ namespace TorsaVel
 		public WebBrowserWithDoneButtonForm(Uri url, Size size, string message, string title, MessageBoxButtons buttons, MessageBoxIcon icon)
 		{
 			InitializeComponent();
-			this.Size = size;
+			// The size asked for is kept within the screen, so Done stays in reach.
+			this.Size = new Size(Math.Min(size.Width, Screen.PrimaryScreen.WorkingArea.Width), Math.Min(size.Height, Screen.PrimaryScreen.WorkingArea.Height));
 			this.Text = title;
 			MessageLabel.Text = message;
 			switch (icon)
@@ -117,7 +118,6 @@ namespace TorsaVel
 			// WebBrowserWithDoneButtonForm
 			// 
 			this.AcceptButton = this.DoneButton;
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.CancelButton = this.DoneButton;
 			this.ClientSize = new System.Drawing.Size(684, 562);
 			this.Controls.Add(this.DoneButton);

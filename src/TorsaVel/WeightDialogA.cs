@@ -18,8 +18,9 @@ namespace TorsaVel
 		public System.Windows.Forms.Button FirstClassLetterButton;
 
 		/// <summary>
-		/// Offers the First-Class letter rate for a postcard that weighs
-		/// too much. The caller reads only the DialogResult: Cancel keeps the rate, OK takes the letter rate for the weight.
+		/// Offers the First-Class letter rate for a postcard that weighs too much. The caller
+		/// reads only the DialogResult: Cancel keeps the rate, OK takes the letter rate for the
+		/// weight.
 		/// </summary>
 		public WeightDialogA(System.Drawing.Icon icon, string title, string weight, string button1postage, string currentPostage, string msgtext)
 		{

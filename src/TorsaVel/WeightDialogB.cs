@@ -18,8 +18,9 @@ namespace TorsaVel
 		public System.Windows.Forms.Button FirstClassLgEnvButton;
 
 		/// <summary>
-		/// Offers the First-Class large envelope (flat) rate for a postcard that weighs
-		/// too much. The caller reads only the DialogResult: Cancel keeps the rate, OK takes the large envelope rate for the weight.
+		/// Offers the First-Class large envelope (flat) rate for a postcard that weighs too much. The caller
+		/// reads only the DialogResult: Cancel keeps the rate, OK takes the large envelope rate for the
+		/// weight.
 		/// </summary>
 		public WeightDialogB(System.Drawing.Icon icon, string title, string weight, string button1postage, string currentPostage, string msgtext)
 		{

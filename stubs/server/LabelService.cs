@@ -12,8 +12,9 @@ namespace StandIn
 {
     public partial class StandInServer
     {
-        // Status codes as the client reads them (AccountSetupForm.cs CheckAccountStatus).
-        private const int Success = 0, PurchaseDeclined = 12100, SerialNumberInvalid = 12101, PassPhraseInvalid = 12507,
+        // Status codes as the client reads them (QuatalixLabelServer.CGIReturnCodes, ResetPassPhraseForm.cs);
+        // a declined purchase is a failed process (12004), which the client shows with its message.
+        private const int Success = 0, PurchaseDeclined = 12004, SerialNumberInvalid = 12101, PassPhraseInvalid = 12507,
                           EmailMismatch = 12508, ChallengeAnswerWrong = 12509, AccountSuspended = 12525, PassPhraseReused = 12669;
 
         private static string Message(int status)
