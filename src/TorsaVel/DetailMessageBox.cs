@@ -69,11 +69,9 @@ namespace SYLATRO.Utilities
 			// 
 			// MessageLabel
 			// 
-			this.MessageLabel.AutoSize = true;
 			this.MessageLabel.Location = new System.Drawing.Point(60, 18);
-			this.MessageLabel.MaximumSize = new System.Drawing.Size(330, 0);
 			this.MessageLabel.Name = "MessageLabel";
-			this.MessageLabel.Size = new System.Drawing.Size(0, 13);
+			this.MessageLabel.Size = new System.Drawing.Size(330, 13);
 			this.MessageLabel.TabIndex = 1;
 			// 
 			// OkButton
@@ -133,6 +131,7 @@ namespace SYLATRO.Utilities
 
 		private void DetailMessageBox_Load(object sender, System.EventArgs e)
 		{
+			MessageLabel.Height = TextRenderer.MeasureText(MessageLabel.Text, MessageLabel.Font, new Size(MessageLabel.Width, 0), TextFormatFlags.WordBreak).Height;
 			PlaceButtons();
 		}
 
@@ -144,8 +143,8 @@ namespace SYLATRO.Utilities
 		}
 
 		/// <summary>
-		/// The buttons go under the message (which wraps at 330 pixels), the details under them,
-		/// and the form ends below whichever is the last one shown.
+		/// The buttons go under the message (as tall as it wraps at 330 pixels), the details under
+		/// them, and the form ends below whichever is the last one shown.
 		/// </summary>
 		private void PlaceButtons()
 		{

@@ -17,7 +17,6 @@ using Microsoft.Win32;
 
 
 using SYLATRO.Utilities;
-using Controls;
 using NLog;
 
 

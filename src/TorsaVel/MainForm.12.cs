@@ -13,7 +13,6 @@ using SYLATRO.Utilities;
 using Rebex.Net;
 
 
-using Controls;
 
 namespace TorsaVel
 	{

@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Microsoft.Win32;
 using SYLATRO.Utilities;
-using Controls = ShadowPanel.Controls;
 
 namespace TorsaVel
 {

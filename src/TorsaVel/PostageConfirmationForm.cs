@@ -106,11 +106,9 @@ namespace TorsaVel
 			// 
 			// DetailLabel
 			// 
-			this.DetailLabel.AutoSize = true;
 			this.DetailLabel.Location = new System.Drawing.Point(60, 90);
-			this.DetailLabel.MaximumSize = new System.Drawing.Size(400, 0);
 			this.DetailLabel.Name = "DetailLabel";
-			this.DetailLabel.Size = new System.Drawing.Size(0, 13);
+			this.DetailLabel.Size = new System.Drawing.Size(400, 13);
 			this.DetailLabel.TabIndex = 4;
 			// 
 			// DoNotRemindCB
@@ -186,6 +184,7 @@ namespace TorsaVel
 			// The printer line and the advice wrap at 400 pixels; everything below them moves
 			// down to follow.
 			DetailLabel.Top = Line2Label.Bottom + 12;
+			DetailLabel.Height = TextRenderer.MeasureText(DetailLabel.Text, DetailLabel.Font, new Size(DetailLabel.Width, 0), TextFormatFlags.WordBreak).Height;
 			int top = DetailLabel.Bottom + 18;
 			PrintButton.Top = top;
 			TestPrintButton.Top = top;

@@ -77,7 +77,6 @@ namespace TorsaVel
 			this.Name = "PrintProgressForm";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = "Printing";
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}

@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Xunit;
+
+namespace TorsaVel.Tests
+{
+    // Weigh (WeighButton_Click, MainForm.10.cs) reads the scale's 6-byte HID reports from its device
+    // path, opened through kernel32 CreateFile (stubs/winapi), and shows the weight in lb and oz.
+    public class ScaleTests
+    {
+        [Theory]
+        [InlineData(0x0b, 0xFF, 123, "12.3 oz.")]       // 12.3 oz
+        [InlineData(0x0c, 0xFE, 150, "1 lb., 8.0 oz.")] // 1.50 lb
+        [InlineData(0x02, 0x00, 250, "8.8 oz.")]        // 250 g
+        [InlineData(0x03, 0xFF, 20, "4 lb., 7.0 oz.")]  // 2.0 kg
+        public void Weigh_ShowsEachUnitInPoundsAndOunces(byte unit, byte exponent, byte weight, string shown)
+        {
+            Assert.Equal(shown, Weigh(0x04, unit, exponent, weight).Shown);
+        }
+
+        [Fact]
+        public void Weigh_AsksForTareWhenTheScaleIsBelowZero()
+        {
+            Reading reading = Weigh(0x05, 0x0b, 0, 0);
+
+            Assert.Null(reading.Shown);
+            // Mono's message box keeps its text in msgbox_text.
+            Assert.Contains("reset to zero", (string)reading.Dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(reading.Dialog));
+        }
+
+        private class Reading
+        {
+            public string Shown;
+            public Form Dialog;
+        }
+
+        private static Reading Weigh(byte status, byte unit, byte exponent, byte weight)
+        {
+            byte[] report = { 3, status, unit, exponent, weight, 0 };
+            string device = Path.GetTempFileName();
+            File.WriteAllBytes(device, report.Concat(report).Concat(report).ToArray());
+            MainForm form = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
+            typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(form, null);
+            Label label = new Label();
+            Set(form, "WeighLabel", label);
+            Set(form, "myUSB", new USBSharpNS.USBSharp { DevicePathName = device });
+            Set(form, "AppTitle", "Scale test");
+            Set(form, "PostageValueCB", new PostageValueIndentComboBox());
+            Set(form, "MailPieceImageCB", new ImageComboBox());
+            // No mail piece is selected, so the weight changes no rate and opens no weight dialog.
+            foreach (string piece in new[] { "RateCollection_Postcard", "RateCollection_Letter", "RateCollection_LargeEnvelope", "RateCollection_Package" })
+                Set(form, piece, FormatterServices.GetUninitializedObject(typeof(ImageComboBoxItem)));
+
+            Reading reading = new Reading();
+            label.TextChanged += (s, e) => reading.Shown = reading.Shown ?? (label.Text.Length > 0 ? label.Text : null);
+            Timer closer = new Timer { Interval = 200 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms)
+                    if (open != form)
+                    {
+                        reading.Dialog = open;
+                        open.Close();
+                        break;
+                    }
+            };
+            closer.Start();
+            typeof(MainForm).GetMethod("WeighButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            closer.Stop();
+            File.Delete(device);
+            return reading;
+        }
+
+        private static void Set(MainForm form, string field, object value)
+        {
+            typeof(MainForm).GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(form, value);
+        }
+    }
+}
