@@ -34,20 +34,30 @@ namespace TorsaVel
 			}
 			ImageComboBoxItem item = (ImageComboBoxItem)Items[e.Index];
 			Rectangle r = e.Bounds;
+			// A closed box lower than a list row shows a smaller picture and the name alone.
+			int side = Math.Min(imageSize, r.Height - 2);
 			int x = r.Left + 2 + item.Indent * indentWidth;
 			if (ImageList != null && item.ImageIndex >= 0 && item.ImageIndex < ImageList.Images.Count)
 			{
-				e.Graphics.DrawImage(ImageList.Images[item.ImageIndex], x, r.Top + (r.Height - imageSize) / 2, imageSize, imageSize);
+				e.Graphics.DrawImage(ImageList.Images[item.ImageIndex], x, r.Top + (r.Height - side) / 2, side, side);
 			}
-			x += imageSize + 4;
+			x += side + 4;
 			Font textFont = item.TextFont ?? Font;
 			Font descriptionFont = item.DescriptionFont ?? Font;
-			Color descriptionColor = (e.State & DrawItemState.Selected) != 0 ? e.ForeColor : SystemColors.GrayText;
-			int top = r.Top + (r.Height - textFont.Height - descriptionFont.Height) / 2;
-			TextRenderer.DrawText(e.Graphics, item.Text, textFont, new Rectangle(x, top, r.Right - x, textFont.Height), e.ForeColor,
-				TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
-			TextRenderer.DrawText(e.Graphics, item.Description, descriptionFont, new Rectangle(x, top + textFont.Height, r.Right - x, descriptionFont.Height), descriptionColor,
-				TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+			if (r.Height < textFont.Height + descriptionFont.Height)
+			{
+				TextRenderer.DrawText(e.Graphics, item.Text, textFont, new Rectangle(x, r.Top, r.Right - x, r.Height), e.ForeColor,
+					TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+			}
+			else
+			{
+				Color descriptionColor = (e.State & DrawItemState.Selected) != 0 ? e.ForeColor : SystemColors.GrayText;
+				int top = r.Top + (r.Height - textFont.Height - descriptionFont.Height) / 2;
+				TextRenderer.DrawText(e.Graphics, item.Text, textFont, new Rectangle(x, top, r.Right - x, textFont.Height), e.ForeColor,
+					TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+				TextRenderer.DrawText(e.Graphics, item.Description, descriptionFont, new Rectangle(x, top + textFont.Height, r.Right - x, descriptionFont.Height), descriptionColor,
+					TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+			}
 			e.DrawFocusRectangle();
 		}
 	}

@@ -141,7 +141,7 @@ namespace TorsaVel
 			// toolStripContainer1.ContentPanel
 			// 
 			this.toolStripContainer1.ContentPanel.Controls.Add(this.panel1);
-			this.toolStripContainer1.ContentPanel.Size = new System.Drawing.Size(649, 470);
+			this.toolStripContainer1.ContentPanel.Size = new System.Drawing.Size(649, 456);
 			this.toolStripContainer1.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.toolStripContainer1.LeftToolStripPanelVisible = false;
 			this.toolStripContainer1.Location = new System.Drawing.Point(0, 0);
@@ -192,7 +192,7 @@ namespace TorsaVel
 			this.panel1.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.panel1.Location = new System.Drawing.Point(0, 0);
 			this.panel1.Name = "panel1";
-			this.panel1.Size = new System.Drawing.Size(649, 470);
+			this.panel1.Size = new System.Drawing.Size(649, 456);
 			this.panel1.TabIndex = 0;
 			this.panel1.Paint += new System.Windows.Forms.PaintEventHandler(this.panel1_Paint);
 			// 
@@ -273,7 +273,7 @@ namespace TorsaVel
 			// 
 			// MailpiecePB
 			// 
-			this.MailpiecePB.Location = new System.Drawing.Point(335, 12);
+			this.MailpiecePB.Location = new System.Drawing.Point(335, 8);
 			this.MailpiecePB.Name = "MailpiecePB";
 			this.MailpiecePB.Size = new System.Drawing.Size(29, 29);
 			this.MailpiecePB.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
@@ -284,7 +284,7 @@ namespace TorsaVel
 			// 
 			this.MailpieceLBL.AutoSize = true;
 			this.MailpieceLBL.Font = new System.Drawing.Font("Segoe UI", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-			this.MailpieceLBL.Location = new System.Drawing.Point(368, 14);
+			this.MailpieceLBL.Location = new System.Drawing.Point(368, 10);
 			this.MailpieceLBL.Name = "MailpieceLBL";
 			this.MailpieceLBL.TabIndex = 10;
 			this.MailpieceLBL.Text = "Select the type of mailpiece";
@@ -295,7 +295,7 @@ namespace TorsaVel
 			this.MailPieceImageCB.DropDownWidth = 340;
 			this.MailPieceImageCB.ImageList = this.MailPieceImageList;
 			this.MailPieceImageCB.IntegralHeight = false;
-			this.MailPieceImageCB.Location = new System.Drawing.Point(370, 44);
+			this.MailPieceImageCB.Location = new System.Drawing.Point(370, 38);
 			this.MailPieceImageCB.Name = "MailPieceImageCB";
 			this.MailPieceImageCB.Size = new System.Drawing.Size(195, 42);
 			this.MailPieceImageCB.TabIndex = 11;
@@ -303,7 +303,7 @@ namespace TorsaVel
 			// 
 			// MailpieceGuideMeButton
 			// 
-			this.MailpieceGuideMeButton.Location = new System.Drawing.Point(571, 52);
+			this.MailpieceGuideMeButton.Location = new System.Drawing.Point(571, 46);
 			this.MailpieceGuideMeButton.Name = "MailpieceGuideMeButton";
 			this.MailpieceGuideMeButton.Size = new System.Drawing.Size(70, 26);
 			this.MailpieceGuideMeButton.TabIndex = 12;
@@ -313,7 +313,7 @@ namespace TorsaVel
 			// 
 			// PostageValuePB
 			// 
-			this.PostageValuePB.Location = new System.Drawing.Point(335, 96);
+			this.PostageValuePB.Location = new System.Drawing.Point(335, 86);
 			this.PostageValuePB.Name = "PostageValuePB";
 			this.PostageValuePB.Size = new System.Drawing.Size(29, 29);
 			this.PostageValuePB.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
@@ -324,7 +324,7 @@ namespace TorsaVel
 			// 
 			this.PostageValueLBL.AutoSize = true;
 			this.PostageValueLBL.Font = new System.Drawing.Font("Segoe UI", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-			this.PostageValueLBL.Location = new System.Drawing.Point(368, 98);
+			this.PostageValueLBL.Location = new System.Drawing.Point(368, 88);
 			this.PostageValueLBL.Name = "PostageValueLBL";
 			this.PostageValueLBL.TabIndex = 14;
 			this.PostageValueLBL.Text = "Select the postage value";
@@ -334,7 +334,7 @@ namespace TorsaVel
 			this.PostageValueCB.DropDownHeight = 360;
 			this.PostageValueCB.DropDownWidth = 260;
 			this.PostageValueCB.IntegralHeight = false;
-			this.PostageValueCB.Location = new System.Drawing.Point(370, 128);
+			this.PostageValueCB.Location = new System.Drawing.Point(370, 116);
 			this.PostageValueCB.Name = "PostageValueCB";
 			this.PostageValueCB.Size = new System.Drawing.Size(195, 24);
 			this.PostageValueCB.TabIndex = 15;
@@ -342,7 +342,7 @@ namespace TorsaVel
 			// 
 			// WeighButton
 			// 
-			this.WeighButton.Location = new System.Drawing.Point(571, 127);
+			this.WeighButton.Location = new System.Drawing.Point(571, 115);
 			this.WeighButton.Name = "WeighButton";
 			this.WeighButton.Size = new System.Drawing.Size(70, 26);
 			this.WeighButton.TabIndex = 16;
@@ -354,7 +354,7 @@ namespace TorsaVel
 			// 
 			this.ZIPCodeTB.Font = new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.ZIPCodeTB.ForeColor = System.Drawing.Color.DarkGray;
-			this.ZIPCodeTB.Location = new System.Drawing.Point(370, 158);
+			this.ZIPCodeTB.Location = new System.Drawing.Point(370, 145);
 			this.ZIPCodeTB.MaxLength = 10;
 			this.ZIPCodeTB.Name = "ZIPCodeTB";
 			this.ZIPCodeTB.Size = new System.Drawing.Size(80, 23);
@@ -370,25 +370,25 @@ namespace TorsaVel
 			// ZIPCodeReqLBL
 			// 
 			this.ZIPCodeReqLBL.ForeColor = System.Drawing.Color.Red;
-			this.ZIPCodeReqLBL.Location = new System.Drawing.Point(455, 162);
+			this.ZIPCodeReqLBL.Location = new System.Drawing.Point(455, 149);
 			this.ZIPCodeReqLBL.Name = "ZIPCodeReqLBL";
-			this.ZIPCodeReqLBL.Size = new System.Drawing.Size(60, 15);
+			this.ZIPCodeReqLBL.Size = new System.Drawing.Size(48, 15);
 			this.ZIPCodeReqLBL.TabIndex = 18;
 			this.ZIPCodeReqLBL.Text = "Required";
 			this.ZIPCodeReqLBL.Visible = false;
 			// 
 			// WeighLabel
 			// 
-			this.WeighLabel.Location = new System.Drawing.Point(516, 158);
+			this.WeighLabel.Location = new System.Drawing.Point(504, 145);
 			this.WeighLabel.Name = "WeighLabel";
-			this.WeighLabel.Size = new System.Drawing.Size(125, 20);
+			this.WeighLabel.Size = new System.Drawing.Size(137, 20);
 			this.WeighLabel.TabIndex = 19;
 			this.WeighLabel.Text = "";
 			this.WeighLabel.TextAlign = System.Drawing.ContentAlignment.BottomRight;
 			// 
 			// NumberSheetsPB
 			// 
-			this.NumberSheetsPB.Location = new System.Drawing.Point(335, 190);
+			this.NumberSheetsPB.Location = new System.Drawing.Point(335, 172);
 			this.NumberSheetsPB.Name = "NumberSheetsPB";
 			this.NumberSheetsPB.Size = new System.Drawing.Size(29, 29);
 			this.NumberSheetsPB.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
@@ -399,14 +399,14 @@ namespace TorsaVel
 			// 
 			this.NumberPrintLBL.AutoSize = true;
 			this.NumberPrintLBL.Font = new System.Drawing.Font("Segoe UI", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-			this.NumberPrintLBL.Location = new System.Drawing.Point(368, 192);
+			this.NumberPrintLBL.Location = new System.Drawing.Point(368, 174);
 			this.NumberPrintLBL.Name = "NumberPrintLBL";
 			this.NumberPrintLBL.TabIndex = 21;
 			this.NumberPrintLBL.Text = "Select the number of stamps";
 			// 
 			// QuantityUpDown
 			// 
-			this.QuantityUpDown.Location = new System.Drawing.Point(370, 222);
+			this.QuantityUpDown.Location = new System.Drawing.Point(370, 202);
 			this.QuantityUpDown.Maximum = new decimal(new int[] {
 				99,
 				0,
@@ -429,7 +429,7 @@ namespace TorsaVel
 			// 
 			// ReferenceIdPB
 			// 
-			this.ReferenceIdPB.Location = new System.Drawing.Point(335, 256);
+			this.ReferenceIdPB.Location = new System.Drawing.Point(335, 232);
 			this.ReferenceIdPB.Name = "ReferenceIdPB";
 			this.ReferenceIdPB.Size = new System.Drawing.Size(29, 29);
 			this.ReferenceIdPB.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
@@ -440,7 +440,7 @@ namespace TorsaVel
 			// 
 			this.ReferenceIdLBL.AutoSize = true;
 			this.ReferenceIdLBL.Font = new System.Drawing.Font("Segoe UI", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-			this.ReferenceIdLBL.Location = new System.Drawing.Point(368, 258);
+			this.ReferenceIdLBL.Location = new System.Drawing.Point(368, 234);
 			this.ReferenceIdLBL.Name = "ReferenceIdLBL";
 			this.ReferenceIdLBL.TabIndex = 24;
 			this.ReferenceIdLBL.Text = "Enter a Reference ID (optional)";
@@ -450,7 +450,7 @@ namespace TorsaVel
 			this.ReferenceIdCB.AutoCompleteMode = System.Windows.Forms.AutoCompleteMode.Suggest;
 			this.ReferenceIdCB.AutoCompleteSource = System.Windows.Forms.AutoCompleteSource.ListItems;
 			this.ReferenceIdCB.FormattingEnabled = true;
-			this.ReferenceIdCB.Location = new System.Drawing.Point(370, 288);
+			this.ReferenceIdCB.Location = new System.Drawing.Point(370, 262);
 			this.ReferenceIdCB.MaxDropDownItems = 10;
 			this.ReferenceIdCB.MaxLength = 50;
 			this.ReferenceIdCB.Name = "ReferenceIdCB";
@@ -463,7 +463,7 @@ namespace TorsaVel
 			// 
 			// ReviewAndPrintPB
 			// 
-			this.ReviewAndPrintPB.Location = new System.Drawing.Point(335, 322);
+			this.ReviewAndPrintPB.Location = new System.Drawing.Point(335, 292);
 			this.ReviewAndPrintPB.Name = "ReviewAndPrintPB";
 			this.ReviewAndPrintPB.Size = new System.Drawing.Size(29, 29);
 			this.ReviewAndPrintPB.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
@@ -474,7 +474,7 @@ namespace TorsaVel
 			// 
 			this.ReviewAndPrintLBL.AutoSize = true;
 			this.ReviewAndPrintLBL.Font = new System.Drawing.Font("Segoe UI", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-			this.ReviewAndPrintLBL.Location = new System.Drawing.Point(368, 324);
+			this.ReviewAndPrintLBL.Location = new System.Drawing.Point(368, 294);
 			this.ReviewAndPrintLBL.Name = "ReviewAndPrintLBL";
 			this.ReviewAndPrintLBL.TabIndex = 27;
 			this.ReviewAndPrintLBL.Text = "Review postage total and print";
@@ -487,7 +487,7 @@ namespace TorsaVel
 			this.AccountShadowPanel.Controls.Add(this.PostageTotalLabel2);
 			this.AccountShadowPanel.BackColor = System.Drawing.Color.Transparent;
 			this.AccountShadowPanel.BorderColor = System.Drawing.Color.DarkSlateGray;
-			this.AccountShadowPanel.Location = new System.Drawing.Point(370, 354);
+			this.AccountShadowPanel.Location = new System.Drawing.Point(370, 322);
 			this.AccountShadowPanel.Name = "AccountShadowPanel";
 			this.AccountShadowPanel.PanelColor = System.Drawing.SystemColors.ControlLightLight;
 			this.AccountShadowPanel.Size = new System.Drawing.Size(271, 62);
@@ -537,7 +537,7 @@ namespace TorsaVel
 			// 
 			// TestPrintButton
 			// 
-			this.TestPrintButton.Location = new System.Drawing.Point(485, 424);
+			this.TestPrintButton.Location = new System.Drawing.Point(485, 392);
 			this.TestPrintButton.Name = "TestPrintButton";
 			this.TestPrintButton.Size = new System.Drawing.Size(75, 28);
 			this.TestPrintButton.TabIndex = 29;
@@ -548,7 +548,7 @@ namespace TorsaVel
 			// PrintButton
 			// 
 			this.PrintButton.Enabled = false;
-			this.PrintButton.Location = new System.Drawing.Point(566, 424);
+			this.PrintButton.Location = new System.Drawing.Point(566, 392);
 			this.PrintButton.Name = "PrintButton";
 			this.PrintButton.Size = new System.Drawing.Size(75, 28);
 			this.PrintButton.TabIndex = 30;
@@ -560,6 +560,7 @@ namespace TorsaVel
 			// 
 			this.menuStrip1.BackColor = System.Drawing.SystemColors.ControlLight;
 			this.menuStrip1.Dock = System.Windows.Forms.DockStyle.None;
+			this.menuStrip1.Font = new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
 				this.fileRollsToolStripMenuItem,
 				this.accountToolStripMenuItem,
@@ -758,6 +759,7 @@ namespace TorsaVel
 			// 
 			this.toolStrip1.BackColor = System.Drawing.SystemColors.ControlLight;
 			this.toolStrip1.Dock = System.Windows.Forms.DockStyle.None;
+			this.toolStrip1.Font = new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.toolStrip1.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
 			this.toolStrip1.ImageScalingSize = new System.Drawing.Size(32, 32);
 			this.toolStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
@@ -780,6 +782,7 @@ namespace TorsaVel
 			this.buyPostageButton.Margin = new System.Windows.Forms.Padding(0, 1, 0, 2);
 			this.buyPostageButton.Name = "buyPostageButton";
 			this.buyPostageButton.Text = "Buy Postage";
+			this.buyPostageButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
 			this.buyPostageButton.ToolTipText = "Buy postage";
 			this.buyPostageButton.Click += new System.EventHandler(this.buyPostageButton_Click);
 			// 
@@ -788,6 +791,7 @@ namespace TorsaVel
 			this.buySuppliesButton.Margin = new System.Windows.Forms.Padding(0, 1, 0, 2);
 			this.buySuppliesButton.Name = "buySuppliesButton";
 			this.buySuppliesButton.Text = "Buy Supplies";
+			this.buySuppliesButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
 			this.buySuppliesButton.ToolTipText = "Buy label rolls and stamp sheets";
 			this.buySuppliesButton.Click += new System.EventHandler(this.buySuppliesButton_Click);
 			// 
@@ -796,6 +800,7 @@ namespace TorsaVel
 			this.accountButton.Margin = new System.Windows.Forms.Padding(0, 1, 0, 2);
 			this.accountButton.Name = "accountButton";
 			this.accountButton.Text = "My Account";
+			this.accountButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
 			this.accountButton.ToolTipText = "Manage your account online";
 			this.accountButton.Click += new System.EventHandler(this.accountButton_Click);
 			// 
@@ -809,6 +814,7 @@ namespace TorsaVel
 			this.quickStampsButton.Margin = new System.Windows.Forms.Padding(0, 1, 0, 2);
 			this.quickStampsButton.Name = "quickStampsButton";
 			this.quickStampsButton.Text = "Quick Stamps";
+			this.quickStampsButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
 			this.quickStampsButton.ToolTipText = "Hide Quick Stamps";
 			this.quickStampsButton.Click += new System.EventHandler(this.quickStampsButton_Click);
 			// 
@@ -845,6 +851,7 @@ namespace TorsaVel
 			// 
 			this.QuickStampsToolStrip.BackColor = System.Drawing.SystemColors.ControlLight;
 			this.QuickStampsToolStrip.Dock = System.Windows.Forms.DockStyle.None;
+			this.QuickStampsToolStrip.Font = new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.QuickStampsToolStrip.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
 			this.QuickStampsToolStrip.ImageScalingSize = new System.Drawing.Size(48, 40);
 			this.QuickStampsToolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
@@ -854,7 +861,7 @@ namespace TorsaVel
 				this.quickStampButton3});
 			this.QuickStampsToolStrip.Location = new System.Drawing.Point(0, 79);
 			this.QuickStampsToolStrip.Name = "QuickStampsToolStrip";
-			this.QuickStampsToolStrip.Size = new System.Drawing.Size(649, 47);
+			this.QuickStampsToolStrip.Size = new System.Drawing.Size(649, 62);
 			this.QuickStampsToolStrip.Stretch = true;
 			this.QuickStampsToolStrip.TabIndex = 2;
 			// 
@@ -869,6 +876,7 @@ namespace TorsaVel
 			this.quickStampButton1.Name = "quickStampButton1";
 			this.quickStampButton1.Tag = "0";
 			this.quickStampButton1.Text = "quickStampButton1";
+			this.quickStampButton1.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
 			this.quickStampButton1.Click += new System.EventHandler(this.QkStampButton_Click);
 			// 
 			// quickStampButton2
@@ -877,6 +885,7 @@ namespace TorsaVel
 			this.quickStampButton2.Name = "quickStampButton2";
 			this.quickStampButton2.Tag = "1";
 			this.quickStampButton2.Text = "quickStampButton2";
+			this.quickStampButton2.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
 			this.quickStampButton2.Click += new System.EventHandler(this.QkStampButton_Click);
 			// 
 			// quickStampButton3
@@ -885,6 +894,7 @@ namespace TorsaVel
 			this.quickStampButton3.Name = "quickStampButton3";
 			this.quickStampButton3.Tag = "2";
 			this.quickStampButton3.Text = "quickStampButton3";
+			this.quickStampButton3.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
 			this.quickStampButton3.Click += new System.EventHandler(this.QkStampButton_Click);
 			// 
 			// MailPieceImageList

@@ -1,10 +1,12 @@
 /*
- * Stand-in for the two Windows calls TorsaVel.exe imports that Mono lacks; TorsaVel.exe.config's
- * dllmap sends gdi32.dll and kernel32.dll here (libwinapi.so, built by the Makefile beside it).
+ * Stand-in for the Windows calls TorsaVel.exe imports that Mono lacks; TorsaVel.exe.config's
+ * dllmap sends gdi32.dll, kernel32.dll and user32.dll here (libwinapi.so, built by the Makefile).
  *   GetDeviceCaps (gdi32)  the printer's physical offset for the sheet print (MainForm.Stamps.cs)
  *   CreateFile (kernel32)  opens the scale's device path for WeighButton_Click (MainForm.10.cs)
+ *   MessageBeep (user32)   the beep of the weight dialogs and ChangePassPhraseForm
  */
 #include <stdint.h>
+#include <stdio.h>
 
 /* Mono's embedding API, exported by the mono runtime that loads this library. */
 extern void *mono_get_corlib(void);
@@ -58,4 +60,11 @@ int CreateFile(const char *path, uint32_t access, int share, int security, int c
 	if (exc || !result)
 		return -1;
 	return (int)*(intptr_t *)mono_object_unbox(result);
+}
+
+/* The terminal's bell stands for the system sound; returns TRUE as Windows does. */
+int MessageBeep(uint32_t type)
+{
+	fputs("\a", stderr);
+	return 1;
 }
