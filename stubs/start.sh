@@ -33,5 +33,6 @@ if [ -z "$DISPLAY" ]; then
 	echo "TorsaVel runs on its own Xvfb display $DISPLAY"
 fi
 
+export TORSAVEL_HID_ROOT="${TORSAVEL_HID_ROOT:-$PWD/stubs/scale}"
 cd src/TorsaVel/bin/Debug/net48
 mono TorsaVel.exe "$@"

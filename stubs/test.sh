@@ -5,4 +5,5 @@ cd "$(dirname "$0")/.."
 export TMPDIR="${TMPDIR:-/tmp}/torsavel"; mkdir -p "$TMPDIR"
 export MONO_IOMAP=all
 dotnet build TorsaVel.slnx
+bash stubs/printers.sh
 dotnet test tests/TorsaVel.Tests --no-build
