@@ -215,7 +215,7 @@ namespace TorsaVel
             // 
             // BuyButton
             // 
-            this.BuyButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.BuyButton.DialogResult = System.Windows.Forms.DialogResult.None;
             this.BuyButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
             this.BuyButton.Location = new System.Drawing.Point(109, 97);
             this.BuyButton.Name = "BuyButton";
@@ -371,10 +371,8 @@ namespace TorsaVel
         private void BuyButton_Click(object sender, System.EventArgs e)
         {
             this.Cursor = Cursors.WaitCursor;
-            // BuyButton carries DialogResult.Cancel, so a click also asks the dialog to close.
-            // Clearing CanClose makes MyClosingCode cancel that one close, so the dialog stays
-            // open when the purchase fails.
-            CanClose = false;
+            // BuyButton carries no DialogResult (under Mono a button's DialogResult closes the
+            // dialog before its Click handler runs), so the dialog stays open when the purchase fails.
             MainForm.logger.Info("Attempting to buy {0} of postage", AmountCB.Text);
             // Set up the request
             QuatalixLabelServer webRequest = new QuatalixLabelServer(mainform.ServiceUrls.LabelServerUrl);

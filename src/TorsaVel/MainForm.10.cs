@@ -25,8 +25,8 @@ namespace TorsaVel
 
         private void testPrintToolStripMenuItem1_Click(object sender, System.EventArgs e)
         {
-            // The flag is set before the printer check, so it stays set even when no matching
-            // printer is found.
+            // The flag is set before the printer check and cleared at the end, so a test print
+            // that stops early does not turn the next print into a test.
             bTestPrint = true;
             bool bOK = false;
             // The printer name must exactly match an installed printer name, including case,
@@ -47,6 +47,7 @@ namespace TorsaVel
             }
             else
                 this.CheckForLabelWriter();
+            bTestPrint = false;
         }
 
         private void exitToolStripMenuItem1_Click(object sender, System.EventArgs e)

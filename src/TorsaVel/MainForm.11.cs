@@ -292,10 +292,11 @@ namespace TorsaVel
 			if (CurrentMode == 4)
 			{
 				bPrintSelected = false;
-				// bTestPrint is set here but not cleared in this method, and the balance labels
-				// are not refreshed after a test print.
+				// bTestPrint is cleared again after the print, which may stop early; the balance
+				// labels are not refreshed after a test print.
 				bTestPrint = true;
 				PrintStamps(bPrintSelected);
+				bTestPrint = false;
 			}
 		}
 

@@ -538,6 +538,7 @@ namespace TorsaVel
 								dlg.Owner = this;
 								dlg.ShowDialog();
 							}
+							bTestPrint = false;
 							return;
 						}
 					}

@@ -537,9 +537,9 @@ namespace TorsaVel
             PrintSummaryLBL2 = new Label();
             SheetStampsPanel.Controls.Add(PrintSummaryLBL2);
             PrintSummaryLBL2.AutoSize = false;
-            // The height is read from PrintSummaryLBL while that label is AutoSize with no text
-            // yet. It is read before any text is set.
-            PrintSummaryLBL2.Size = new Size(sheetShadowPanel.Width / 2, PrintSummaryLBL.Height);
+            // The height is one line of the summary font. (PrintSummaryLBL has no text yet, and an
+            // AutoSize label with no text is shorter than a line under Mono: the text would not show.)
+            PrintSummaryLBL2.Size = new Size(sheetShadowPanel.Width / 2, TextRenderer.MeasureText("0", PrintSummaryLBL.Font).Height);
             PrintSummaryLBL2.TextAlign = ContentAlignment.MiddleRight;
             PrintSummaryLBL2.Font = new System.Drawing.Font("Segoe UI", 9F, FontStyle.Regular);
             PrintSummaryLBL2.ForeColor = Color.DarkSlateGray;

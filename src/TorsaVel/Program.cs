@@ -10,7 +10,15 @@ namespace TorsaVel
 		{
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
-			Application.Run(new MainForm());
+			MainForm form = new MainForm();
+			try
+			{
+				Application.Run(form);
+			}
+			catch (ObjectDisposedException) when (form.IsDisposed)
+			{
+				// Mono: a job file's run (MainForm_Load) exits before Run shows the minimized form
+			}
 		}
 	}
 }

@@ -317,11 +317,14 @@ namespace TorsaVel
             Bitmap bm_dest = new Bitmap(_blankimageDYMO);
 
             Graphics gx = Graphics.FromImage(bm_dest);
-            gx.PageUnit = GraphicsUnit.Inch;
+            gx.PageUnit = GraphicsUnit.Pixel;
             gx.InterpolationMode = InterpolationMode.NearestNeighbor;
             gx.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
             float scale = 120 / gx.DpiX;
+            // The positions below are in inches. Mono's DrawString and MeasureString work in
+            // pixels whatever the PageUnit, so the page stays in pixels and At converts.
+            Func<float, float, PointF> At = (ix, iy) => new PointF(ix * gx.DpiX, iy * gx.DpiY);
             x *= scale;
             y *= scale;
 
@@ -344,25 +347,25 @@ namespace TorsaVel
 
                 dollaramount.Trim();
                 gx.DrawString(dollaramount, FontArial14Bold, Brushes.Black,
-                    x + (scale * 0.05f), y + (scale * 0.35f));
+                    At(x + (scale * 0.05f), y + (scale * 0.35f)));
 
                 // From here the same variable holds a smaller 8-point font for the underscore and
                 // the fraction digit that come after the dollar amount.
                 FontArial14Bold = new Font("Arial", scale * 8F, FontStyle.Bold);
                 gx.DrawString("_", FontArial14Bold, Brushes.Black,
-                    x + (scale * 0.03f) + textsize.Width,
-                    y + (scale * 0.35f));
+                    At(x + (scale * 0.03f) + textsize.Width / gx.DpiX,
+                    y + (scale * 0.35f)));
 
                 // The fraction is raised by 0.01 inch so it sits above the underscore, which reads
                 // as a tenth-of-a-cent mark.
                 gx.DrawString(fraction, FontArial14Bold, Brushes.Black,
-                    x + (scale * 0.03f) + textsize.Width,
-                    y + (scale * 0.35f) - (scale * 0.01f));
+                    At(x + (scale * 0.03f) + textsize.Width / gx.DpiX,
+                    y + (scale * 0.35f) - (scale * 0.01f)));
 
                 Font FontArial11Bold = new Font("Arial", scale * 11F, FontStyle.Bold);
                 gx.DrawString("US POSTAGE", FontArial11Bold, Brushes.Black,
-                    x + (scale * 0.05f),
-                    y + (scale * 0.56f));
+                    At(x + (scale * 0.05f),
+                    y + (scale * 0.56f)));
 
                 Font FontArial9Bold = new Font("Arial", scale * 9F, FontStyle.Bold);
 
@@ -455,13 +458,13 @@ namespace TorsaVel
                 }
 
                 gx.DrawString(ServiceLine1.ToUpper(), FontArial9Bold, Brushes.Black,
-                    x + (scale * 0.05f),
-                    y + (scale * 0.73f));
+                    At(x + (scale * 0.05f),
+                    y + (scale * 0.73f)));
                 if (ServiceLine2.Length > 0)
                 {
                     gx.DrawString(ServiceLine2.ToUpper(), FontArial9Bold, Brushes.Black,
-                        x + (scale * 0.05f),
-                        y + (scale * 0.85f));
+                        At(x + (scale * 0.05f),
+                        y + (scale * 0.85f)));
                 }
                 // This uses the same position as ServiceLine2, so on Express labels the two lines
                 // overlap when commercial base pricing applies.
@@ -469,24 +472,24 @@ namespace TorsaVel
                 {
                     FontArial9Bold = new Font("Arial", scale * 6F, FontStyle.Bold);
                     gx.DrawString("Commercial Base Price", FontArial9Bold, Brushes.Black,
-                        x + (scale * 0.05f),
-                        y + (scale * 0.85f));
+                        At(x + (scale * 0.05f),
+                        y + (scale * 0.85f)));
                 }
                 Font FontArial8Bold = new Font("Arial", scale * 9F, FontStyle.Bold);
                 gx.DrawString(DeviceID, FontArial8Bold, Brushes.Black,
-                    x + (scale * 0.05f),
-                    y + (scale * 1.00f));
+                    At(x + (scale * 0.05f),
+                    y + (scale * 1.00f)));
 
 
                 gx.DrawString(LicenseZIP, FontArial8Bold, Brushes.Black,
-                    x + (scale * 0.05f),
-                    y + (scale * 1.13f));
+                    At(x + (scale * 0.05f),
+                    y + (scale * 1.13f)));
 
                 Font FontArial6Bold = new Font("Arial", scale * 6F, FontStyle.Bold);
                 // Zero-padded to nine digits, e.g. 42 prints as "000000042".
                 gx.DrawString(PieceCount.ToString("000000000"), FontArial6Bold, Brushes.Black,
-                    x + (scale * 0.05f),
-                    y + (scale * 1.29f));
+                    At(x + (scale * 0.05f),
+                    y + (scale * 1.29f)));
 
 
             }

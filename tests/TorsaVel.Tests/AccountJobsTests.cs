@@ -1,0 +1,232 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+namespace TorsaVel.Tests
+{
+    // The account jobs as the program runs them against the stand-in server: first run, the account
+    // check, preferences, change and reset of the pass phrase (TestApp holds the signed-in account).
+    public class AccountJobsTests
+    {
+        private const string NewPassPhrase = "a changed pass phrase";
+
+        [Fact]
+        public void FirstRun_WizardChecksTheAccountAndLaterStartsSignInFromTheRegistry()
+        {
+            TestApp.Server.ToString();
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(TestApp.Settings))
+                foreach (string name in new[] { "Account", "PassPhrase", "Mode" })
+                    key.DeleteValue(name, false);
+            MainForm form = null;
+            try
+            {
+                // No mode stored: sheets (MainForm.2.cs), so the sheets wizard opens.
+                List<Form> dialogs = TestApp.ShowMainForm(out form, dialog =>
+                {
+                    if (!(dialog is SheetStampsSetupWizard))
+                    {
+                        dialog.Close();
+                        return;
+                    }
+                    Control wizard = TestApp.Get<Control>(dialog, "wizard1");
+                    TestApp.Press(wizard, "Next >");
+                    TestApp.Get<TextBox>(dialog, "AcctNumberTB").Text = TestApp.Account;
+                    TestApp.Get<TextBox>(dialog, "PassPhraseTB").Text = "not the pass phrase";
+                    ((SheetStampsSetupWizard)dialog).SavePwdCB.Checked = true;
+                    TestApp.Press(wizard, "Next >");
+                    TestApp.Get<TextBox>(dialog, "PassPhraseTB").Text = TestApp.PassPhrase;
+                    TestApp.Press(wizard, "Next >");
+                    TestApp.Press(wizard, "OK");
+                });
+                Assert.IsType<SheetStampsSetupWizard>(dialogs[0]);
+                Assert.Equal("The Pass Phrase is incorrect.", TestApp.Text(dialogs[1]));
+                Assert.True(form.PostageAccount.StatusOK);
+                TestApp.Close(form);
+
+                dialogs = TestApp.ShowMainForm(out form);
+                Assert.DoesNotContain(dialogs, d => d is SheetStampsSetupWizard || d is LabelWriterWizardForm || d is AccountSetupForm);
+                Assert.True(form.PostageAccount.StatusOK);
+            }
+            finally
+            {
+                if (form != null)
+                    TestApp.Close(form);
+                TestApp.StoreAccount(TestApp.Account, TestApp.PassPhrase);
+            }
+        }
+
+        [Fact]
+        public void AccountCheck_ShowsBalancePricesAndZonesAndTheHourlyCheckRefreshesTheBalance()
+        {
+            MainForm form;
+            List<Form> dialogs = TestApp.ShowMainForm(out form);
+            try
+            {
+                Assert.Contains(dialogs, d => TestApp.Text(d).Contains("zero balance"));
+                Assert.Contains("0.00", TestApp.Get<Label>(form, "BalanceLabel2").Text);
+                ComboBox values = TestApp.Get<ComboBox>(form, "PostageValueCB");
+                Assert.NotEmpty(values.Items);
+                Assert.DoesNotContain(values.Items.Cast<object>(), item => item.ToString().Contains("0.00)"));
+                Assert.Equal(8, TestApp.Get<ZoneData.ZoneChart>(form, "ZoneChart").GetZone("90210", true));
+
+                TestApp.Server.Credit(TestApp.Account, 12.5m);
+                TestApp.WithDialogs(() =>
+                {
+                    typeof(MainForm).GetMethod("CheckUspsPriceTimer_Tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                    for (int i = 0; i < 100 && !TestApp.Get<Label>(form, "BalanceLabel2").Text.Contains("12.50"); i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(50);
+                    }
+                });
+                Assert.Contains("12.50", TestApp.Get<Label>(form, "BalanceLabel2").Text);
+            }
+            finally
+            {
+                TestApp.Server.Credit(TestApp.Account, -12.5m);
+                TestApp.Close(form);
+            }
+        }
+
+        [Fact]
+        public void Preferences_AreSavedToTheRegistryAndUsed()
+        {
+            MainForm form;
+            TestApp.ShowMainForm(out form);
+            try
+            {
+                Preferences(form, dialog =>
+                {
+                    if (dialog is AccountSetupForm)
+                    {
+                        TestApp.Get<ComboBox>(dialog, "PostageValueWarnCBox").SelectedIndex = 0;
+                        TestApp.Get<CheckBox>(dialog, "EnableReferenceIdCB").Checked = true;
+                        TestApp.Get<Button>(dialog, "AdvancedButton").PerformClick();
+                        TestApp.Get<Button>(dialog, "OkButton").PerformClick();
+                    }
+                    else if (dialog is AdvancedSettingsForm)
+                    {
+                        ((AdvancedSettingsForm)dialog).BypassProxyServerRB.Checked = true;
+                        TestApp.Get<Button>(dialog, "OkButton").PerformClick();
+                    }
+                    else
+                        dialog.Close();
+                });
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(TestApp.Settings))
+                {
+                    Assert.Equal(250, key.GetValue("Postage Value Warning Threshold"));
+                    Assert.Equal("Disable", key.GetValue("Use Proxy Server"));
+                    Assert.Equal("True", key.GetValue("Enable Reference ID"));
+                    Assert.Equal("StandIn", key.GetValue("Server Environment"));
+                }
+                Assert.Equal("", form.ProxyUrl);
+                Assert.StartsWith(TestApp.Server.BaseUrl, form.ServiceUrls.LabelServerUrl);
+                Assert.True(TestApp.Get<ComboBox>(form, "ReferenceIdCB").Visible);
+                Assert.True(form.PostageAccount.StatusOK);
+            }
+            finally
+            {
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(TestApp.Settings))
+                    foreach (string name in new[] { "Postage Value Warning Threshold", "Use Proxy Server", "Enable Reference ID" })
+                        key.DeleteValue(name, false);
+                TestApp.Close(form);
+            }
+        }
+
+        [Fact]
+        public void ChangePassPhrase_ChangesItOnTheLabelServiceAndInTheRegistry()
+        {
+            MainForm form;
+            TestApp.ShowMainForm(out form);
+            try
+            {
+                List<Form> dialogs = Preferences(form, dialog =>
+                {
+                    if (dialog is AccountSetupForm)
+                    {
+                        TestApp.Get<Button>(dialog, "ChangePassphaseButton").PerformClick();
+                        TestApp.Get<Button>(dialog, "OkButton").PerformClick();
+                    }
+                    else if (dialog is ChangePassPhraseForm)
+                    {
+                        TestApp.Get<TextBox>(dialog, "OldPassPhraseTB").Text = TestApp.PassPhrase;
+                        TestApp.Get<TextBox>(dialog, "NewPassPhraseTB").Text = NewPassPhrase;
+                        TestApp.Get<TextBox>(dialog, "NewPassPhraseTB2").Text = NewPassPhrase;
+                        TestApp.Get<Button>(dialog, "OkButton").PerformClick();
+                    }
+                    else
+                        dialog.Close();
+                });
+                Assert.Contains(dialogs, d => TestApp.Text(d).Contains("has been changed to"));
+                Assert.Equal(NewPassPhrase, TestApp.StoredPassPhrase());
+                Assert.Equal(NewPassPhrase, form.PostageAccount.PassPhrase);
+                Assert.True(form.PostageAccount.StatusOK);
+            }
+            finally
+            {
+                Restore(NewPassPhrase);
+                TestApp.Close(form);
+            }
+        }
+
+        [Fact]
+        public void ForgotPassPhrase_ResetsTheSuspendedAccountWithTheChallengeAnswer()
+        {
+            QuatalixLabelServer client = new QuatalixLabelServer(TestApp.Server.ServiceUrls().LabelServerUrl) { AccountNumber = TestApp.Account, PassPhrase = "wrong" };
+            for (int i = 0; i < 3; i++)
+                client.GetAccountStatus();
+            Assert.Equal((int)QuatalixLabelServer.CGIReturnCodes.AccountSuspendedMultiFailedLogins, client.AccountStatus.Status);
+            MainForm form = null;
+            try
+            {
+                List<Form> dialogs = TestApp.ShowMainForm(out form, dialog =>
+                {
+                    if (TestApp.Text(dialog).Contains("suspended"))
+                        TestApp.Press(dialog, "Yes");
+                    else if (dialog is ResetPassPhraseForm)
+                    {
+                        TestApp.Get<TextBox>(dialog, "EmailTB").Text = "sample@mail.example";
+                        TestApp.Get<Button>(dialog, "SubmitButton").PerformClick();
+                        TestApp.Get<TextBox>(dialog, "SecurityQuestionAnswerTB").Text = "Rex";
+                        TestApp.Get<TextBox>(dialog, "NewPassPhraseTB").Text = NewPassPhrase;
+                        TestApp.Get<Button>(dialog, "CreatePassPhraseButton").PerformClick();
+                    }
+                    else
+                        dialog.Close();
+                });
+                Assert.True(dialogs.Any(d => d is ResetPassPhraseForm), string.Join("|", dialogs.Select(d => d.GetType().Name + ":" + TestApp.Text(d))));
+                Form reset = dialogs.Single(d => d is ResetPassPhraseForm);
+                Assert.Equal("What is the name of your first pet?", TestApp.Get<Label>(reset, "SecurityQuestionLBL").Text);
+                Assert.Equal(NewPassPhrase, TestApp.StoredPassPhrase());
+                Assert.True(form.PostageAccount.StatusOK);
+            }
+            finally
+            {
+                Restore(NewPassPhrase);
+                if (form != null)
+                    TestApp.Close(form);
+            }
+        }
+
+        // Account > Preferences... (AccountSetupForm), its dialogs answered by answer.
+        private static List<Form> Preferences(MainForm form, Action<Form> answer)
+        {
+            return TestApp.WithDialogs(() => typeof(MainForm).GetMethod("preferencesToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(form, new object[] { null, EventArgs.Empty }), answer);
+        }
+
+        // Gives the account its sample pass phrase back, on the server and in the registry.
+        private static void Restore(string current)
+        {
+            QuatalixLabelServer client = new QuatalixLabelServer(TestApp.Server.ServiceUrls().LabelServerUrl) { AccountNumber = TestApp.Account, PassPhrase = current };
+            client.GetAccountStatus();
+            if (client.AccountStatus.Status == 0)
+                client.ChangePassPhrase(current, TestApp.PassPhrase);
+            TestApp.StoreAccount(TestApp.Account, TestApp.PassPhrase);
+        }
+    }
+}
