@@ -6,6 +6,8 @@
 # DISPLAY is unset. The server stops when the program exits. Its log and its copy of the accounts
 # (pass phrase changes) are in $TORSAVEL_STATE (default ~/.local/state/torsavel).
 set -e
+# A job file (TorsaVel.exe job.xml) is named from where the command runs; the program runs in its bin folder.
+[ -e "$1" ] && set -- "$(realpath "$1")" "${@:2}"
 cd "$(dirname "$0")/.."
 export TMPDIR="${TMPDIR:-/tmp}/torsavel"; mkdir -p "$TMPDIR"
 export MONO_IOMAP=all

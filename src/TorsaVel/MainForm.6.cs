@@ -456,7 +456,10 @@ namespace TorsaVel
 
 				Timer.Stop();
 				logger.Info("Completed account check. Time elapsed: {0}", Timer.Elapsed);
-				GetZoneChart(PostageAccount.MailingZip);
+				// The ZIP comes from a successful check (the registry value is never filled), so a
+				// failed check skips the zone chart and reaches its status message below.
+				if (PostageAccount.MailingZip.Length > 0)
+					GetZoneChart(PostageAccount.MailingZip);
 
 				if (splashForm != null)
 					splashForm.Close();

@@ -319,7 +319,8 @@ namespace TorsaVel
 				key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Quatalix\\InstaPostage");
 				key.SetValue("Mode", this.CurrentMode);
                 key.SetValue("Account Type", this.CurrentAccountType);
-                key.SetValue("Show QuickStamps Toolbar", this.QuickStampsToolStrip.Visible.ToString());
+                // In sheets the roll toolbar is hidden with its container (SetMode kept its state).
+                if (this.CurrentMode == 2) key.SetValue("Show QuickStamps Toolbar", this.QuickStampsToolStrip.Visible.ToString());
                 key.SetValue("DYMO Printer", this.PrinterCB.Text);
                 key.SetValue("DYMO Twin Turbo Tray", this.PrinterLabelCB.Text);
                 key.SetValue("DYMO Printer Driver", PrinterHelper.PrinterAttributeHelper.GetDriverNameFromRegistry(this.CurrentDymoPrinter));

@@ -272,6 +272,9 @@ namespace TorsaVel
                 // reset.
                 NewPassPhrase = NewPassPhraseTB.Text.Trim();
                 CanClose = true;
+                // Mono tries the close as soon as the button sets DialogResult, before this handler
+                // has allowed it; set again, it closes now.
+                DialogResult = DialogResult.OK;
             }
         }
 

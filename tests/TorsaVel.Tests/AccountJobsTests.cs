@@ -198,7 +198,6 @@ namespace TorsaVel.Tests
                     else
                         dialog.Close();
                 });
-                Assert.True(dialogs.Any(d => d is ResetPassPhraseForm), string.Join("|", dialogs.Select(d => d.GetType().Name + ":" + TestApp.Text(d))));
                 Form reset = dialogs.Single(d => d is ResetPassPhraseForm);
                 Assert.Equal("What is the name of your first pet?", TestApp.Get<Label>(reset, "SecurityQuestionLBL").Text);
                 Assert.Equal(NewPassPhrase, TestApp.StoredPassPhrase());

@@ -45,6 +45,7 @@ namespace TorsaVel.Tests
                 new { Piece = "RateCollection_Package", Tenths = 140, Dialog = typeof(WeightDialogF), Button = "PrioritySmFrBoxButton", To = "RateCollection_FlatRateSmallBox", Service = MailService.PrioritySmallFlatRateBox, Tier = 0 },
             };
             string scale = Path.GetTempFileName();
+            MethodInfo weightResponseAction = typeof(MainForm).GetMethod("WeightResponseAction", BindingFlags.NonPublic | BindingFlags.Instance);
             MainForm form;
             TestApp.ShowMainForm(out form);
             using (form)
@@ -53,12 +54,20 @@ namespace TorsaVel.Tests
                 foreach (var c in cases)
                 {
                     pieces.SelectedItem = Field<ImageComboBoxItem>(form, c.Piece);
-                    // The scale's reports (stubs/scale/weigh.sh): report 3, stable, ounces, 10^-1, weight.
-                    byte[] report = { 3, 4, 0x0b, 0xFF, (byte)c.Tenths, (byte)(c.Tenths >> 8) };
-                    File.WriteAllBytes(scale, report.Concat(report).Concat(report).ToArray());
-                    Field<USBSharpNS.USBSharp>(form, "myUSB").DevicePathName = scale;
+                    // The first case is weighed on the scale, as a user does (its reports as
+                    // stubs/scale/weigh.sh writes them: report 3, stable, ounces, 10^-1, weight); the
+                    // others hand their weight on as the Weigh button does (it fades the weight label
+                    // for six seconds after each reading).
+                    Action weigh = () => weightResponseAction.Invoke(form, new object[] { c.Tenths });
+                    if (c == cases[0])
+                    {
+                        byte[] report = { 3, 4, 0x0b, 0xFF, (byte)c.Tenths, (byte)(c.Tenths >> 8) };
+                        File.WriteAllBytes(scale, report.Concat(report).Concat(report).ToArray());
+                        Field<USBSharpNS.USBSharp>(form, "myUSB").DevicePathName = scale;
+                        weigh = () => Field<Button>(form, "WeighButton").PerformClick();
+                    }
 
-                    List<Form> dialogs = TestApp.WithDialogs(() => Field<Button>(form, "WeighButton").PerformClick(),
+                    List<Form> dialogs = TestApp.WithDialogs(weigh,
                         d => { if (d.GetType() == c.Dialog) ((Button)d.GetType().GetField(c.Button).GetValue(d)).PerformClick(); else d.Close(); });
 
                     Assert.Equal(new[] { c.Dialog }, dialogs.Select(d => d.GetType()));
@@ -158,6 +167,9 @@ namespace TorsaVel.Tests
                 TestApp.ShowMainForm(out form);
                 Assert.Equal(4, form.CurrentMode);
                 Assert.Equal("DEPT-20", Field<ComboBox>(form, "SheetStampsReferenceIdCB").Text);
+                // Closing in sheets, where the roll toolbars are hidden, keeps the Quick Stamps toolbar shown.
+                TestApp.WithDialogs(() => typeof(MainForm).GetMethod("toolStripMenuSheetStampsFileSwitchToRolls_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty }));
+                Assert.True(Field<ToolStrip>(form, "QuickStampsToolStrip").Visible);
             }
             finally
             {

@@ -1,0 +1,141 @@
+using System;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+namespace TorsaVel.Tests
+{
+    // Jobs 8 and 9: stamp sheets (selection, rates, totals) and their print, through a MainForm
+    // started in sheet mode.
+    public class SheetStampsTests
+    {
+        static T F<T>(MainForm form, string name)
+        {
+            return (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        static void Raise(Control control, string method, EventArgs e)
+        {
+            control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null)
+                .Invoke(control, new object[] { e });
+        }
+
+        // Presses the mouse on stamp "from", moves it to stamp "to" and lets go.
+        static void Mouse(MainForm form, MouseButtons button, int from, int to)
+        {
+            PictureBox sheet = F<PictureBox>(form, "BlankSheet");
+            SingleStamp2[] stamps = F<SingleStamp2[]>(form, "Stamp");
+            Func<int, MouseEventArgs> at = i => new MouseEventArgs(button, 1, stamps[i].Bounds.X + 5, stamps[i].Bounds.Y + 5, 0);
+            Raise(sheet, "OnMouseDown", at(from));
+            Raise(sheet, "OnMouseMove", at(to));
+            Raise(sheet, "OnMouseUp", at(to));
+        }
+
+        // Program.Main turns compatible text rendering off, which sets the size of the labels.
+        static readonly FieldInfo CompatibleText = typeof(Application).GetField("use_compatible_text_rendering", BindingFlags.NonPublic | BindingFlags.Static);
+        static bool compatibleText;
+
+        static MainForm SheetForm()
+        {
+            MainForm form;
+            GC.KeepAlive(TestApp.Server); // stores the account (in roll mode) on first use
+            compatibleText = (bool)CompatibleText.GetValue(null);
+            Application.SetCompatibleTextRenderingDefault(false);
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(TestApp.Settings))
+                key.SetValue("Mode", 4);
+            TestApp.ShowMainForm(out form);
+            return form;
+        }
+
+        static void Close(MainForm form)
+        {
+            TestApp.WithDialogs(form.Close);
+            Application.SetCompatibleTextRenderingDefault(compatibleText);
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(TestApp.Settings))
+                key.SetValue("Mode", 2);
+        }
+
+        [Fact]
+        public void SelectedStampsTakeTheMailPieceAndValue_AndTheTotalCountsEverySheet()
+        {
+            MainForm form = SheetForm();
+            try
+            {
+                SingleStamp2[] stamps = F<SingleStamp2[]>(form, "Stamp");
+                Label selected = F<Label>(form, "PrintSummaryLBL2");
+                Mouse(form, MouseButtons.Left, 0, 5);
+                Assert.Equal("4 stamps selected.", selected.Text);
+                Assert.True(selected.Height >= TextRenderer.MeasureText(selected.Text, selected.Font).Height, "the count must fit its label");
+
+                F<ComboBox>(form, "SheetStampsMailPieceImageCB").SelectedIndex = 0;
+                decimal postcard = stamps[0].PostageRate.Rate, letter = stamps[2].PostageRate.Rate;
+                Assert.NotEqual(letter, postcard);
+                Assert.Equal(postcard, stamps[5].PostageRate.Rate);
+
+                Mouse(form, MouseButtons.Right, 23, 23);
+                F<ToolStripMenuItem>(form, "itemBlankStamp").PerformClick();
+                Mouse(form, MouseButtons.Right, 22, 22);
+                TestApp.WithDialogs(F<ToolStripMenuItem>(form, "itemMakeYourOwn").PerformClick, d =>
+                {
+                    d.Controls["PostageValueTB"].Text = "2.45";
+                    ((Button)d.Controls["OkButton"]).PerformClick();
+                });
+                F<ContextMenuStrip>(form, "SheetStampsContextMenu").Close();
+                Assert.Equal(0m, stamps[23].PostageRate.Rate);
+                Assert.Equal(2.45m, stamps[22].PostageRate.Rate);
+
+                Raise(form, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.A));
+                Assert.Equal("24 stamps selected.", selected.Text);
+
+                F<ComboBox>(form, "SheetStampsNumberPrintCB").SelectedIndex = 1;
+                Assert.Equal((2 * (4 * postcard + 18 * letter + 2.45m)).ToString("c2"), F<Label>(form, "TotalPrintCostLBL").Text);
+            }
+            finally
+            {
+                Close(form);
+            }
+        }
+
+        [Fact]
+        public void PaidSheetPrint_ChargesTheAccount_PrintsOnePagePerSheet_AndKeepsItsSettingsAndASafetyCopy()
+        {
+            TestApp.Server.Credit(TestApp.Account, 100m);
+            TestApp.Server.ApprovePrinting = true;
+            decimal balance = TestApp.Server.Balance(TestApp.Account);
+            string data = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+            MainForm form = SheetForm();
+            try
+            {
+                F<ComboBox>(form, "SheetStampsNumberPrintCB").SelectedIndex = 1;
+                decimal cost = 2 * F<SingleStamp2[]>(form, "Stamp").Sum(s => s.PostageRate.Rate);
+                int pages = 0;
+                F<PrintDocument>(form, "printSheet").PrintPage += (s, e) => pages++;
+
+                var dialogs = TestApp.WithDialogs(F<Button>(form, "SheetStampsPrintButton").PerformClick, d =>
+                {
+                    if (d is PostageConfirmationForm)
+                        ((Button)d.Controls.Find("PrintButton", true)[0]).PerformClick();
+                    else if (d.GetType().DeclaringType == typeof(CommonDialog))
+                        ((Button)d.AcceptButton).PerformClick();
+                    else
+                        d.Close();
+                });
+
+                Assert.Equal(new[] { "DialogForm", "PostageConfirmationForm" }, dialogs.Select(d => d.GetType().Name));
+                Assert.Equal(balance - cost, TestApp.Server.Balance(TestApp.Account));
+                Assert.Equal(2, pages);
+                Assert.True(File.Exists(Path.Combine(data, "InstaPostage", "printersettings.bin")));
+                Assert.NotEmpty(Directory.GetFiles(Path.Combine(data, "DYMO Stamps"), "*.pdf"));
+            }
+            finally
+            {
+                TestApp.Server.ApprovePrinting = false;
+                Close(form);
+            }
+        }
+    }
+}
