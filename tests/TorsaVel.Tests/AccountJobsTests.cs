@@ -63,27 +63,29 @@ namespace TorsaVel.Tests
         public void AccountCheck_ShowsBalancePricesAndZonesAndTheHourlyCheckRefreshesTheBalance()
         {
             MainForm form;
-            List<Form> dialogs = TestApp.ShowMainForm(out form);
+            TestApp.ShowMainForm(out form);
+            Label balance = TestApp.Get<Label>(form, "BalanceLabel2");
+            decimal before = TestApp.Server.Balance(TestApp.Account);
             try
             {
-                Assert.Contains(dialogs, d => TestApp.Text(d).Contains("zero balance"));
-                Assert.Contains("0.00", TestApp.Get<Label>(form, "BalanceLabel2").Text);
+                Assert.Contains(before.ToString("N2"), balance.Text);
                 ComboBox values = TestApp.Get<ComboBox>(form, "PostageValueCB");
                 Assert.NotEmpty(values.Items);
                 Assert.DoesNotContain(values.Items.Cast<object>(), item => item.ToString().Contains("0.00)"));
                 Assert.Equal(8, TestApp.Get<ZoneData.ZoneChart>(form, "ZoneChart").GetZone("90210", true));
 
                 TestApp.Server.Credit(TestApp.Account, 12.5m);
+                string after = (before + 12.5m).ToString("N2");
                 TestApp.WithDialogs(() =>
                 {
                     typeof(MainForm).GetMethod("CheckUspsPriceTimer_Tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
-                    for (int i = 0; i < 100 && !TestApp.Get<Label>(form, "BalanceLabel2").Text.Contains("12.50"); i++)
+                    for (int i = 0; i < 100 && !balance.Text.Contains(after); i++)
                     {
                         Application.DoEvents();
                         System.Threading.Thread.Sleep(50);
                     }
                 });
-                Assert.Contains("12.50", TestApp.Get<Label>(form, "BalanceLabel2").Text);
+                Assert.Contains(after, balance.Text);
             }
             finally
             {

@@ -101,7 +101,9 @@ namespace TorsaVel.Tests
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
-                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !seen.Contains(f)).ToArray())
+                // Only the innermost dialog: an outer one cannot close while it is open.
+                Form open = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (open != null && !seen.Contains(open))
                 {
                     seen.Add(open);
                     // Answered after this tick, so that the dialogs the answer opens are answered too.
