@@ -53,6 +53,10 @@ namespace TorsaVel.Tests
         {
             MainForm form;
             TestApp.ShowMainForm(out form);
+            // The check at start (asking the other server) has ended before the address changes.
+            while (TestApp.Get<System.ComponentModel.BackgroundWorker>(form, "CheckForUpdatesWorker").IsBusy)
+                Application.DoEvents();
+            Application.DoEvents();
             Version latest = new Version(form.AppVersion.Major, form.AppVersion.Minor, form.AppVersion.Build + 1);
             string data = Path.Combine(TestApp.Home, "update-server");
             Directory.CreateDirectory(data);
