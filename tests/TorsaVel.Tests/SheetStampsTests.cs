@@ -35,16 +35,10 @@ namespace TorsaVel.Tests
             Raise(sheet, "OnMouseUp", at(to));
         }
 
-        // Program.Main turns compatible text rendering off, which sets the size of the labels.
-        static readonly FieldInfo CompatibleText = typeof(Application).GetField("use_compatible_text_rendering", BindingFlags.NonPublic | BindingFlags.Static);
-        static bool compatibleText;
-
         static MainForm SheetForm()
         {
             MainForm form;
             GC.KeepAlive(TestApp.Server); // stores the account (in roll mode) on first use
-            compatibleText = (bool)CompatibleText.GetValue(null);
-            Application.SetCompatibleTextRenderingDefault(false);
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(TestApp.Settings))
                 key.SetValue("Mode", 4);
             TestApp.ShowMainForm(out form);
@@ -54,7 +48,6 @@ namespace TorsaVel.Tests
         static void Close(MainForm form)
         {
             TestApp.WithDialogs(form.Close);
-            Application.SetCompatibleTextRenderingDefault(compatibleText);
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(TestApp.Settings))
                 key.SetValue("Mode", 2);
         }

@@ -59,6 +59,9 @@ namespace TorsaVel.Tests
                     // MainForm_Load reads any command line argument as a job file (ProcessXML); the
                     // test host's own arguments must not be read so.
                     mono_runtime_set_main_args(1, new[] { "TorsaVel.exe" });
+                    // As Program.Main starts the program's forms.
+                    Application.EnableVisualStyles();
+                    Application.SetCompatibleTextRenderingDefault(false);
                 }
                 return server;
             }
