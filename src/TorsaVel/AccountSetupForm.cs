@@ -417,7 +417,7 @@ namespace TorsaVel
             // OkButton
             // 
             this.OkButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.OkButton.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.OkButton.DialogResult = System.Windows.Forms.DialogResult.None;
             this.OkButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
             this.OkButton.Location = new System.Drawing.Point(242, 465);
             this.OkButton.Name = "OkButton";
@@ -640,28 +640,26 @@ namespace TorsaVel
 
         /// <summary>
         /// The checks run in order: both fields empty, then account number only, then pass phrase
-        /// only. Each failure clears bCanClose so the OK button's DialogResult does not close the
-        /// dialog. Registry values are written only after a successful account check.
+        /// only. OK carries no DialogResult (under Mono a button's DialogResult closes the dialog
+        /// before its Click handler runs): only a successful account check closes the dialog with
+        /// OK, after the registry values are written.
         /// </summary>
         private void OkButton_Click(object sender, System.EventArgs e)
         {
             if ((this.AcctNumberTB.Text.Trim().Length == 0) && (this.PassPhraseTB.Text.Trim().Length == 0))
             {
-                bCanClose = false;
                 MessageBox.Show("Enter your account number and Pass Phrase.", AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
 
             if (this.AcctNumberTB.Text.Trim().Length == 0)
             {
-                bCanClose = false;
                 MessageBox.Show("Enter your account number.", AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
             
             if (this.PassPhraseTB.Text.Trim().Length == 0)
             {
-                bCanClose = false;
                 MessageBox.Show("Enter your Pass Phrase.", AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
@@ -755,6 +753,7 @@ namespace TorsaVel
                     DMB.Owner = this;
                     DMB.ShowDialog();
                 }
+                this.DialogResult = DialogResult.OK;
             }
             else
             {
@@ -892,9 +891,8 @@ namespace TorsaVel
         }
 
         /// <summary>
-        /// Cancels exactly one close when bCanClose is false, then rearms it. OK and Cancel both
-        /// carry a DialogResult, so without this veto a failed check on OK would still dismiss the
-        /// dialog.
+        /// Cancels exactly one close when bCanClose is false, then rearms it, so a failed check on
+        /// OK does not dismiss the dialog.
         /// </summary>
         private void AccountSetupForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {

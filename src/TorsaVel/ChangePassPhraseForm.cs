@@ -124,7 +124,7 @@ public class ChangePassPhraseForm : Form
             // OkButton
             // 
             this.OkButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.OkButton.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.OkButton.DialogResult = System.Windows.Forms.DialogResult.None;
             this.OkButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
             this.OkButton.Location = new System.Drawing.Point(147, 400);
             this.OkButton.Name = "OkButton";
@@ -301,23 +301,20 @@ public class ChangePassPhraseForm : Form
             NewPassPhraseTB.Text.Trim().Length == 0 && 
             NewPassPhraseTB2.Text.Trim().Length == 0)
 		{
-			// OK has DialogResult.OK and would close the dialog on every click. Clearing this flag
-			// makes the Closing handler cancel that one close, so the user can correct the entry.
-			bCanClose = false;
+			// OK carries no DialogResult (under Mono a button's DialogResult closes the dialog before
+			// its Click handler runs); the dialog closes with OK only after every check below passes.
 			MessageBox.Show("Enter your current Pass Phrase and a new Pass Phrase.   ", AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			return;
 		}
 
 		if (OldPassPhraseTB.Text.Trim().Length == 0)
 		{
-			bCanClose = false;
 			MessageBox.Show("Enter your current Pass Phrase.   ", AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			return;		
 		}
 		
 		if (NewPassPhraseTB.Text.Trim().Length == 0)
 		{
-			bCanClose = false;
 			MessageBox.Show("Enter your new Pass Phrase.   ", AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			return;		
 		}
@@ -325,7 +322,6 @@ public class ChangePassPhraseForm : Form
         // are rejected here. The match label compares trimmed text instead.
         if (NewPassPhraseTB.Text != NewPassPhraseTB2.Text)
         {
-            bCanClose = false;
             MessageBox.Show("Your new Pass Phrase entries do not match. Make sure you enter    \nyour new Pass Phrase exactly the same in both boxes.  ", AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             return;
         }
@@ -347,6 +343,7 @@ public class ChangePassPhraseForm : Form
 		
 		OldPassPhrase = OldPassPhraseTB.Text;
 		NewPassPhrase = NewPassPhraseTB.Text;
+		DialogResult = DialogResult.OK;
 	}
 
 	/// <summary>

@@ -213,6 +213,36 @@ namespace TorsaVel.Tests
             }
         }
 
+        [Fact]
+        public void Preferences_OkWithoutAPassPhrase_KeepsTheDialogOpen()
+        {
+            MainForm form;
+            TestApp.ShowMainForm(out form);
+            try
+            {
+                DialogResult afterOk = DialogResult.Abort;
+                List<Form> dialogs = Preferences(form, dialog =>
+                {
+                    if (dialog is AccountSetupForm)
+                    {
+                        TestApp.Get<TextBox>(dialog, "PassPhraseTB").Text = "";
+                        TestApp.Get<Button>(dialog, "OkButton").PerformClick();
+                        afterOk = dialog.DialogResult;
+                        TestApp.Get<Button>(dialog, "ClButton").PerformClick();
+                    }
+                    else
+                        dialog.Close();
+                });
+                Assert.Contains(dialogs, d => TestApp.Text(d) == "Enter your Pass Phrase.");
+                Assert.Equal(DialogResult.None, afterOk);
+                Assert.Equal(TestApp.PassPhrase, TestApp.StoredPassPhrase());
+            }
+            finally
+            {
+                TestApp.Close(form);
+            }
+        }
+
         // Account > Preferences... (AccountSetupForm), its dialogs answered by answer.
         private static List<Form> Preferences(MainForm form, Action<Form> answer)
         {

@@ -2,7 +2,6 @@
 // only the members BarcodeFactoryHTW uses. The Data Matrix encoding is done by ZXing.Net.
 using System.Collections.Generic;
 using System.Drawing;
-using System.Text;
 using ZXing;
 using ZXing.Datamatrix;
 using ZXing.Datamatrix.Encoder;
