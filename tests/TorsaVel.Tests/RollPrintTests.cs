@@ -14,11 +14,6 @@ namespace TorsaVel.Tests
     // button and a quick stamp, the activation code asked for by the print authorization.
     public class RollPrintTests
     {
-        private static T Field<T>(MainForm form, string name)
-        {
-            return (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
-        }
-
         // Print on (OK) through the postage confirmation, close every other dialog.
         private static void Confirm(Form dialog)
         {
@@ -35,19 +30,19 @@ namespace TorsaVel.Tests
             TestApp.ShowMainForm(out form);
             using (form)
             {
-                ComboBox values = Field<ComboBox>(form, "PostageValueCB");
+                ComboBox values = TestApp.Get<ComboBox>(form, "PostageValueCB");
                 PostageValueIndentComboBoxItem threeOunces = values.Items.Cast<PostageValueIndentComboBoxItem>()
                     .First(i => i.Indent && i.PostageRate.MailService == MailService.First && i.PostageRate.WeightTenths == 30);
                 values.SelectedItem = threeOunces;
-                Field<NumericUpDown>(form, "QuantityUpDown").Value = 3;
+                TestApp.Get<NumericUpDown>(form, "QuantityUpDown").Value = 3;
 
                 decimal rate = threeOunces.PostageRate.Rate;
                 Assert.True(rate > 0);
-                Assert.Equal((3 * rate).ToString("c2"), Field<Label>(form, "PostageTotalLabel2").Text);
+                Assert.Equal((3 * rate).ToString("c2"), TestApp.Get<Label>(form, "PostageTotalLabel2").Text);
 
                 // The lower lines of the label (device ID, ZIP, piece count) sit in its lower part,
                 // not on top of the amount.
-                Bitmap preview = (Bitmap)Field<PictureBox>(form, "OneStampPictureBox").Image;
+                Bitmap preview = (Bitmap)TestApp.Get<PictureBox>(form, "OneStampPictureBox").Image;
                 bool lowerText = false;
                 for (int y = preview.Height / 2; y < preview.Height && !lowerText; y++)
                     for (int x = 0; x < preview.Width && !lowerText; x++)
@@ -70,9 +65,9 @@ namespace TorsaVel.Tests
                     string copies = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DYMO Stamps");
                     int copiesBefore = Directory.Exists(copies) ? Directory.GetFiles(copies, "*.pdf").Length : 0;
                     decimal before = TestApp.Server.Balance(TestApp.Account);
-                    decimal total = Field<SingleStamp2>(form, "OneStamp").PostageRate.Rate * Field<NumericUpDown>(form, "QuantityUpDown").Value;
+                    decimal total = TestApp.Get<SingleStamp2>(form, "OneStamp").PostageRate.Rate * TestApp.Get<NumericUpDown>(form, "QuantityUpDown").Value;
 
-                    List<Form> dialogs = TestApp.WithDialogs(() => Field<Button>(form, "PrintButton").PerformClick(), Confirm);
+                    List<Form> dialogs = TestApp.WithDialogs(() => TestApp.Get<Button>(form, "PrintButton").PerformClick(), Confirm);
 
                     Assert.DoesNotContain(dialogs, d => !(d is PostageConfirmationForm));
                     Assert.Equal(before - total, TestApp.Server.Balance(TestApp.Account));
@@ -97,10 +92,10 @@ namespace TorsaVel.Tests
                 try
                 {
                     decimal before = TestApp.Server.Balance(TestApp.Account);
-                    decimal rate = Field<PostageRates_ObjectCollection>(form, "RateCollection_QuickStamps")[1].Rate;
-                    Field<NumericUpDown>(form, "QuantityUpDown").Value = 1;
+                    decimal rate = TestApp.Get<PostageRates_ObjectCollection>(form, "RateCollection_QuickStamps")[1].Rate;
+                    TestApp.Get<NumericUpDown>(form, "QuantityUpDown").Value = 1;
 
-                    TestApp.WithDialogs(() => Field<ToolStripButton>(form, "quickStampButton2").PerformClick(), Confirm);
+                    TestApp.WithDialogs(() => TestApp.Get<ToolStripButton>(form, "quickStampButton2").PerformClick(), Confirm);
 
                     Assert.True(rate > 0);
                     Assert.Equal(before - rate, TestApp.Server.Balance(TestApp.Account));
@@ -123,7 +118,7 @@ namespace TorsaVel.Tests
                 decimal before = TestApp.Server.Balance(TestApp.Account);
                 bool typed = false;
 
-                List<Form> dialogs = TestApp.WithDialogs(() => Field<Button>(form, "PrintButton").PerformClick(), d =>
+                List<Form> dialogs = TestApp.WithDialogs(() => TestApp.Get<Button>(form, "PrintButton").PerformClick(), d =>
                 {
                     if (d is ActivationCodeForm)
                     {
@@ -155,11 +150,11 @@ namespace TorsaVel.Tests
                 settings.SetValue("Require Reference ID", "True");
                 try
                 {
-                    Field<ComboBox>(form, "ReferenceIdCB").Text = string.Empty;
-                    List<Form> dialogs = TestApp.WithDialogs(() => Field<Button>(form, "TestPrintButton").PerformClick());
+                    TestApp.Get<ComboBox>(form, "ReferenceIdCB").Text = string.Empty;
+                    List<Form> dialogs = TestApp.WithDialogs(() => TestApp.Get<Button>(form, "TestPrintButton").PerformClick());
 
                     Assert.Contains(dialogs, d => TestApp.Text(d).Contains("Reference ID"));
-                    Assert.False(Field<bool>(form, "bTestPrint"));
+                    Assert.False(TestApp.Get<bool>(form, "bTestPrint"));
                 }
                 finally
                 {

@@ -13,11 +13,6 @@ namespace TorsaVel.Tests
     // started in sheet mode.
     public class SheetStampsTests
     {
-        static T F<T>(MainForm form, string name)
-        {
-            return (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
         static void Raise(Control control, string method, EventArgs e)
         {
             control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null)
@@ -27,8 +22,8 @@ namespace TorsaVel.Tests
         // Presses the mouse on stamp "from", moves it to stamp "to" and lets go.
         static void Mouse(MainForm form, MouseButtons button, int from, int to)
         {
-            PictureBox sheet = F<PictureBox>(form, "BlankSheet");
-            SingleStamp2[] stamps = F<SingleStamp2[]>(form, "Stamp");
+            PictureBox sheet = TestApp.Get<PictureBox>(form, "BlankSheet");
+            SingleStamp2[] stamps = TestApp.Get<SingleStamp2[]>(form, "Stamp");
             Func<int, MouseEventArgs> at = i => new MouseEventArgs(button, 1, stamps[i].Bounds.X + 5, stamps[i].Bounds.Y + 5, 0);
             Raise(sheet, "OnMouseDown", at(from));
             Raise(sheet, "OnMouseMove", at(to));
@@ -58,34 +53,34 @@ namespace TorsaVel.Tests
             MainForm form = SheetForm();
             try
             {
-                SingleStamp2[] stamps = F<SingleStamp2[]>(form, "Stamp");
-                Label selected = F<Label>(form, "PrintSummaryLBL2");
+                SingleStamp2[] stamps = TestApp.Get<SingleStamp2[]>(form, "Stamp");
+                Label selected = TestApp.Get<Label>(form, "PrintSummaryLBL2");
                 Mouse(form, MouseButtons.Left, 0, 5);
                 Assert.Equal("4 stamps selected.", selected.Text);
                 Assert.True(selected.Height >= TextRenderer.MeasureText(selected.Text, selected.Font).Height, "the count must fit its label");
 
-                F<ComboBox>(form, "SheetStampsMailPieceImageCB").SelectedIndex = 0;
+                TestApp.Get<ComboBox>(form, "SheetStampsMailPieceImageCB").SelectedIndex = 0;
                 decimal postcard = stamps[0].PostageRate.Rate, letter = stamps[2].PostageRate.Rate;
                 Assert.NotEqual(letter, postcard);
                 Assert.Equal(postcard, stamps[5].PostageRate.Rate);
 
                 Mouse(form, MouseButtons.Right, 23, 23);
-                F<ToolStripMenuItem>(form, "itemBlankStamp").PerformClick();
+                TestApp.Get<ToolStripMenuItem>(form, "itemBlankStamp").PerformClick();
                 Mouse(form, MouseButtons.Right, 22, 22);
-                TestApp.WithDialogs(F<ToolStripMenuItem>(form, "itemMakeYourOwn").PerformClick, d =>
+                TestApp.WithDialogs(TestApp.Get<ToolStripMenuItem>(form, "itemMakeYourOwn").PerformClick, d =>
                 {
                     d.Controls["PostageValueTB"].Text = "2.45";
                     ((Button)d.Controls["OkButton"]).PerformClick();
                 });
-                F<ContextMenuStrip>(form, "SheetStampsContextMenu").Close();
+                TestApp.Get<ContextMenuStrip>(form, "SheetStampsContextMenu").Close();
                 Assert.Equal(0m, stamps[23].PostageRate.Rate);
                 Assert.Equal(2.45m, stamps[22].PostageRate.Rate);
 
                 Raise(form, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.A));
                 Assert.Equal("24 stamps selected.", selected.Text);
 
-                F<ComboBox>(form, "SheetStampsNumberPrintCB").SelectedIndex = 1;
-                Assert.Equal((2 * (4 * postcard + 18 * letter + 2.45m)).ToString("c2"), F<Label>(form, "TotalPrintCostLBL").Text);
+                TestApp.Get<ComboBox>(form, "SheetStampsNumberPrintCB").SelectedIndex = 1;
+                Assert.Equal((2 * (4 * postcard + 18 * letter + 2.45m)).ToString("c2"), TestApp.Get<Label>(form, "TotalPrintCostLBL").Text);
             }
             finally
             {
@@ -103,12 +98,12 @@ namespace TorsaVel.Tests
             MainForm form = SheetForm();
             try
             {
-                F<ComboBox>(form, "SheetStampsNumberPrintCB").SelectedIndex = 1;
-                decimal cost = 2 * F<SingleStamp2[]>(form, "Stamp").Sum(s => s.PostageRate.Rate);
+                TestApp.Get<ComboBox>(form, "SheetStampsNumberPrintCB").SelectedIndex = 1;
+                decimal cost = 2 * TestApp.Get<SingleStamp2[]>(form, "Stamp").Sum(s => s.PostageRate.Rate);
                 int pages = 0;
-                F<PrintDocument>(form, "printSheet").PrintPage += (s, e) => pages++;
+                TestApp.Get<PrintDocument>(form, "printSheet").PrintPage += (s, e) => pages++;
 
-                var dialogs = TestApp.WithDialogs(F<Button>(form, "SheetStampsPrintButton").PerformClick, d =>
+                var dialogs = TestApp.WithDialogs(TestApp.Get<Button>(form, "SheetStampsPrintButton").PerformClick, d =>
                 {
                     if (d is PostageConfirmationForm)
                         ((Button)d.Controls.Find("PrintButton", true)[0]).PerformClick();

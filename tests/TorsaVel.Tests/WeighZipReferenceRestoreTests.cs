@@ -15,11 +15,6 @@ namespace TorsaVel.Tests
     // them), each through a real MainForm.
     public class WeighZipReferenceRestoreTests
     {
-        private static T Field<T>(MainForm form, string name)
-        {
-            return TestApp.Get<T>(form, name);
-        }
-
         private static void SetRegistry(string name, object value)
         {
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(TestApp.Settings))
@@ -28,7 +23,7 @@ namespace TorsaVel.Tests
 
         private static PostageRate Selected(MainForm form)
         {
-            return ((PostageValueIndentComboBoxItem)Field<ComboBox>(form, "PostageValueCB").SelectedItem).PostageRate;
+            return ((PostageValueIndentComboBoxItem)TestApp.Get<ComboBox>(form, "PostageValueCB").SelectedItem).PostageRate;
         }
 
         [Fact]
@@ -50,10 +45,10 @@ namespace TorsaVel.Tests
             TestApp.ShowMainForm(out form);
             using (form)
             {
-                ComboBox pieces = Field<ComboBox>(form, "MailPieceImageCB");
+                ComboBox pieces = TestApp.Get<ComboBox>(form, "MailPieceImageCB");
                 foreach (var c in cases)
                 {
-                    pieces.SelectedItem = Field<ImageComboBoxItem>(form, c.Piece);
+                    pieces.SelectedItem = TestApp.Get<ImageComboBoxItem>(form, c.Piece);
                     // The first case is weighed on the scale, as a user does (its reports as
                     // stubs/scale/weigh.sh writes them: report 3, stable, ounces, 10^-1, weight); the
                     // others hand their weight on as the Weigh button does (it fades the weight label
@@ -63,15 +58,15 @@ namespace TorsaVel.Tests
                     {
                         byte[] report = { 3, 4, 0x0b, 0xFF, (byte)c.Tenths, (byte)(c.Tenths >> 8) };
                         File.WriteAllBytes(scale, report.Concat(report).Concat(report).ToArray());
-                        Field<USBSharpNS.USBSharp>(form, "myUSB").DevicePathName = scale;
-                        weigh = () => Field<Button>(form, "WeighButton").PerformClick();
+                        TestApp.Get<USBSharpNS.USBSharp>(form, "myUSB").DevicePathName = scale;
+                        weigh = () => TestApp.Get<Button>(form, "WeighButton").PerformClick();
                     }
 
                     List<Form> dialogs = TestApp.WithDialogs(weigh,
                         d => { if (d.GetType() == c.Dialog) ((Button)d.GetType().GetField(c.Button).GetValue(d)).PerformClick(); else d.Close(); });
 
                     Assert.Equal(new[] { c.Dialog }, dialogs.Select(d => d.GetType()));
-                    Assert.Same(Field<ImageComboBoxItem>(form, c.To), pieces.SelectedItem);
+                    Assert.Same(TestApp.Get<ImageComboBoxItem>(form, c.To), pieces.SelectedItem);
                     Assert.Equal(c.Service, Selected(form).MailService);
                     if (c.Tier > 0)
                         Assert.Equal(c.Tier, Selected(form).WeightTenths);
@@ -87,22 +82,22 @@ namespace TorsaVel.Tests
             TestApp.ShowMainForm(out form);
             using (form)
             {
-                Field<ComboBox>(form, "MailPieceImageCB").SelectedItem = Field<ImageComboBoxItem>(form, "RateCollection_Package");
-                ComboBox values = Field<ComboBox>(form, "PostageValueCB");
+                TestApp.Get<ComboBox>(form, "MailPieceImageCB").SelectedItem = TestApp.Get<ImageComboBoxItem>(form, "RateCollection_Package");
+                ComboBox values = TestApp.Get<ComboBox>(form, "PostageValueCB");
                 values.SelectedItem = values.Items.Cast<PostageValueIndentComboBoxItem>()
                     .First(i => i.PostageRate != null && i.PostageRate.MailService == MailService.First && i.PostageRate.WeightTenths >= 50);
-                TextBox zip = Field<TextBox>(form, "ZIPCodeTB");
+                TextBox zip = TestApp.Get<TextBox>(form, "ZIPCodeTB");
                 // The sample account mails from 10001: 10001 is zone 1, 90210 zone 8 (stubs/server/data/zones.txt).
                 zip.Text = "10001";
-                decimal nearby = Field<SingleStamp2>(form, "OneStamp").PostageRate.Rate;
+                decimal nearby = TestApp.Get<SingleStamp2>(form, "OneStamp").PostageRate.Rate;
 
                 zip.Text = "90210-1234";
 
-                PostageRate rate = Field<SingleStamp2>(form, "OneStamp").PostageRate;
+                PostageRate rate = TestApp.Get<SingleStamp2>(form, "OneStamp").PostageRate;
                 Assert.Equal(8, rate.Zone);
                 Assert.True(rate.Rate > nearby);
                 Assert.Equal(rate.Rate, Selected(form).Rate);
-                Assert.Equal(rate.Rate.ToString("c2"), Field<Label>(form, "PostageTotalLabel2").Text);
+                Assert.Equal(rate.Rate.ToString("c2"), TestApp.Get<Label>(form, "PostageTotalLabel2").Text);
             }
         }
 
@@ -115,9 +110,9 @@ namespace TorsaVel.Tests
             TestApp.ShowMainForm(out form);
             try
             {
-                ComboBox referenceId = Field<ComboBox>(form, "ReferenceIdCB");
+                ComboBox referenceId = TestApp.Get<ComboBox>(form, "ReferenceIdCB");
                 referenceId.Text = "";
-                Button testPrint = Field<Button>(form, "TestPrintButton");
+                Button testPrint = TestApp.Get<Button>(form, "TestPrintButton");
 
                 List<Form> refused = TestApp.WithDialogs(() => testPrint.PerformClick());
 
@@ -127,7 +122,7 @@ namespace TorsaVel.Tests
                 // Leaving the box puts the new ID at the top of both modes' lists.
                 typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(referenceId, new object[] { EventArgs.Empty });
                 Assert.Equal("DEPT-18", referenceId.Items[0]);
-                Assert.Equal("DEPT-18", Field<ComboBox>(form, "SheetStampsReferenceIdCB").Items[0]);
+                Assert.Equal("DEPT-18", TestApp.Get<ComboBox>(form, "SheetStampsReferenceIdCB").Items[0]);
 
                 List<Form> printed = TestApp.WithDialogs(() => testPrint.PerformClick());
 
@@ -148,28 +143,28 @@ namespace TorsaVel.Tests
             TestApp.ShowMainForm(out form);
             try
             {
-                ComboBox tray = Field<ComboBox>(form, "PrinterLabelCB");
+                ComboBox tray = TestApp.Get<ComboBox>(form, "PrinterLabelCB");
                 tray.SelectedIndex = tray.FindStringExact("Right Roll");
-                string printer = Field<ComboBox>(form, "PrinterCB").Text;
-                Field<ComboBox>(form, "ReferenceIdCB").Text = "DEPT-20";
+                string printer = TestApp.Get<ComboBox>(form, "PrinterCB").Text;
+                TestApp.Get<ComboBox>(form, "ReferenceIdCB").Text = "DEPT-20";
                 TestApp.Close(form);
 
                 TestApp.ShowMainForm(out form);
                 Assert.Equal(2, form.CurrentMode);
-                Assert.Equal(printer, Field<ComboBox>(form, "PrinterCB").Text);
-                Assert.Equal("Right Roll", Field<ComboBox>(form, "PrinterLabelCB").Text);
-                Assert.Equal("DEPT-20", Field<ComboBox>(form, "ReferenceIdCB").Text);
-                Assert.Contains("DEPT-20", Field<ComboBox>(form, "ReferenceIdCB").Items.Cast<string>());
+                Assert.Equal(printer, TestApp.Get<ComboBox>(form, "PrinterCB").Text);
+                Assert.Equal("Right Roll", TestApp.Get<ComboBox>(form, "PrinterLabelCB").Text);
+                Assert.Equal("DEPT-20", TestApp.Get<ComboBox>(form, "ReferenceIdCB").Text);
+                Assert.Contains("DEPT-20", TestApp.Get<ComboBox>(form, "ReferenceIdCB").Items.Cast<string>());
 
                 TestApp.WithDialogs(() => typeof(MainForm).GetMethod("menuSwitchtoSheetStamps_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty }));
                 TestApp.Close(form);
 
                 TestApp.ShowMainForm(out form);
                 Assert.Equal(4, form.CurrentMode);
-                Assert.Equal("DEPT-20", Field<ComboBox>(form, "SheetStampsReferenceIdCB").Text);
+                Assert.Equal("DEPT-20", TestApp.Get<ComboBox>(form, "SheetStampsReferenceIdCB").Text);
                 // Closing in sheets, where the roll toolbars are hidden, keeps the Quick Stamps toolbar shown.
                 TestApp.WithDialogs(() => typeof(MainForm).GetMethod("toolStripMenuSheetStampsFileSwitchToRolls_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty }));
-                Assert.True(Field<ToolStrip>(form, "QuickStampsToolStrip").Visible);
+                Assert.True(TestApp.Get<ToolStrip>(form, "QuickStampsToolStrip").Visible);
             }
             finally
             {
