@@ -105,12 +105,17 @@ namespace TorsaVel
         }
 
         /// <summary>
-        /// The menu text with the price written into its "()": "1 oz. ()" at 0.49 gives
+        /// The text with the price written into its "()": "1 oz. ()" at 0.49 gives
         /// "1 oz. ($0.49)"; three decimals only when a fraction of a cent remains.
         /// </summary>
+        public string PriceIn(string text)
+        {
+            return text.Replace("()", "(" + Rate.ToString((Rate % 0.01m) > 0 ? "c3" : "c2") + ")");
+        }
+
         public override string ToString()
         {
-            return MenuText.Replace("()", "(" + Rate.ToString((Rate % 0.01m) > 0 ? "c3" : "c2") + ")");
+            return PriceIn(MenuText);
         }
     }
 

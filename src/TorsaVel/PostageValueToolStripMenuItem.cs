@@ -12,7 +12,7 @@ namespace TorsaVel
 		public PostageRate PostageRate { get; set; }
 
 		public PostageValueToolStripMenuItem(string text, PostageRate postageRate)
-			: base(text.Replace("()", "(" + postageRate.Rate.ToString((postageRate.Rate % 0.01m) > 0 ? "c3" : "c2") + ")"))
+			: base(postageRate.PriceIn(text))
 		{
 			PostageRate = postageRate;
 		}
