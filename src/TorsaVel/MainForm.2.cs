@@ -141,11 +141,15 @@ namespace TorsaVel
 
         private void CheckAccountWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // If the background check threw, nothing is refreshed and the update check is not
-            // started, so the form keeps its pre-check state.
+            // If the background check threw, the error is shown; the form is refreshed and the
+            // update check started as after any check.
             if (e.Error != null)
             {
-                return;
+                DetailMessageBox errorForm = new DetailMessageBox
+                   ("An error occurred while communicating with the Quatalix server.",
+                    e.Error.Message, AppTitle, this.Icon);
+                errorForm.Owner = this;
+                errorForm.ShowDialog();
             }
             EnablePrintControls();
             UpdateBalanceLabels();
@@ -612,9 +616,9 @@ namespace TorsaVel
             List<string> whitelistedServers = ServiceUrls.GetWhitelistedServers();
             foreach (string whiteListItem in whitelistedServers)
             {
-                // A substring match, ignoring case, is enough: any server name containing a listed
-                // entry is accepted.
-                if (e.ServerName.IndexOf(whiteListItem, StringComparison.CurrentCultureIgnoreCase) >= 0)
+                // The server name must be a listed entry or a subdomain of one, ignoring case.
+                if (e.ServerName.Equals(whiteListItem, StringComparison.OrdinalIgnoreCase) ||
+                    e.ServerName.EndsWith("." + whiteListItem, StringComparison.OrdinalIgnoreCase))
                 {
                     e.Accept();
                     return;

@@ -286,6 +286,16 @@ namespace TorsaVel
 
                             rateFileList.Add(rateDllRateInfo);
                         }
+
+                        if (priceSelectionInfo.ExtraServices != null && priceSelectionInfo.ExtraServices.RateFile != null)
+                        {
+                            rateDllRateInfo.FileName = priceSelectionInfo.ExtraServices.RateFile.FileName;
+                            rateDllRateInfo.Hash = priceSelectionInfo.ExtraServices.RateFile.Hash.StartsWith("0x") ? priceSelectionInfo.ExtraServices.RateFile.Hash.Substring(2) : priceSelectionInfo.ExtraServices.RateFile.Hash;
+                            rateDllRateInfo.URL = priceSelectionInfo.ExtraServices.RateFile.URL;
+                            rateDllRateInfo.Desc = priceSelectionInfo.ExtraServices.RateFile.Description;
+
+                            rateFileList.Add(rateDllRateInfo);
+                        }
                     }
 
                     try
@@ -581,9 +591,13 @@ namespace TorsaVel
                 catch (Exception exc)
                 {
                     logger.Error("Couldn't save the PDF.  Exception: {0}", exc.Message);
-                    DetailMessageBox box = new DetailMessageBox("A problem occurred while saving the stamps.", exc.Message, AppTitle, Icon);
-                    box.Owner = this;
-                    box.ShowDialog();
+                    // SafetyPdfWorker runs this off the form's thread: the box is shown on the form's thread.
+                    Invoke(new MethodInvoker(delegate
+                    {
+                        DetailMessageBox box = new DetailMessageBox("A problem occurred while saving the stamps.", exc.Message, AppTitle, Icon);
+                        box.Owner = this;
+                        box.ShowDialog();
+                    }));
                 }
             }
             else

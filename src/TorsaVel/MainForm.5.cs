@@ -538,6 +538,7 @@ namespace TorsaVel
                     else
                     {
                         Application.Exit();
+                        return;
                     }
                 }
                 else // sheets
@@ -584,6 +585,7 @@ namespace TorsaVel
                     else
                     {
                         Application.Exit();
+                        return;
                     }
                 }
             }
@@ -709,7 +711,6 @@ namespace TorsaVel
                 DetailMessageBox dmb = new DetailMessageBox("An error occurred while communicating with the Quatalix server.", exception.Message, AppTitle, Icon);
                 dmb.Owner = this;
                 dmb.ShowDialog();
-                return;
             }
             if (bProcessingXML)
             {
@@ -726,7 +727,10 @@ namespace TorsaVel
         private void DrawStamps356_2()
         {
             BlankSheet.SuspendLayout();
-            BlankSheet.Image = new Bitmap(new Bitmap(typeof(MainForm), "Sheet356_2.png"), new Size(BlankSheet.ClientSize.Width, BlankSheet.ClientSize.Height));
+            Image previousSheet = BlankSheet.Image;
+            using (Bitmap sheet = new Bitmap(typeof(MainForm), "Sheet356_2.png"))
+                BlankSheet.Image = new Bitmap(sheet, new Size(BlankSheet.ClientSize.Width, BlankSheet.ClientSize.Height));
+            if (previousSheet != null) previousSheet.Dispose();
             Graphics GP = Graphics.FromImage(BlankSheet.Image);
             GP.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
             GP.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
@@ -744,14 +748,16 @@ namespace TorsaVel
             {
                 if(Stamp[i].Selected) ssc++;
                 if (i == y * MaxColumnCount) { x = 1; y++; }
-                Bitmap b = new Bitmap(Stamp[i].DrawDisplayImage356_2());
+                Image b = Stamp[i].DrawDisplayImage356_2();
                 xPos = xOffset + ((x - 1) * (b.Width + (int)xIncrement));
                 yPos = yOffset + ((y - 1) * (b.Height + (int)yIncrement));
                 Stamp[i].Bounds = new Rectangle(xPos, yPos, b.Width, b.Height);
 
                 GP.DrawImage(b, new Point(xPos, yPos));
+                b.Dispose();
                 x++;
             }
+            GP.Dispose();
             PrintSummaryLBL2.Text = ssc.ToString() + " stamp" + (ssc != 1 ? "s" : string.Empty) + " selected.";
             BlankSheet.ResumeLayout();
             BlankSheet.Refresh();

@@ -198,8 +198,10 @@ namespace TorsaVel
 
 			// Draw the selected stamp image onto the Blank Sheet in the correct grid location.
 			Graphics gBlankSheet = Graphics.FromImage(BlankSheet.Image);
-			Bitmap b = new Bitmap(Stamp[stampIndex].DrawDisplayImage356_2());
+			Image b = Stamp[stampIndex].DrawDisplayImage356_2();
 			gBlankSheet.DrawImage(b, new Point(Stamp[stampIndex].Bounds.X, Stamp[stampIndex].Bounds.Y));
+			b.Dispose();
+			gBlankSheet.Dispose();
 		}
 
 		private int ReturnStampSheetIndexFromXY(int colX, int rowY)
@@ -489,6 +491,7 @@ namespace TorsaVel
 					{
 						LastErrorCode = -2;
 						LastError = @"Account has been suspended due to multiple login attempts with an incorrect Pass Phrase.";
+						return false;
 					}
 
 					else
@@ -602,6 +605,7 @@ namespace TorsaVel
 					{
 						LastErrorCode = -2;
 						LastError = "The Pass Phrase is incorrect.";
+						return false;
 					}
 
 					else

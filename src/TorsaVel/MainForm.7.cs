@@ -71,6 +71,7 @@ namespace TorsaVel
 			bool bDisplayPP = false;
 			RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Quatalix\\InstaPostage");
 			string temp = (string)key.GetValue("Make Pass Phrase Visible", "False");
+			key.Close();
 			// Only the exact text "True" makes the pass phrase visible. "true" or any other casing
 			// keeps it hidden.
 			if (temp == "True")
@@ -337,6 +338,7 @@ namespace TorsaVel
 					// The whole Reference ID subkey is removed and rebuilt, so stale numbered
 					// entries from a longer list do not remain.
 					key.DeleteSubKey("Reference ID"); // Clean out the entire sub key for Reference IDs
+					key.Close();
 					key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Quatalix\\InstaPostage\\Reference ID");
 
 					// Store the Reference ID last used (if there's a non-empty value).
@@ -393,6 +395,7 @@ namespace TorsaVel
 						key.SetValue(nItem.ToString(),CB.Items[nItem].ToString());
 					}
 
+					key.Close();
 					key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Quatalix\\InstaPostage\\Stamps");
 					for (int i = 0; i < StampCount; i++)
 					{

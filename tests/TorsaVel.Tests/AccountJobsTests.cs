@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -24,8 +25,20 @@ namespace TorsaVel.Tests
             MainForm form = null;
             try
             {
-                // No mode stored: sheets (MainForm.2.cs), so the sheets wizard opens.
-                List<Form> dialogs = TestApp.ShowMainForm(out form, dialog =>
+                // No mode stored: sheets (MainForm.2.cs), so the sheets wizard opens. Cancelled,
+                // it ends the program there.
+                Exception escaped = null;
+                ThreadExceptionEventHandler caught = (s, e) => escaped = e.Exception;
+                Application.ThreadException += caught;
+                List<Form> dialogs = TestApp.ShowMainForm(out form);
+                Application.ThreadException -= caught;
+                Assert.IsType<SheetStampsSetupWizard>(dialogs.Single());
+                Assert.True(form.IsDisposed);
+                Assert.Null(escaped);
+                // The quit message that would end the program's message loop is taken here.
+                Application.DoEvents();
+
+                dialogs = TestApp.ShowMainForm(out form, dialog =>
                 {
                     if (!(dialog is SheetStampsSetupWizard))
                     {
@@ -86,6 +99,20 @@ namespace TorsaVel.Tests
                     }
                 });
                 Assert.Contains(after, balance.Text);
+
+                // A check that fails to reach the server says so.
+                form.ServiceUrls.LabelServerUrl = "http://127.0.0.1:1/"; // a closed port
+                Form shown = null;
+                TestApp.WithDialogs(() =>
+                {
+                    typeof(MainForm).GetMethod("CheckUspsPriceTimer_Tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                    for (int i = 0; i < 100 && shown == null; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(50);
+                    }
+                }, dialog => { shown = dialog; dialog.Close(); });
+                Assert.Equal("An error occurred while communicating with the Quatalix server.", TestApp.Get<Label>(shown, "MessageLabel").Text);
             }
             finally
             {

@@ -34,5 +34,24 @@ namespace TorsaVel.Tests
                 TestApp.Server.Credit(TestApp.Account, -12.34m);
             }
         }
+
+        [Fact]
+        public void AccountCheckOfAJob_FailsForAWrongPassPhraseAndForTheAccountItSuspends()
+        {
+            MainForm form;
+            TestApp.ShowMainForm(out form);
+            using (form)
+            {
+                typeof(MainForm).GetField("bProcessingXML", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, true);
+                // An account no other test signs in to: the third wrong pass phrase suspends it.
+                form.PostageAccount.AccountNumber = "2345678";
+                form.PostageAccount.PassPhrase = "not the pass phrase";
+                foreach (string expected in new[] { "The Pass Phrase is incorrect.", "The Pass Phrase is incorrect.", "Account has been suspended" })
+                {
+                    Assert.False(form.CheckAccount(false));
+                    Assert.StartsWith(expected, TestApp.Get<string>(form, "LastError"));
+                }
+            }
+        }
     }
 }

@@ -60,8 +60,9 @@ namespace TorsaVel.Tests
             Timer closer = new Timer { Interval = 200 };
             closer.Tick += (s, e) =>
             {
+                // A form that Application.Exit disposed while it loaded stays listed under Mono.
                 foreach (Form open in Application.OpenForms)
-                    if (open != form)
+                    if (open != form && !open.IsDisposed)
                     {
                         reading.Dialog = open;
                         open.Close();
