@@ -132,45 +132,13 @@ namespace ServiceURLs
               SslPolicyErrors sslPolicyErrors)
         {
             bool bReturn = false;
+            // Only a certificate that validates, chain and name, is accepted.
             if (sslPolicyErrors == SslPolicyErrors.None)
-            {
-                bReturn = true;
-            }
-            if ((sslPolicyErrors & SslPolicyErrors.RemoteCertificateNameMismatch) != 0 && IsServiceHost(sender))
-            {
-                bReturn = true;
-            }
-            if ((sslPolicyErrors & SslPolicyErrors.RemoteCertificateChainErrors) != 0 && IsServiceHost(sender))
             {
                 bReturn = true;
             }
 
             return bReturn;
-        }
-
-        // Certificate problems are only tolerated for the hosts of the configured service addresses.
-        private bool IsServiceHost(object sender)
-        {
-            WebRequest request = sender as WebRequest;
-            if (request == null || request.RequestUri == null)
-            {
-                return false;
-            }
-
-            string host = request.RequestUri.Host;
-            string[] urls = { StampApiUrl, LabelServerUrl, AccountInformationUrl, SecurityCodeServerUrl, VersionControlUrl,
-                              QuatalixWebsiteServerUrl, ObderaSupportChatUrl, ReleaseManagerUrl, MailPieceGuidmeUrl,
-                              GetZoneTableUrl, EditMailFromZipUrl };
-            foreach (string url in urls)
-            {
-                Uri uri;
-                if (!string.IsNullOrEmpty(url) && Uri.TryCreate(url, UriKind.Absolute, out uri) &&
-                    string.Equals(uri.Host, host, StringComparison.OrdinalIgnoreCase))
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         /// <summary>

@@ -125,9 +125,9 @@ namespace TorsaVel
       recreditRequest.CertifiedIntermediary.PassPhrase = PassPhrase;
       recreditRequest.RequesterID = "YOUR_REQUESTER_ID";
       recreditRequest.RequestID = DateTime.Now.ToString("yyyyMMdd hh:mm:ss.ff");
-      // "f2" rounds to two decimals in the current culture, so 12.345 gives "12.35". Some cultures
-      // use a comma as the separator.
-      recreditRequest.RecreditAmount = purchaseAmt.ToString("f2");
+      // "f2" rounds to two decimals, so 12.345 gives "12.35"; the invariant culture keeps the
+      // decimal point whatever the user's regional settings.
+      recreditRequest.RecreditAmount = purchaseAmt.ToString("f2", System.Globalization.CultureInfo.InvariantCulture);
       LabelService.AccountNumber = AccountNumber;
       LabelService.PassPhrase = PassPhrase;
       LabelService.AppName = "DYMO Stamps";

@@ -150,10 +150,10 @@ namespace TorsaVel
             // Now check our protected strings for a match
             foreach (string server in validServers)
             {
-                // This is a case-insensitive substring match, not an exact host comparison. An
-                // entry matches any server name that contains it, and the first match accepts the
-                // certificate and stops the loop.
-                if (e.ServerName.IndexOf(server, System.StringComparison.CurrentCultureIgnoreCase) >= 0)
+                // The server name must be an entry or a subdomain of one, ignoring case; the first
+                // match accepts the certificate and stops the loop.
+                if (e.ServerName.Equals(server, System.StringComparison.OrdinalIgnoreCase) ||
+                    e.ServerName.EndsWith("." + server, System.StringComparison.OrdinalIgnoreCase))
                 {
                     e.Accept();
                     return;
@@ -419,7 +419,7 @@ namespace TorsaVel
             {
                 labelImages.ErrorMessage = xmlNodeResponse["ErrorMessagePostage"].InnerText;
             }
-            else if (xmlNodeResponse["Base64LabelImage"] == null)
+            else if (xmlNodeResponse["ImageData"] == null)
             {
                 labelImages.ErrorMessage = "No stamps were returned from the server.";
             }
@@ -485,9 +485,6 @@ namespace TorsaVel
                     StampRequest stampRequest = new StampRequest();
                     stampRequest.MailClass = GetMailClassString(ss);
                     stampRequest.MailpieceShape = GetShapeString(ss);
-                    // This runs before UserRate is assigned, so it sees the default value of
-                    // UserRate, not the stamp's rate.
-                    stampRequest.Date = (stampRequest.UserRate == 0) ? DateTime.Now.ToString("MM/dd/yyyy") : string.Empty;
                     stampRequest.UseUserRate = "TRUE";
                     // EMPTY wedges must carry a zero rate so that the position on the sheet stays
                     // blank.
@@ -499,6 +496,8 @@ namespace TorsaVel
                     {
                         stampRequest.UserRate = ss.PostageRate.Rate;
                     }
+                    // After UserRate is assigned, so it sees the stamp's rate.
+                    stampRequest.Date = (stampRequest.UserRate == 0) ? DateTime.Now.ToString("MM/dd/yyyy") : string.Empty;
                     // Should only be used if stamp is for international mailing - "UK" is valid.
                     stampRequest.ToCountryCode = (ss.PostageRate.Country.Length > 0 && ss.PostageRate.Country != "US") ? ss.PostageRate.Country : "US";
                     // Each wedge is one stamp. The quantity comes from repeating the sheet per
@@ -600,7 +599,6 @@ namespace TorsaVel
                     StampRequest stampRequest = new StampRequest();
                     stampRequest.MailClass = GetMailClassString(ss);
                     stampRequest.MailpieceShape = GetShapeString(ss);
-                    stampRequest.Date = (stampRequest.UserRate == 0) ? DateTime.Now.ToString("MM/dd/yyyy") : string.Empty;
                     stampRequest.UseUserRate = "TRUE";
                     if (stampRequest.MailClass == "EMPTY")
                     {
@@ -610,6 +608,7 @@ namespace TorsaVel
                     {
                         stampRequest.UserRate = ss.PostageRate.Rate;
                     }
+                    stampRequest.Date = (stampRequest.UserRate == 0) ? DateTime.Now.ToString("MM/dd/yyyy") : string.Empty;
                     // Should only be used if stamp is for international mailing - "UK" is valid.
                     stampRequest.ToCountryCode = (ss.PostageRate.Country.Length > 0 && ss.PostageRate.Country != "US") ? ss.PostageRate.Country : "US";
                     stampRequest.Count = 1;
@@ -699,7 +698,7 @@ namespace TorsaVel
             {
                 throw new Exception(xmlNodeResponse["ErrorMessagePostage"].InnerText);
             }
-            else if (xmlNodeResponse["Base64LabelImage"] == null)
+            else if (xmlNodeResponse["ImageData"] == null)
             {
                 throw new Exception("No stamps were returned from the server.");
             }

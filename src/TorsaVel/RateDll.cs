@@ -327,7 +327,7 @@ namespace TorsaVel
                 // passed as 0.
                 returnValue = RateDll.GetDomesticRate2016(dll_MailClass, dll_Shape, zone, dll_Intra_BMC, ref weighttenths, 0, 0, 0,
                                  ref dll_Oversize, ref dll_Machinable, ref dll_Balloon, ref dll_Postage, dll_StealthText, dll_State,
-                                 dll_Apo, ref dll_RateClassification, ref dll_Cubic, false, false, metertype, new StringBuilder(postmarkdate.ToString("MM/dd/yyyy")), false);
+                                 dll_Apo, ref dll_RateClassification, ref dll_Cubic, false, false, metertype, new StringBuilder(postmarkdate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture)), false);
             }
             else
             {
@@ -336,7 +336,7 @@ namespace TorsaVel
                 returnValue = GetIntlRate2018(dll_Country, dll_MailClass, dll_Shape,
                                   ref weighttenths, 0, 0, 0, ref dll_Machinable,
                                   ref dll_RateClassification, ref dll_Postage, dll_StealthText, 0, new StringBuilder(""), new StringBuilder(""),
-                                  new StringBuilder(postmarkdate.ToString("MM/dd/yyyy")), false);
+                                  new StringBuilder(postmarkdate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture)), false);
             }
             // A negative return is one of the error codes (-1 to -12) and yields 0. Otherwise
             // postage arrives in thousandths of a dollar, so 4650 becomes 4.65m.
@@ -358,9 +358,9 @@ namespace TorsaVel
             const int dll_Zone = 1;
             bool dll_Intra_BMC = false;
             bool dll_Balloon = false;
-            // The flag is true only when "oversized" is absent from the menu text. IndexOf with a
+            // The flag is true only when "oversized" is in the menu text. IndexOf with a
             // string argument is culture-sensitive and case-sensitive.
-            bool dll_Oversize = postageRate.MenuText.IndexOf("oversized") < 0;
+            bool dll_Oversize = postageRate.MenuText.IndexOf("oversized") >= 0;
             bool dll_Machinable = false;
             int dll_RateClassification = GetRateClassification(postageRate.DiscountLevel);
             bool dll_Cubic = false;
@@ -369,7 +369,7 @@ namespace TorsaVel
             // The engine receives the arguments by position, not by name. Check each local against
             // the parameter order of GetServiceClassRE2011 before reordering them.
             int iClass = GetServiceClassRE2011(dll_MailClass, dll_Shape, dll_Weight, dll_Zone,
-                dll_Intra_BMC, dll_Balloon, dll_Oversize, dll_Machinable, dll_RateClassification,
+                dll_Intra_BMC, dll_Oversize, dll_Machinable, dll_Balloon, dll_RateClassification,
                 dll_Apo, dll_Cubic);
 
             // A negative engine result does not throw here. It wraps to a large unsigned value,

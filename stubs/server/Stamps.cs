@@ -68,7 +68,7 @@ namespace StandIn
             foreach (string image in images)
                 data.Append(E("string", image));
             return E("ErrorMessagePrinting", string.Empty) + E("ErrorMessagePostage", error) + E("PostageBalance", a == null ? 0 : a.Balance) +
-                   E("SuccessCountPostage", printed) + E("Base64LabelImage", string.Empty) + N("ImageData", data.ToString());
+                   E("SuccessCountPostage", printed) + N("ImageData", data.ToString());
         }
 
         private static decimal Rate(XmlElement s)
