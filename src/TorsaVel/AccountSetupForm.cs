@@ -102,7 +102,7 @@ namespace TorsaVel
                 this.EditMailFromZIPlinkLBL.Text = this.PostageAccount.MailingZip + "  Edit";
                 index = this.EditMailFromZIPlinkLBL.Text.IndexOf("Edit");
 
-                this.EditMailFromZIPlinkLBL.Links.Add(index, "Edit".Length, ServiceUrls.EditMailFromZipUrl.Replace("$AccountNumber", mf.PostageAccount.AccountNumber).Replace("$Password", mf.PostageAccount.WebPassword));
+                this.EditMailFromZIPlinkLBL.Links.Add(index, "Edit".Length, ServiceUrls.EditMailFromZipUrl.Replace("$AccountNumber", mf.PostageAccount.AccountNumber).Replace("$Password", Uri.EscapeDataString(mf.PostageAccount.WebPassword)));
 
 
                 sk1 = rk.CreateSubKey(@"Software\Quatalix\InstaPostage");
@@ -1129,7 +1129,7 @@ namespace TorsaVel
                             this.EditMailFromZIPlinkLBL.Links.Clear();
                             this.EditMailFromZIPlinkLBL.Text = PostageAccount.MailingZip + "  Edit";
                             var index = this.EditMailFromZIPlinkLBL.Text.IndexOf("Edit");
-                            this.EditMailFromZIPlinkLBL.Links.Add(index, "Edit".Length, ServiceUrls.EditMailFromZipUrl.Replace("$AccountNumber", PostageAccount.AccountNumber).Replace("$Password", PostageAccount.WebPassword));
+                            this.EditMailFromZIPlinkLBL.Links.Add(index, "Edit".Length, ServiceUrls.EditMailFromZipUrl.Replace("$AccountNumber", PostageAccount.AccountNumber).Replace("$Password", Uri.EscapeDataString(PostageAccount.WebPassword)));
                         }
                     }
                 }

@@ -430,7 +430,7 @@ namespace TorsaVel
         #region PaymentMethodButton_Click
         private void PaymentMethodButton_Click(object sender, EventArgs e)
         {
-            OpenWebPage(QuatalixWebsiteServerUrl + "/Account/LogIn/?SerialNumber=" + mainform.PostageAccount.AccountNumber + "&AccountPW=" + mainform.PostageAccount.WebPassword + "&ChangePayment=Yes");
+            OpenWebPage(QuatalixWebsiteServerUrl + "/Account/LogIn/?SerialNumber=" + mainform.PostageAccount.AccountNumber + "&AccountPW=" + Uri.EscapeDataString(mainform.PostageAccount.WebPassword) + "&ChangePayment=Yes");
         }
         #endregion
         #region OpenWebPage
