@@ -359,7 +359,7 @@ namespace TorsaVel
                 return false;
             }
             BalanceLabel.Text = webRequest.AccountStatus.CertifiedIntermediary.PostageBalance.ToString("C2");
-			decimal thebalance = mainform.PostageAccount.Balance;
+			decimal thebalance = webRequest.AccountStatus.CertifiedIntermediary.PostageBalance;
 			thebalance = Utilities.RoundThirdDecimalPlaceToZeroOrFive(thebalance);
 			BalanceLabel.Text = thebalance.ToString((thebalance % .01m) > 0 ? "c3" : "c2");
 			this.Cursor = Cursors.Default;

@@ -49,6 +49,35 @@ namespace TorsaVel.Tests
         }
 
         [Fact]
+        public void BuyPostage_StatusAfterAPurchase_ShowsTheServersNewBalance()
+        {
+            MainForm form;
+            TestApp.ShowMainForm(out form);
+            decimal balance = TestApp.Server.Balance(TestApp.Account);
+            string shown = null;
+            try
+            {
+                TestApp.WithDialogs(() => Call(form, "DoBuyPostage", 0m), dialog =>
+                {
+                    BuyPostage buy = dialog as BuyPostage;
+                    if (buy == null) { dialog.Close(); return; }
+                    // The stand-in takes no payment: the test credits the purchase, then the dialog
+                    // refreshes its status as BuyButton_Click does after a purchase.
+                    TestApp.Server.Credit(TestApp.Account, 10m);
+                    typeof(BuyPostage).GetMethod("UpdateStatus", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(buy, null);
+                    shown = TestApp.Get<Label>(buy, "BalanceLabel").Text;
+                    buy.Close();
+                });
+                Assert.Equal((balance + 10m).ToString("c2"), shown);
+            }
+            finally
+            {
+                TestApp.Server.Credit(TestApp.Account, -10m);
+                TestApp.Close(form);
+            }
+        }
+
+        [Fact]
         public void OptionalUpdate_AskedFromTheMenu_DoNotAskAgainKeepsTheStartCheckQuiet()
         {
             MainForm form;
