@@ -1201,7 +1201,7 @@ namespace TorsaVel
 				// Maps label server status codes to wizard results: 2011 needs a new pass phrase,
 				// 2012, 2013 and 12525 offer a reset, 2014 and 2015 mean closed, 12101 a bad
 				// account number, 12103 not active, 12507 a wrong pass phrase, and every other
-				// non-zero code an unknown error.
+				// non-zero code, or a failed account information call, an unknown error.
 				if (efs.AccountStatus.Status == 2011)
                 {
                     return ACCT_STATUS_PASSPHRASE_RESET_REQUIRED;
@@ -1288,7 +1288,7 @@ namespace TorsaVel
 					this.PassPhraseTB.Focus();
 					return ACCT_STATUS_BAD_PASSPHRASE;
 				}
-				else if (efs.AccountStatus.Status != 0)
+				else if ((efs.AccountStatus.Status != 0) || !this.PostageAccount.StatusOK)
 				{
 					MessageBox.Show(
 					  "An error occurred.  Please contact Quatalix technical support for more information.  \n\nPhone: (555) 555-0100 ext. 130\nEmail: support@vendor.example",
@@ -1300,7 +1300,7 @@ namespace TorsaVel
 				}
 				else // if Status == 0
 				{
-					// Reached only when the label server returned 0. The software model must start
+					// Reached only when both calls returned 0. The software model must start
 					// with "1V" or "1S"; any other value clears StatusOK and stops setup with a
 					// bad account type.
 					if ((eas.AccountInformation.AdditionalAccountInfo.SoftwareModel.StartsWith("1V")) || (eas.AccountInformation.AdditionalAccountInfo.SoftwareModel.StartsWith("1S")))

@@ -431,8 +431,8 @@ namespace TorsaVel
                 Application.DoEvents();
 
                 // Label server status codes are mapped to the wizard's ACCT_STATUS values. Any
-                // nonzero code not listed below gives ACCT_STATUS_UNKNOWN_ERROR with a generic
-                // message.
+                // nonzero code not listed below, or a failed account information call, gives
+                // ACCT_STATUS_UNKNOWN_ERROR with a generic message.
                 if (e1.AccountStatus.Status == 2011)
                 {
                     return ACCT_STATUS_PASSPHRASE_RESET_REQUIRED;
@@ -510,7 +510,7 @@ namespace TorsaVel
                     PassPhraseTB.Focus();
                     return ACCT_STATUS_BAD_PASSPHRASE;
                 }
-                else if (e1.AccountStatus.Status != 0)
+                else if ((e1.AccountStatus.Status != 0) || !PostageAccount.StatusOK)
                 {
                     MessageBox.Show("An error occurred.  Please contact Quatalix technical support for more information.  \n\nPhone: (555) 555-0100 ext. 130\nEmail: support@postagehelp.example", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     Application.DoEvents();
@@ -518,7 +518,7 @@ namespace TorsaVel
                 }
                 else
                 {
-                    // Reached only when the label server returned 0. The account is accepted only
+                    // Reached only when both calls returned 0. The account is accepted only
                     // if SoftwareModel starts with "1V" or "1S". Any other model clears StatusOK
                     // and returns ACCT_STATUS_BAD_ACCT_TYPE.
                     if (!((e2.AccountInformation.AdditionalAccountInfo.SoftwareModel.StartsWith("1V")) || (e2.AccountInformation.AdditionalAccountInfo.SoftwareModel.StartsWith("1S"))))

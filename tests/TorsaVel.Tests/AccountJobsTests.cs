@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
+using StandIn;
 using Xunit;
 
 namespace TorsaVel.Tests
@@ -56,6 +58,61 @@ namespace TorsaVel.Tests
                 if (form != null)
                     TestApp.Close(form);
                 TestApp.StoreAccount(TestApp.Account, TestApp.PassPhrase);
+            }
+        }
+
+        [Fact]
+        public void FirstRun_AccountInformationRefused_BothWizardsEndUnfinished()
+        {
+            // An environment whose label service knows the account while its account information
+            // service (another stand-in, with no accounts) refuses it.
+            string data = Path.Combine(TestApp.Home, "no-accounts");
+            Directory.CreateDirectory(data);
+            File.WriteAllText(Path.Combine(data, "accounts.txt"), "");
+            StandInServer info = new StandInServer(data, null);
+            info.Start(0);
+            var urls = TestApp.Server.ServiceUrls();
+            urls.AccountInformationUrl = info.ServiceUrls().AccountInformationUrl;
+            string environment = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DYMO Stamps", "Environments", "Refused.xml");
+            urls.WriteXml(environment);
+            MainForm form;
+            TestApp.ShowMainForm(out form);
+            try
+            {
+                // As MainForm_Load opens them, for rolls and for sheets.
+                foreach (Form wizard in new Form[] { new LabelWriterWizardForm(form), new SheetStampsSetupWizard(form) })
+                {
+                    List<Form> dialogs = TestApp.WithDialogs(() => wizard.ShowDialog(), dialog =>
+                    {
+                        if (dialog != wizard)
+                        {
+                            dialog.Close();
+                            return;
+                        }
+                        try
+                        {
+                            ComboBox environments = TestApp.Get<ComboBox>(wizard, "ServerEnvironmentCB");
+                            environments.SelectedIndex = environments.FindStringExact("Refused");
+                            Control pages = TestApp.Get<Control>(wizard, "wizard1");
+                            TestApp.Press(pages, "Next >");
+                            TestApp.Get<TextBox>(wizard, "AcctNumberTB").Text = TestApp.Account;
+                            TestApp.Get<TextBox>(wizard, "PassPhraseTB").Text = TestApp.PassPhrase;
+                            TestApp.Press(pages, "Next >");
+                        }
+                        finally
+                        {
+                            wizard.Close();
+                        }
+                    });
+                    Assert.Contains(dialogs, d => TestApp.Text(d).StartsWith("An error occurred."));
+                    Assert.False(TestApp.Get<PostageAccountClass>(wizard, "PostageAccount").StatusOK);
+                }
+            }
+            finally
+            {
+                info.Stop();
+                File.Delete(environment);
+                TestApp.Close(form);
             }
         }
 
