@@ -676,7 +676,7 @@ namespace TorsaVel
 
             this.PostageAccount.AccountNumber = this.AcctNumberTB.Text;
             this.PostageAccount.PassPhrase = this.PassPhraseTB.Text;
-            this.PostageAccount.MailingZip = this.ZIPCodeLBL.Text.Trim();
+            this.PostageAccount.MailingZip = this.PostageAccount.MailingZip.Trim();
             bCanClose = this.CheckAccountStatus();
             this.Cursor = Cursors.Default;
 
@@ -703,7 +703,7 @@ namespace TorsaVel
                     // Empty when the environment list is hidden, so a later run with environment
                     // files falls back to "Dev" or "Production".
                     sk1.SetValue("Server Environment", this.ServerEnvironmentCB.Visible ? this.ServerEnvironmentCB.Text : String.Empty);
-                    sk1.SetValue("Mail from ZIP Code", this.ZIPCodeLBL.Text.Trim());
+                    sk1.SetValue("Mail from ZIP Code", this.PostageAccount.MailingZip);
                     sk1.SetValue("Postage Value Warning", this.PostageValueWarnCB.Checked.ToString());
 
                     // Inverse of the mapping in the constructor: index 3 ↔ 750 ↔ "$7.50".

@@ -181,6 +181,7 @@ namespace TorsaVel.Tests
                     Assert.Equal("Disable", key.GetValue("Use Proxy Server"));
                     Assert.Equal("True", key.GetValue("Enable Reference ID"));
                     Assert.Equal("StandIn", key.GetValue("Server Environment"));
+                    Assert.Equal("10001", key.GetValue("Mail from ZIP Code"));
                 }
                 Assert.Equal("", form.ProxyUrl);
                 Assert.StartsWith(TestApp.Server.BaseUrl, form.ServiceUrls.LabelServerUrl);
@@ -190,7 +191,7 @@ namespace TorsaVel.Tests
             finally
             {
                 using (RegistryKey key = Registry.CurrentUser.CreateSubKey(TestApp.Settings))
-                    foreach (string name in new[] { "Postage Value Warning Threshold", "Use Proxy Server", "Enable Reference ID" })
+                    foreach (string name in new[] { "Postage Value Warning Threshold", "Use Proxy Server", "Enable Reference ID", "Mail from ZIP Code" })
                         key.DeleteValue(name, false);
                 TestApp.Close(form);
             }
