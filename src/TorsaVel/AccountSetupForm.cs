@@ -1077,8 +1077,7 @@ namespace TorsaVel
         /// Returns true only when the service reports status 0 and the software-model test passes.
         /// Every false path shows its own message first, so callers must not add another. ELS is
         /// rebuilt from the current ServiceUrls and proxy, so a server environment or proxy change
-        /// takes effect here. AIS keeps the credentials set in the constructor; only its URL is
-        /// refreshed.
+        /// takes effect here. AIS gets the same account number and pass phrase and the current URL.
         /// </summary>
         public bool CheckAccountStatus()
         {
@@ -1091,6 +1090,8 @@ namespace TorsaVel
             ELS.PassPhrase = PostageAccount.PassPhrase;
 
             AIS.Url = ServiceUrls.AccountInformationUrl;
+            AIS.AccountNumber = PostageAccount.AccountNumber;
+            AIS.PassPhrase = PostageAccount.PassPhrase;
 
             // An empty account number or pass phrase returns false without any service call or
             // message.

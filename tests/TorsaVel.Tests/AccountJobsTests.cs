@@ -301,6 +301,40 @@ namespace TorsaVel.Tests
             }
         }
 
+        [Fact]
+        public void Preferences_AnotherAccount_IsCheckedWithItsOwnAccountInformation()
+        {
+            MainForm form;
+            TestApp.ShowMainForm(out form);
+            try
+            {
+                DialogResult afterOk = DialogResult.Abort;
+                List<Form> dialogs = Preferences(form, dialog =>
+                {
+                    if (dialog is AccountSetupForm)
+                    {
+                        // A web account (software model 2W in stubs/server/data/accounts.txt).
+                        TestApp.Get<TextBox>(dialog, "AcctNumberTB").Text = "3456789";
+                        TestApp.Get<TextBox>(dialog, "PassPhraseTB").Text = "web pass phrase";
+                        TestApp.Get<Button>(dialog, "OkButton").PerformClick();
+                        afterOk = dialog.DialogResult;
+                        TestApp.Get<Button>(dialog, "ClButton").PerformClick();
+                    }
+                    else
+                        dialog.Close();
+                });
+                Assert.Contains(dialogs, d => TestApp.Text(d).StartsWith("Check your account setup."));
+                Assert.NotEqual(DialogResult.OK, afterOk);
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(TestApp.Settings))
+                    Assert.Equal(TestApp.Account, key.GetValue("Account"));
+            }
+            finally
+            {
+                TestApp.StoreAccount(TestApp.Account, TestApp.PassPhrase);
+                TestApp.Close(form);
+            }
+        }
+
         // Account > Preferences... (AccountSetupForm), its dialogs answered by answer.
         private static List<Form> Preferences(MainForm form, Action<Form> answer)
         {
