@@ -186,14 +186,14 @@ namespace TorsaVel
                 tempphoto.Dispose();
                 imagetemp.Dispose();
 
-                gx.Dispose();
-
             }
+            gx.Dispose();
 
             // The result is resized to 59 x 80 logical units times the DPI scale; at 96 DPI that
             // is 59 x 80 pixels, at 144 DPI 88 x 120. When the rate is 0 or less, the blank or
             // highlighted template is returned unchanged at this size.
             Bitmap bm_dest = new Bitmap(_tempBitmap, new Size((int)(59 * (scale)), (int)(80 * (scale))));
+            _tempBitmap.Dispose();
 
             return bm_dest;
         }
@@ -290,12 +290,13 @@ namespace TorsaVel
 
                 tempphoto.Dispose();
                 imagetemp.Dispose();
-                gx.Dispose();
 
             }
+            gx.Dispose();
 
             // Output size is 68 x 57 logical units times the DPI scale.
             Bitmap bm_dest = new Bitmap(_tempBitmap, new Size((int)(68 * (scale)), (int)(57 * (scale))));
+            _tempBitmap.Dispose();
 
             return bm_dest;
         }
