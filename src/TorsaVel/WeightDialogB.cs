@@ -26,7 +26,7 @@ namespace TorsaVel
 		{
 		        InitializeComponent();
 		        // A missing resource leaves the button with text only.
-		        try { this.FirstClassLgEnvButton.Image = new Bitmap(new Bitmap(typeof(TorsaVel.MainForm), "popup_flat.png"), new Size(32, 32)); } catch {}
+		        try { using (Bitmap img = new Bitmap(typeof(TorsaVel.MainForm), "popup_flat.png")) this.FirstClassLgEnvButton.Image = new Bitmap(img, new Size(32, 32)); } catch {}
 
 		        this.Icon = icon;
 		        this.Text = title;

@@ -31,8 +31,8 @@ namespace TorsaVel
 		    
 		         InitializeComponent();
 		        // A missing resource leaves the button with text only.
-		        try { this.PriorityFrEnvButton.Image = new Bitmap(new Bitmap(typeof(TorsaVel.MainForm), "popup_flatrateenvelope_PM.png"), new Size(32, 32)); } catch {}
-	  try { this.ExpressFrEnvButton.Image = new Bitmap(new Bitmap(typeof(TorsaVel.MainForm), "popup_flatrateenvelope_EM.png"), new Size(32, 32)); } catch {}
+		        try { using (Bitmap img = new Bitmap(typeof(TorsaVel.MainForm), "popup_flatrateenvelope_PM.png")) this.PriorityFrEnvButton.Image = new Bitmap(img, new Size(32, 32)); } catch {}
+	  try { using (Bitmap img = new Bitmap(typeof(TorsaVel.MainForm), "popup_flatrateenvelope_EM.png")) this.ExpressFrEnvButton.Image = new Bitmap(img, new Size(32, 32)); } catch {}
 
 		        this.Icon = icon;
             this.Text = title;

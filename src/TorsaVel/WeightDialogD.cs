@@ -32,10 +32,10 @@ namespace TorsaVel
 		{
 		         InitializeComponent();
 		            // A missing resource leaves that button with text only.
-		            try { this.FirstClassLgEnvButton.Image = new Bitmap(new Bitmap(typeof(TorsaVel.MainForm), "popup_flat.png"), new Size(32, 32)); } catch {}
-					try { this.FirstClassPackageButton.Image = new Bitmap(new Bitmap(typeof(TorsaVel.MainForm), "popup_package.png"), new Size(32, 32)); } catch {}
-					try { this.PriorityFrEnvButton.Image = new Bitmap(new Bitmap(typeof(TorsaVel.MainForm), "popup_flatrateenvelope_PM.png"), new Size(32, 32)); } catch {}
-					try { this.ExpressFrEnvButton.Image = new Bitmap(new Bitmap(typeof(TorsaVel.MainForm), "popup_flatrateenvelope_EM.png"), new Size(32, 32)); } catch {}
+		            try { using (Bitmap img = new Bitmap(typeof(TorsaVel.MainForm), "popup_flat.png")) this.FirstClassLgEnvButton.Image = new Bitmap(img, new Size(32, 32)); } catch {}
+					try { using (Bitmap img = new Bitmap(typeof(TorsaVel.MainForm), "popup_package.png")) this.FirstClassPackageButton.Image = new Bitmap(img, new Size(32, 32)); } catch {}
+					try { using (Bitmap img = new Bitmap(typeof(TorsaVel.MainForm), "popup_flatrateenvelope_PM.png")) this.PriorityFrEnvButton.Image = new Bitmap(img, new Size(32, 32)); } catch {}
+					try { using (Bitmap img = new Bitmap(typeof(TorsaVel.MainForm), "popup_flatrateenvelope_EM.png")) this.ExpressFrEnvButton.Image = new Bitmap(img, new Size(32, 32)); } catch {}
 		
 		        this.Icon = icon;
 		        this.Text = title;

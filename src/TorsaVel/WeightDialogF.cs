@@ -47,24 +47,24 @@ namespace TorsaVel {
             try {
                 // Each image has its own try, so a missing resource leaves only that button
                 // without an icon. The lookup uses MainForm's assembly and namespace.
-                Image img = new Bitmap(typeof(MainForm), "popup_flatrateenvelope_PM.png");
+                using (Image img = new Bitmap(typeof(MainForm), "popup_flatrateenvelope_PM.png"))
                 // Scaled to 32x32 so the icon fits the 45-pixel-high button beside its text.
                 PriorityFrEnvButton.Image = new Bitmap(img, new Size(32, 32));
             } catch { }
             try {
-                Image img = new Bitmap(typeof(MainForm), "popup_flatratebox_PM.png");
+                using (Image img = new Bitmap(typeof(MainForm), "popup_flatratebox_PM.png"))
                 PriorityFrBoxButton.Image = new Bitmap(img, new Size(32, 32));
             } catch { }
             try {
-                Image img = new Bitmap(typeof(MainForm), "popup_smallflatratebox.png");
+                using (Image img = new Bitmap(typeof(MainForm), "popup_smallflatratebox.png"))
                 PrioritySmFrBoxButton.Image = new Bitmap(img, new Size(32, 32));
             } catch { }
             try {
-                Image img = new Bitmap(typeof(MainForm), "popup_largeflatratebox.png");
+                using (Image img = new Bitmap(typeof(MainForm), "popup_largeflatratebox.png"))
                 PriorityLgFrBoxButton.Image = new Bitmap(img, new Size(32, 32));
             } catch { }
             try {
-                Image img = new Bitmap(typeof(MainForm), "popup_flatrateenvelope_EM.png");
+                using (Image img = new Bitmap(typeof(MainForm), "popup_flatrateenvelope_EM.png"))
                 ExpressFrEnvButton.Image = new Bitmap(img, new Size(32, 32));
             } catch { }
 
