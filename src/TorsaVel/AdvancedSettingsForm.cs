@@ -85,6 +85,7 @@ namespace TorsaVel
 			{
 				MessageBox.Show("Could not read values from Windows registry.", MF.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
+			sk.Close();
 		}
 
 		/// <summary>

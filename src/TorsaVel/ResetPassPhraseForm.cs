@@ -43,6 +43,7 @@ namespace TorsaVel
                 // non-string value makes the cast throw and lands in the catch below, leaving the
                 // designer's masked state.
                 string MakeVisible = (string)subKey.GetValue("Make Pass Phrase Visible", "False"); 
+                subKey.Close();
                 if (MakeVisible == "True")
                 {
                     VisiblePassPhraseCB.Checked = true;

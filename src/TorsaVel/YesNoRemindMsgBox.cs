@@ -63,6 +63,7 @@ namespace TorsaVel
                 {
                     components.Dispose();
                 }
+                sk.Close();
             }
             base.Dispose( disposing );
 		}
