@@ -113,7 +113,8 @@ namespace TorsaVel
 				label3.Visible = true;
 				PostageNeededLabel.Visible = true;
 				// These indexes must match the AmountCB item order. The smallest preset that
-				// covers the shortfall is picked, e.g. 30.00 selects index 2 ($50).
+				// covers the shortfall is picked, e.g. 30.00 selects index 2 ($50); above $500 the
+				// largest, index 8.
 				if ((postageneeded > 10) && (postageneeded <= 25))
 				{
 					AmountCB.SelectedIndex = 1;
@@ -142,7 +143,7 @@ namespace TorsaVel
 				{
 					AmountCB.SelectedIndex = 7;
 				}
-				else if ((postageneeded > 400) && (postageneeded <= 500))
+				else if (postageneeded > 400)
 				{
 					AmountCB.SelectedIndex = 8;
 				}
