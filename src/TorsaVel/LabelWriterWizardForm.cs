@@ -1542,6 +1542,13 @@ namespace TorsaVel
                 }
 
                 pd.Print();
+                // The page handler cancels the job, after saying why, when the paper or margins
+                // are wrong: then no label was printed.
+                if (stampImages.PrintedLabelIndex == 0)
+                {
+                    this.Cursor = Cursors.Default;
+                    return false;
+                }
 
             }
             catch (Exception ex)
@@ -1552,12 +1559,10 @@ namespace TorsaVel
                 dlg.ShowDialog();
                 return false;
             }
-            // From here on sk points at the Printers subkey for the rest of the form's life, so
-            // later reads through sk, such as the saved tray, come from that subkey.
-            sk = rk.CreateSubKey("Software\\Quatalix\\InstaPostage\\Printers");
-            // Reached only after the stamp was fetched and the print was sent; a failed attempt
-            // records nothing.
-            sk.SetValue(PrinterName, "True");
+            // Reached only after the stamp was fetched and printed; a failed attempt records
+            // nothing. The Printers subkey is opened apart, so sk stays on the settings key.
+            using (Microsoft.Win32.RegistryKey printers = rk.CreateSubKey("Software\\Quatalix\\InstaPostage\\Printers"))
+                printers.SetValue(PrinterName, "True");
             this.Cursor = Cursors.Default;
 
 				
