@@ -1361,9 +1361,9 @@ namespace TorsaVel
 			efs.PassPhrase				= PostageAccount.PassPhrase;
 			try
 			{
-				// The old pass phrase is the Account page text, which was trimmed when that page
-				// was left.
-				efs.ChangePassPhrase(this.PassPhraseTB.Text, this.NewPassPhraseTB.Text);
+				// The old pass phrase is the one last checked: the Account page text, trimmed when
+				// that page was left, or the one a reset set.
+				efs.ChangePassPhrase(PostageAccount.PassPhrase, this.NewPassPhraseTB.Text);
 				// The stored pass phrase changes only after the server accepted the change, so a
 				// failure leaves the old one in place.
 				PostageAccount.PassPhrase = this.NewPassPhraseTB.Text;

@@ -571,10 +571,10 @@ namespace TorsaVel
 
             try
             {
-                // The old pass phrase is the trimmed text from the account page.
-                // PostageAccount.PassPhrase is updated only if the call returns without an
-                // exception.
-                e1.ChangePassPhrase(PassPhraseTB.Text, NewPassPhraseTB.Text);
+                // The old pass phrase is the one last checked: the trimmed text from the account
+                // page, or the one a reset set. PostageAccount.PassPhrase is updated only if the
+                // call returns without an exception.
+                e1.ChangePassPhrase(PostageAccount.PassPhrase, NewPassPhraseTB.Text);
                 PostageAccount.PassPhrase = NewPassPhraseTB.Text;
             }
             catch (Exception e)
