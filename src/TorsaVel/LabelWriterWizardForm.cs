@@ -975,9 +975,8 @@ namespace TorsaVel
             }
             else if (pageOld == ChangePassPhrasePage)
             {
-                // The text-changed check can enable Next with both boxes empty, and it compares
-                // trimmed text. Here the raw text is compared, so empty entries and entries that
-                // differ only in surrounding spaces are refused.
+                // The text-changed check compares trimmed text. Here the raw text is compared, so
+                // empty entries and entries that differ only in surrounding spaces are refused.
                 if ((NewPassPhraseTB2.Text != NewPassPhraseTB.Text) || (NewPassPhraseTB.Text.Length == 0) || (NewPassPhraseTB2.Text.Length == 0))
                 {
                     System.Windows.Forms.MessageBox.Show(
@@ -1120,8 +1119,8 @@ namespace TorsaVel
 
         private void NewPassPhraseTB_TextChanged(object sender, EventArgs e)
         {
-            // Enables Next whenever the trimmed entries are equal, including when both are empty.
-            if ((NewPassPhraseTB.Text.Trim().Length >= 0) && (this.NewPassPhraseTB.Text.Trim() == this.NewPassPhraseTB2.Text.Trim()))
+            // Enables Next whenever the trimmed entries are equal and not empty.
+            if ((NewPassPhraseTB.Text.Trim().Length > 0) && (this.NewPassPhraseTB.Text.Trim() == this.NewPassPhraseTB2.Text.Trim()))
             {
                 wizard1.NextEnabled = true;
                 PasswordMatchLBL.Visible = true;

@@ -348,7 +348,7 @@ namespace TorsaVel
 
         private void NewPassPhraseTB_TextChanged(object sender, System.EventArgs e)
         {
-            if ((NewPassPhraseTB.Text.Trim().Length >= 0) && (NewPassPhraseTB.Text.Trim() == NewPassPhraseTB2.Text.Trim()))
+            if ((NewPassPhraseTB.Text.Trim().Length > 0) && (NewPassPhraseTB.Text.Trim() == NewPassPhraseTB2.Text.Trim()))
             {
                 wizard1.NextEnabled = true;
                 PasswordMatchLBL.Visible = true;
