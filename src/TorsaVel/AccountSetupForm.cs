@@ -102,7 +102,7 @@ namespace TorsaVel
                 this.EditMailFromZIPlinkLBL.Text = this.PostageAccount.MailingZip + "  Edit";
                 index = this.EditMailFromZIPlinkLBL.Text.IndexOf("Edit");
 
-                this.EditMailFromZIPlinkLBL.Links.Add(index, "Edit".Length, ServiceUrls.EditMailFromZipUrl.Replace("$AccountNumber", mf.PostageAccount.AccountNumber).Replace("$Password", mf.PostageAccount.WebPassword));
+                this.EditMailFromZIPlinkLBL.Links.Add(index, "Edit".Length, ServiceUrls.EditMailFromZipUrl.Replace("$AccountNumber", mf.PostageAccount.AccountNumber).Replace("$Password", Uri.EscapeDataString(mf.PostageAccount.WebPassword)));
 
 
                 sk1 = rk.CreateSubKey(@"Software\Quatalix\InstaPostage");
@@ -676,7 +676,7 @@ namespace TorsaVel
 
             this.PostageAccount.AccountNumber = this.AcctNumberTB.Text;
             this.PostageAccount.PassPhrase = this.PassPhraseTB.Text;
-            this.PostageAccount.MailingZip = this.ZIPCodeLBL.Text.Trim();
+            this.PostageAccount.MailingZip = this.PostageAccount.MailingZip.Trim();
             bCanClose = this.CheckAccountStatus();
             this.Cursor = Cursors.Default;
 
@@ -703,7 +703,7 @@ namespace TorsaVel
                     // Empty when the environment list is hidden, so a later run with environment
                     // files falls back to "Dev" or "Production".
                     sk1.SetValue("Server Environment", this.ServerEnvironmentCB.Visible ? this.ServerEnvironmentCB.Text : String.Empty);
-                    sk1.SetValue("Mail from ZIP Code", this.ZIPCodeLBL.Text.Trim());
+                    sk1.SetValue("Mail from ZIP Code", this.PostageAccount.MailingZip);
                     sk1.SetValue("Postage Value Warning", this.PostageValueWarnCB.Checked.ToString());
 
                     // Inverse of the mapping in the constructor: index 3 ↔ 750 ↔ "$7.50".
@@ -1077,8 +1077,7 @@ namespace TorsaVel
         /// Returns true only when the service reports status 0 and the software-model test passes.
         /// Every false path shows its own message first, so callers must not add another. ELS is
         /// rebuilt from the current ServiceUrls and proxy, so a server environment or proxy change
-        /// takes effect here. AIS keeps the credentials set in the constructor; only its URL is
-        /// refreshed.
+        /// takes effect here. AIS gets the same account number and pass phrase and the current URL.
         /// </summary>
         public bool CheckAccountStatus()
         {
@@ -1091,6 +1090,8 @@ namespace TorsaVel
             ELS.PassPhrase = PostageAccount.PassPhrase;
 
             AIS.Url = ServiceUrls.AccountInformationUrl;
+            AIS.AccountNumber = PostageAccount.AccountNumber;
+            AIS.PassPhrase = PostageAccount.PassPhrase;
 
             // An empty account number or pass phrase returns false without any service call or
             // message.
@@ -1129,7 +1130,7 @@ namespace TorsaVel
                             this.EditMailFromZIPlinkLBL.Links.Clear();
                             this.EditMailFromZIPlinkLBL.Text = PostageAccount.MailingZip + "  Edit";
                             var index = this.EditMailFromZIPlinkLBL.Text.IndexOf("Edit");
-                            this.EditMailFromZIPlinkLBL.Links.Add(index, "Edit".Length, ServiceUrls.EditMailFromZipUrl.Replace("$AccountNumber", PostageAccount.AccountNumber).Replace("$Password", PostageAccount.WebPassword));
+                            this.EditMailFromZIPlinkLBL.Links.Add(index, "Edit".Length, ServiceUrls.EditMailFromZipUrl.Replace("$AccountNumber", PostageAccount.AccountNumber).Replace("$Password", Uri.EscapeDataString(PostageAccount.WebPassword)));
                         }
                     }
                 }

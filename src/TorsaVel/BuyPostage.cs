@@ -113,7 +113,8 @@ namespace TorsaVel
 				label3.Visible = true;
 				PostageNeededLabel.Visible = true;
 				// These indexes must match the AmountCB item order. The smallest preset that
-				// covers the shortfall is picked, e.g. 30.00 selects index 2 ($50).
+				// covers the shortfall is picked, e.g. 30.00 selects index 2 ($50); above $500 the
+				// largest, index 8.
 				if ((postageneeded > 10) && (postageneeded <= 25))
 				{
 					AmountCB.SelectedIndex = 1;
@@ -142,7 +143,7 @@ namespace TorsaVel
 				{
 					AmountCB.SelectedIndex = 7;
 				}
-				else if ((postageneeded > 400) && (postageneeded <= 500))
+				else if (postageneeded > 400)
 				{
 					AmountCB.SelectedIndex = 8;
 				}
@@ -359,7 +360,7 @@ namespace TorsaVel
                 return false;
             }
             BalanceLabel.Text = webRequest.AccountStatus.CertifiedIntermediary.PostageBalance.ToString("C2");
-			decimal thebalance = mainform.PostageAccount.Balance;
+			decimal thebalance = webRequest.AccountStatus.CertifiedIntermediary.PostageBalance;
 			thebalance = Utilities.RoundThirdDecimalPlaceToZeroOrFive(thebalance);
 			BalanceLabel.Text = thebalance.ToString((thebalance % .01m) > 0 ? "c3" : "c2");
 			this.Cursor = Cursors.Default;
@@ -430,7 +431,7 @@ namespace TorsaVel
         #region PaymentMethodButton_Click
         private void PaymentMethodButton_Click(object sender, EventArgs e)
         {
-            OpenWebPage(QuatalixWebsiteServerUrl + "/Account/LogIn/?SerialNumber=" + mainform.PostageAccount.AccountNumber + "&AccountPW=" + mainform.PostageAccount.WebPassword + "&ChangePayment=Yes");
+            OpenWebPage(QuatalixWebsiteServerUrl + "/Account/LogIn/?SerialNumber=" + mainform.PostageAccount.AccountNumber + "&AccountPW=" + Uri.EscapeDataString(mainform.PostageAccount.WebPassword) + "&ChangePayment=Yes");
         }
         #endregion
         #region OpenWebPage

@@ -975,9 +975,8 @@ namespace TorsaVel
             }
             else if (pageOld == ChangePassPhrasePage)
             {
-                // The text-changed check can enable Next with both boxes empty, and it compares
-                // trimmed text. Here the raw text is compared, so empty entries and entries that
-                // differ only in surrounding spaces are refused.
+                // The text-changed check compares trimmed text. Here the raw text is compared, so
+                // empty entries and entries that differ only in surrounding spaces are refused.
                 if ((NewPassPhraseTB2.Text != NewPassPhraseTB.Text) || (NewPassPhraseTB.Text.Length == 0) || (NewPassPhraseTB2.Text.Length == 0))
                 {
                     System.Windows.Forms.MessageBox.Show(
@@ -1120,8 +1119,8 @@ namespace TorsaVel
 
         private void NewPassPhraseTB_TextChanged(object sender, EventArgs e)
         {
-            // Enables Next whenever the trimmed entries are equal, including when both are empty.
-            if ((NewPassPhraseTB.Text.Trim().Length >= 0) && (this.NewPassPhraseTB.Text.Trim() == this.NewPassPhraseTB2.Text.Trim()))
+            // Enables Next whenever the trimmed entries are equal and not empty.
+            if ((NewPassPhraseTB.Text.Trim().Length > 0) && (this.NewPassPhraseTB.Text.Trim() == this.NewPassPhraseTB2.Text.Trim()))
             {
                 wizard1.NextEnabled = true;
                 PasswordMatchLBL.Visible = true;
@@ -1201,7 +1200,7 @@ namespace TorsaVel
 				// Maps label server status codes to wizard results: 2011 needs a new pass phrase,
 				// 2012, 2013 and 12525 offer a reset, 2014 and 2015 mean closed, 12101 a bad
 				// account number, 12103 not active, 12507 a wrong pass phrase, and every other
-				// non-zero code an unknown error.
+				// non-zero code, or a failed account information call, an unknown error.
 				if (efs.AccountStatus.Status == 2011)
                 {
                     return ACCT_STATUS_PASSPHRASE_RESET_REQUIRED;
@@ -1288,7 +1287,7 @@ namespace TorsaVel
 					this.PassPhraseTB.Focus();
 					return ACCT_STATUS_BAD_PASSPHRASE;
 				}
-				else if (efs.AccountStatus.Status != 0)
+				else if ((efs.AccountStatus.Status != 0) || !this.PostageAccount.StatusOK)
 				{
 					MessageBox.Show(
 					  "An error occurred.  Please contact Quatalix technical support for more information.  \n\nPhone: (555) 555-0100 ext. 130\nEmail: support@vendor.example",
@@ -1300,7 +1299,7 @@ namespace TorsaVel
 				}
 				else // if Status == 0
 				{
-					// Reached only when the label server returned 0. The software model must start
+					// Reached only when both calls returned 0. The software model must start
 					// with "1V" or "1S"; any other value clears StatusOK and stops setup with a
 					// bad account type.
 					if ((eas.AccountInformation.AdditionalAccountInfo.SoftwareModel.StartsWith("1V")) || (eas.AccountInformation.AdditionalAccountInfo.SoftwareModel.StartsWith("1S")))
@@ -1361,9 +1360,9 @@ namespace TorsaVel
 			efs.PassPhrase				= PostageAccount.PassPhrase;
 			try
 			{
-				// The old pass phrase is the Account page text, which was trimmed when that page
-				// was left.
-				efs.ChangePassPhrase(this.PassPhraseTB.Text, this.NewPassPhraseTB.Text);
+				// The old pass phrase is the one last checked: the Account page text, trimmed when
+				// that page was left, or the one a reset set.
+				efs.ChangePassPhrase(PostageAccount.PassPhrase, this.NewPassPhraseTB.Text);
 				// The stored pass phrase changes only after the server accepted the change, so a
 				// failure leaves the old one in place.
 				PostageAccount.PassPhrase = this.NewPassPhraseTB.Text;
@@ -1542,6 +1541,13 @@ namespace TorsaVel
                 }
 
                 pd.Print();
+                // The page handler cancels the job, after saying why, when the paper or margins
+                // are wrong: then no label was printed.
+                if (stampImages.PrintedLabelIndex == 0)
+                {
+                    this.Cursor = Cursors.Default;
+                    return false;
+                }
 
             }
             catch (Exception ex)
@@ -1552,12 +1558,10 @@ namespace TorsaVel
                 dlg.ShowDialog();
                 return false;
             }
-            // From here on sk points at the Printers subkey for the rest of the form's life, so
-            // later reads through sk, such as the saved tray, come from that subkey.
-            sk = rk.CreateSubKey("Software\\Quatalix\\InstaPostage\\Printers");
-            // Reached only after the stamp was fetched and the print was sent; a failed attempt
-            // records nothing.
-            sk.SetValue(PrinterName, "True");
+            // Reached only after the stamp was fetched and printed; a failed attempt records
+            // nothing. The Printers subkey is opened apart, so sk stays on the settings key.
+            using (Microsoft.Win32.RegistryKey printers = rk.CreateSubKey("Software\\Quatalix\\InstaPostage\\Printers"))
+                printers.SetValue(PrinterName, "True");
             this.Cursor = Cursors.Default;
 
 				

@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
+using StandIn;
 using Xunit;
 
 namespace TorsaVel.Tests
@@ -69,6 +71,61 @@ namespace TorsaVel.Tests
                 if (form != null)
                     TestApp.Close(form);
                 TestApp.StoreAccount(TestApp.Account, TestApp.PassPhrase);
+            }
+        }
+
+        [Fact]
+        public void FirstRun_AccountInformationRefused_BothWizardsEndUnfinished()
+        {
+            // An environment whose label service knows the account while its account information
+            // service (another stand-in, with no accounts) refuses it.
+            string data = Path.Combine(TestApp.Home, "no-accounts");
+            Directory.CreateDirectory(data);
+            File.WriteAllText(Path.Combine(data, "accounts.txt"), "");
+            StandInServer info = new StandInServer(data, null);
+            info.Start(0);
+            var urls = TestApp.Server.ServiceUrls();
+            urls.AccountInformationUrl = info.ServiceUrls().AccountInformationUrl;
+            string environment = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DYMO Stamps", "Environments", "Refused.xml");
+            urls.WriteXml(environment);
+            MainForm form;
+            TestApp.ShowMainForm(out form);
+            try
+            {
+                // As MainForm_Load opens them, for rolls and for sheets.
+                foreach (Form wizard in new Form[] { new LabelWriterWizardForm(form), new SheetStampsSetupWizard(form) })
+                {
+                    List<Form> dialogs = TestApp.WithDialogs(() => wizard.ShowDialog(), dialog =>
+                    {
+                        if (dialog != wizard)
+                        {
+                            dialog.Close();
+                            return;
+                        }
+                        try
+                        {
+                            ComboBox environments = TestApp.Get<ComboBox>(wizard, "ServerEnvironmentCB");
+                            environments.SelectedIndex = environments.FindStringExact("Refused");
+                            Control pages = TestApp.Get<Control>(wizard, "wizard1");
+                            TestApp.Press(pages, "Next >");
+                            TestApp.Get<TextBox>(wizard, "AcctNumberTB").Text = TestApp.Account;
+                            TestApp.Get<TextBox>(wizard, "PassPhraseTB").Text = TestApp.PassPhrase;
+                            TestApp.Press(pages, "Next >");
+                        }
+                        finally
+                        {
+                            wizard.Close();
+                        }
+                    });
+                    Assert.Contains(dialogs, d => TestApp.Text(d).StartsWith("An error occurred."));
+                    Assert.False(TestApp.Get<PostageAccountClass>(wizard, "PostageAccount").StatusOK);
+                }
+            }
+            finally
+            {
+                info.Stop();
+                File.Delete(environment);
+                TestApp.Close(form);
             }
         }
 
@@ -151,6 +208,7 @@ namespace TorsaVel.Tests
                     Assert.Equal("Disable", key.GetValue("Use Proxy Server"));
                     Assert.Equal("True", key.GetValue("Enable Reference ID"));
                     Assert.Equal("StandIn", key.GetValue("Server Environment"));
+                    Assert.Equal("10001", key.GetValue("Mail from ZIP Code"));
                 }
                 Assert.Equal("", form.ProxyUrl);
                 Assert.StartsWith(TestApp.Server.BaseUrl, form.ServiceUrls.LabelServerUrl);
@@ -160,7 +218,7 @@ namespace TorsaVel.Tests
             finally
             {
                 using (RegistryKey key = Registry.CurrentUser.CreateSubKey(TestApp.Settings))
-                    foreach (string name in new[] { "Postage Value Warning Threshold", "Use Proxy Server", "Enable Reference ID" })
+                    foreach (string name in new[] { "Postage Value Warning Threshold", "Use Proxy Server", "Enable Reference ID", "Mail from ZIP Code" })
                         key.DeleteValue(name, false);
                 TestApp.Close(form);
             }
@@ -266,6 +324,40 @@ namespace TorsaVel.Tests
             }
             finally
             {
+                TestApp.Close(form);
+            }
+        }
+
+        [Fact]
+        public void Preferences_AnotherAccount_IsCheckedWithItsOwnAccountInformation()
+        {
+            MainForm form;
+            TestApp.ShowMainForm(out form);
+            try
+            {
+                DialogResult afterOk = DialogResult.Abort;
+                List<Form> dialogs = Preferences(form, dialog =>
+                {
+                    if (dialog is AccountSetupForm)
+                    {
+                        // A web account (software model 2W in stubs/server/data/accounts.txt).
+                        TestApp.Get<TextBox>(dialog, "AcctNumberTB").Text = "3456789";
+                        TestApp.Get<TextBox>(dialog, "PassPhraseTB").Text = "web pass phrase";
+                        TestApp.Get<Button>(dialog, "OkButton").PerformClick();
+                        afterOk = dialog.DialogResult;
+                        TestApp.Get<Button>(dialog, "ClButton").PerformClick();
+                    }
+                    else
+                        dialog.Close();
+                });
+                Assert.Contains(dialogs, d => TestApp.Text(d).StartsWith("Check your account setup."));
+                Assert.NotEqual(DialogResult.OK, afterOk);
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(TestApp.Settings))
+                    Assert.Equal(TestApp.Account, key.GetValue("Account"));
+            }
+            finally
+            {
+                TestApp.StoreAccount(TestApp.Account, TestApp.PassPhrase);
                 TestApp.Close(form);
             }
         }
