@@ -238,8 +238,9 @@ namespace PrinterHelper
 						// set the Port name
 						printerinfo.szPortName = szPort ;
 						// Only the port string changes. StructureToPtr writes a new string pointer
-						// into the buffer, which SetPrinter then reads.
-						System.Runtime.InteropServices.Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,true );
+						// into the buffer, which SetPrinter then reads. The old string pointers point inside
+						// the GetPrinter buffer itself, so they are not freed (fDeleteOld false).
+						System.Runtime.InteropServices.Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,false );
 
 						// write the modified PrinterInfo_5 structure to the printer.
 						if (  SetPrinter( hPrinter, 5, ptrPrinterInfo,  0)!=0) 
