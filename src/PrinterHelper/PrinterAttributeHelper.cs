@@ -324,7 +324,7 @@ namespace PrinterHelper
 								printerinfo.dwAttributes ^= dwAttribute;
 						}
 
-						System.Runtime.InteropServices.Marshal.StructureToPtr( printerinfo,  ptrPrinterInfo,  true );
+						System.Runtime.InteropServices.Marshal.StructureToPtr( printerinfo,  ptrPrinterInfo,  false );
 
 						// write the modified PrinterInfo_5 structure to the printer.
 						if (  SetPrinter( hPrinter, 5, ptrPrinterInfo,  0 )!=0) 
