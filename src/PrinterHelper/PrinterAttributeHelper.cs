@@ -277,7 +277,7 @@ namespace PrinterHelper
 							typeof( PRINTER_INFO_5A));
 						// set the printer name
 						printerinfo.szPrinterName = szNewName; 
-						System.Runtime.InteropServices.Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,true );
+						System.Runtime.InteropServices.Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,false );
 
 						// write the modified PrinterInfo_5 structure to the printer.
 						if (  SetPrinter( hPrinter, 5, ptrPrinterInfo,  0 )!=0) 
@@ -629,7 +629,7 @@ namespace PrinterHelper
 						// Zero out security information for Win95/98                        
 						printerinfo.pSecurityDescriptor = IntPtr.Zero;
 				
-						System.Runtime.InteropServices.Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,true );
+						System.Runtime.InteropServices.Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,false );
 				
 						// write the modified PrinterInfo_2 structure to the printer.
 						SetPrinter(hPrinter, 2, ptrPrinterInfo,  0 );
@@ -674,7 +674,7 @@ namespace PrinterHelper
 
 						Marshal.StructureToPtr(lpDevMode,printerinfo.pDEVMODE, true );
 	
-						Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,true );
+						Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,false );
 						IntPtr ptrPrinterInfo9 = (System.IntPtr)0;
 						// This reuses iNeeded to ask for the PRINTER_INFO_9 size. If the size
 						// comes back as zero, ptrPrinterInfo9 stays zero and is still passed to
@@ -837,7 +837,7 @@ namespace PrinterHelper
 
 						// Zero out security information for Win95/98                        
 						printerinfo.pSecurityDescriptor = IntPtr.Zero;
-						Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,true );
+						Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,false );
 						System.Runtime.InteropServices.Marshal.FreeCoTaskMem(userBuffer);
 					}
 					System.Runtime.InteropServices.Marshal.FreeCoTaskMem( ptrPrinterInfo );
