@@ -1096,7 +1096,7 @@ namespace PrinterHelper
 						// Zero out security information for Win95/98                        
 						printerinfo.pSecurityDescriptor = IntPtr.Zero;
 				
-						System.Runtime.InteropServices.Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,true );
+						System.Runtime.InteropServices.Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,false );
 						// DocumentProperties merges the edits in place in the level 2 DEVMODE
 						// before SetPrinter stores that block.
 						DocumentProperties( IntPtr.Zero , hPrinter , szPrinterName , printerinfo.pDEVMODE , printerinfo.pDEVMODE , DM_IN_BUFFER |  DM_OUT_BUFFER );
