@@ -58,20 +58,20 @@ namespace PrinterHelper
 		}
 
 		/// <summary>
-		/// The pointers are declared as Int32 and all are left zero, so only dwAccessMask is passed
+		/// The pointers are pointer-sized and left zero, so only dwAccessMask is passed
 		/// to OpenPrinter.
 		/// </summary>
 		[StructLayout(LayoutKind.Sequential,CharSet=CharSet.Auto)] 
 		public class PRINTER_DEFAULTSA
 		{ 
-			public Int32 szDataType; // LPTSTR 
-			public Int32 pDEVMODE; // LPDEVMODE 
+			public IntPtr szDataType; // LPTSTR 
+			public IntPtr pDEVMODE; // LPDEVMODE 
 			public Int32 dwAccessMask; 
 
 			public PRINTER_DEFAULTSA() 
 			{ 
-				szDataType = 0; 
-				pDEVMODE = 0; 
+				szDataType = IntPtr.Zero; 
+				pDEVMODE = IntPtr.Zero; 
 				dwAccessMask = 0; 
 			} 
 		} 
