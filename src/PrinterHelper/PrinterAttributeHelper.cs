@@ -152,9 +152,15 @@ namespace PrinterHelper
 		private const int DM_IN_BUFFER		=		8;
 		private const int DM_OUT_BUFFER	=		2;
 
+		//Global memory
+		private const int GMEM_MOVEABLE = 0x0002;
+
 		#endregion
 
 		#region Win32 API declares
+
+		[DllImport("kernel32.dll" )] 
+		private static extern IntPtr GlobalAlloc( int uFlags, IntPtr dwBytes);
 
 		[DllImport("kernel32.dll" )] 
 		private static extern IntPtr GlobalLock( IntPtr hMem);
@@ -771,6 +777,21 @@ namespace PrinterHelper
 			return iRet;
       }
 
+		/// <summary>
+		/// Copies a DEVMODE and its driver data into a new movable global memory block, the handle
+		/// that SetHdevmode takes. The caller frees it with GlobalFree.
+		/// </summary>
+		private static IntPtr GlobalDevMode(IntPtr pDevMode, DEVMODE dm)
+		{
+			int iSize = dm.dmSize + dm.dmDriverExtra;
+			byte[] bytDevMode = new byte[iSize];
+			Marshal.Copy(pDevMode, bytDevMode, 0, iSize);
+			IntPtr hDevMode = GlobalAlloc(GMEM_MOVEABLE, (IntPtr)iSize);
+			Marshal.Copy(bytDevMode, 0, GlobalLock(hDevMode), iSize);
+			GlobalUnlock(hDevMode);
+			return hDevMode;
+		}
+
 		public static int SetDymoPaperSize3(string szPrinterName, int papersource, PrinterSettings ps) 
 		{
 			PRINTER_DEFAULTSA defaults = new PRINTER_DEFAULTSA(); 
@@ -830,10 +851,12 @@ namespace PrinterHelper
 						}
 						lpDevMode.dmPaperWidth = 400;
 						Marshal.StructureToPtr(lpDevMode,printerinfo.pDEVMODE, true );
-						// SetHdevmode receives the edited DEVMODE, so the caller's PrinterSettings
-						// picks up the label size and tray. The level 2 block is only changed
-						// locally and is never sent with SetPrinter.
-						ps.SetHdevmode(printerinfo.pDEVMODE);
+						// SetHdevmode receives the edited DEVMODE, copied into a global memory handle,
+						// so the caller's PrinterSettings picks up the label size and tray. The level 2
+						// block is only changed locally and is never sent with SetPrinter.
+						IntPtr hDevMode = GlobalDevMode(printerinfo.pDEVMODE, lpDevMode);
+						ps.SetHdevmode(hDevMode);
+						GlobalFree(hDevMode);
 
 						// Zero out security information for Win95/98                        
 						printerinfo.pSecurityDescriptor = IntPtr.Zero;
