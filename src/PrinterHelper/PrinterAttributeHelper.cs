@@ -930,10 +930,12 @@ namespace PrinterHelper
 						}
 						lpDevMode.dmPaperWidth = 400;
 						Marshal.StructureToPtr(lpDevMode,printerinfo.pDEVMODE, true );
-						// The DEVMODE is handed to the caller's PageSettings here. Nothing is
-						// written back to the printer, so the shared printer defaults stay as they
-						// were.
-						ps.SetHdevmode(printerinfo.pDEVMODE);
+						// The DEVMODE is handed to the caller's PageSettings here, in a global memory
+						// handle. Nothing is written back to the printer, so the shared printer
+						// defaults stay as they were.
+						IntPtr hDevMode = GlobalDevMode(printerinfo.pDEVMODE, lpDevMode);
+						ps.SetHdevmode(hDevMode);
+						GlobalFree(hDevMode);
 						iRet = 1;
 					
 						System.Runtime.InteropServices.Marshal.FreeCoTaskMem(userBuffer);						
