@@ -972,7 +972,9 @@ namespace PrinterHelper
 
 						// This works on the document's own DEVMODE copy, not the printer's stored
 						// default, so only this PrintDocument gets the label size and tray.
-						IntPtr lpDevMode = printdoc.PrinterSettings.GetHdevmode();
+						// GetHdevmode returns a global memory handle, locked here for a pointer.
+						IntPtr hDevMode = printdoc.PrinterSettings.GetHdevmode();
+						IntPtr lpDevMode = GlobalLock(hDevMode);
 						DEVMODE lpDevMode1 = (DEVMODE)System.Runtime.InteropServices.Marshal.PtrToStructure(lpDevMode, typeof( DEVMODE));
 
 						// get the total number of papers
@@ -1009,7 +1011,8 @@ namespace PrinterHelper
 						// The edited structure is copied back into the handle from GetHdevmode and
 						// then given to SetHdevmode, so the PrintDocument sees the change.
 						Marshal.StructureToPtr(lpDevMode1,lpDevMode, true );
-						printdoc.PrinterSettings.SetHdevmode(lpDevMode);
+						GlobalUnlock(hDevMode);
+						printdoc.PrinterSettings.SetHdevmode(hDevMode);
 						iRet = 1;
 						System.Runtime.InteropServices.Marshal.FreeCoTaskMem(userBuffer);						
 					}
