@@ -1042,7 +1042,7 @@ namespace PrinterHelper
 			// the edited fields and writes the result back into the same buffer.
 			int i = DocumentProperties( IntPtr.Zero , hPrinter , szPrinterName , lpDevMode , lpDevMode , (DM_IN_BUFFER | DM_OUT_BUFFER));
 			ClosePrinter(hPrinter);
-			ps.SetHdevmode(lpDevMode);
+			ps.SetHdevmode(hDevMode);
 			GlobalUnlock(hDevMode);
 			// SetHdevmode has already received the settings, so this method frees the handle it
 			// got from GetHdevmode once it is unlocked.
