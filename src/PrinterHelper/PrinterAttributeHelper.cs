@@ -562,11 +562,17 @@ namespace PrinterHelper
 					dm.dmDefaultSource = (short)papersource;
 				}
 				Marshal.StructureToPtr(dm,pTemp,false);                
-				// The result of this merge is not checked. Success is reported once the printer
-				// opened and the first DocumentProperties call succeeded.
+				// The merged DEVMODE is stored as this user's default for the printer (level 9).
+				// Success is reported only when the merge and SetPrinter both succeed.
 				retval=DocumentProperties(IntPtr.Zero,hPrinter,szPrinterName,pTemp,pTemp,DM_IN_BUFFER | DM_OUT_BUFFER);
+				PRINTER_INFO_9A printerinfo9 = new PRINTER_INFO_9A();
+				printerinfo9.pDEVMODE = pTemp;
+				IntPtr ptrPrinterInfo9 = Marshal.AllocCoTaskMem(Marshal.SizeOf(printerinfo9));
+				Marshal.StructureToPtr(printerinfo9, ptrPrinterInfo9, false);
+				iRet = (retval >= 0 && SetPrinter(hPrinter, 9, ptrPrinterInfo9, 0) != 0) ? 1 : 0;
+				Marshal.FreeCoTaskMem(ptrPrinterInfo9);
+				Marshal.FreeCoTaskMem(pTemp);
 				ClosePrinter(hPrinter);
-				iRet = 1;
 			}
 			else
 				iRet = 0;
