@@ -483,8 +483,8 @@ namespace PrinterHelper
 						{						
 							rk = rkRoot.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\Print\\Providers\\Client Side Rendering Print Provider\\Servers\\"+strPrintServer +"\\Printers");
 							string[] subKeys = rk.GetSubKeyNames();
-							// rk is set again on each pass. If no PrinterName matches, rk is left
-							// at the last subkey, and that driver name is returned.
+							// rk is set again on each pass. If no PrinterName matches, rk ends up
+							// null, and no driver name is returned.
 							foreach (string subKey in subKeys) {
 								rk= rkRoot.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\Print\\Providers\\Client Side Rendering Print Provider\\Servers\\"+strPrintServer +"\\Printers\\" + subKey  + "\\DsSpooler");
 								
@@ -493,6 +493,7 @@ namespace PrinterHelper
 								{
 									break;
 								}
+								rk = null;
 							}
 						}
 					}

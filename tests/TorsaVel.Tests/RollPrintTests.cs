@@ -162,5 +162,27 @@ namespace TorsaVel.Tests
                 }
             }
         }
+
+        // The label printer's driver name, for a printer connected from a print server: a queue that
+        // none of the server's printer keys names has none, not the last key's.
+        [Fact]
+        public void DriverName_OfAConnectedPrinter_IsThatOfItsOwnQueue()
+        {
+            string server = @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Print\Providers\Client Side Rendering Print Provider\Servers\printserver";
+            try
+            {
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(server + @"\Printers\{1}\DsSpooler"))
+                {
+                    key.SetValue("PrinterName", "Labels");
+                    key.SetValue("driverName", "DYMO LabelWriter Twin Turbo");
+                }
+                Assert.Equal("DYMO LabelWriter Twin Turbo", PrinterHelper.PrinterAttributeHelper.GetDriverNameFromRegistry(@"\\printserver\Labels"));
+                Assert.Equal("", PrinterHelper.PrinterAttributeHelper.GetDriverNameFromRegistry(@"\\printserver\Office"));
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(server, false);
+            }
+        }
     }
 }
