@@ -28,8 +28,8 @@ namespace ZoneData
             {
                 string[] values = s.Split(new string[]{" "}, StringSplitOptions.RemoveEmptyEntries);
 
-                // Lines with fewer than three tokens are skipped. A malformed number throws and
-                // leaves the chart half parsed.
+                // Lines with fewer than three tokens are skipped. A malformed number throws, and
+                // the next lookup parses the chart again.
                 if (values.Length >= 3)
                 {
                     ZoneDataLine dataLine = new ZoneDataLine();
@@ -65,11 +65,19 @@ namespace ZoneData
             int defaultZone = 0;
 
             // Parsing waits for the first lookup so deserialization has filled ZoneValues; later
-            // edits to ZoneValues are never reparsed.
+            // edits to ZoneValues are never reparsed once a parse has succeeded.
             if (ZoneDataLines == null)
             {
                 ZoneDataLines = new List<ZoneDataLine>();
-                ParseLines(); // lazy-initialize the zone data
+                try
+                {
+                    ParseLines(); // lazy-initialize the zone data
+                }
+                catch
+                {
+                    ZoneDataLines = null; // no half-parsed chart is kept
+                    throw;
+                }
             }
 
             // Lines are scanned in order, so the first range match with the requested exception
