@@ -60,8 +60,9 @@ namespace Quatalix
                 dataMatrixWeb.paintBarcode(gp);
             }
 
-            // Only this bitmap is returned and rotated. The 1x1 bitmap is replaced here without
-            // being disposed.
+            // Only this bitmap is returned and rotated. The 1x1 bitmap is disposed before it is
+            // replaced.
+            bitmapBarcode.Dispose();
             bitmapBarcode = new Bitmap(dataMatrixWeb.PaintedWidth, dataMatrixWeb.PaintedHeight);
             using (Graphics gp = Graphics.FromImage(bitmapBarcode))
             {
