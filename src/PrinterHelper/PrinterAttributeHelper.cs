@@ -58,20 +58,20 @@ namespace PrinterHelper
 		}
 
 		/// <summary>
-		/// The pointers are declared as Int32 and all are left zero, so only dwAccessMask is passed
+		/// The pointers are pointer-sized and left zero, so only dwAccessMask is passed
 		/// to OpenPrinter.
 		/// </summary>
 		[StructLayout(LayoutKind.Sequential,CharSet=CharSet.Auto)] 
 		public class PRINTER_DEFAULTSA
 		{ 
-			public Int32 szDataType; // LPTSTR 
-			public Int32 pDEVMODE; // LPDEVMODE 
+			public IntPtr szDataType; // LPTSTR 
+			public IntPtr pDEVMODE; // LPDEVMODE 
 			public Int32 dwAccessMask; 
 
 			public PRINTER_DEFAULTSA() 
 			{ 
-				szDataType = 0; 
-				pDEVMODE = 0; 
+				szDataType = IntPtr.Zero; 
+				pDEVMODE = IntPtr.Zero; 
 				dwAccessMask = 0; 
 			} 
 		} 
@@ -152,9 +152,15 @@ namespace PrinterHelper
 		private const int DM_IN_BUFFER		=		8;
 		private const int DM_OUT_BUFFER	=		2;
 
+		//Global memory
+		private const int GMEM_MOVEABLE = 0x0002;
+
 		#endregion
 
 		#region Win32 API declares
+
+		[DllImport("kernel32.dll" )] 
+		private static extern IntPtr GlobalAlloc( int uFlags, IntPtr dwBytes);
 
 		[DllImport("kernel32.dll" )] 
 		private static extern IntPtr GlobalLock( IntPtr hMem);
@@ -238,8 +244,9 @@ namespace PrinterHelper
 						// set the Port name
 						printerinfo.szPortName = szPort ;
 						// Only the port string changes. StructureToPtr writes a new string pointer
-						// into the buffer, which SetPrinter then reads.
-						System.Runtime.InteropServices.Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,true );
+						// into the buffer, which SetPrinter then reads. The old string pointers point inside
+						// the GetPrinter buffer itself, so they are not freed (fDeleteOld false).
+						System.Runtime.InteropServices.Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,false );
 
 						// write the modified PrinterInfo_5 structure to the printer.
 						if (  SetPrinter( hPrinter, 5, ptrPrinterInfo,  0)!=0) 
@@ -276,7 +283,7 @@ namespace PrinterHelper
 							typeof( PRINTER_INFO_5A));
 						// set the printer name
 						printerinfo.szPrinterName = szNewName; 
-						System.Runtime.InteropServices.Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,true );
+						System.Runtime.InteropServices.Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,false );
 
 						// write the modified PrinterInfo_5 structure to the printer.
 						if (  SetPrinter( hPrinter, 5, ptrPrinterInfo,  0 )!=0) 
@@ -323,7 +330,7 @@ namespace PrinterHelper
 								printerinfo.dwAttributes ^= dwAttribute;
 						}
 
-						System.Runtime.InteropServices.Marshal.StructureToPtr( printerinfo,  ptrPrinterInfo,  true );
+						System.Runtime.InteropServices.Marshal.StructureToPtr( printerinfo,  ptrPrinterInfo,  false );
 
 						// write the modified PrinterInfo_5 structure to the printer.
 						if (  SetPrinter( hPrinter, 5, ptrPrinterInfo,  0 )!=0) 
@@ -476,8 +483,8 @@ namespace PrinterHelper
 						{						
 							rk = rkRoot.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\Print\\Providers\\Client Side Rendering Print Provider\\Servers\\"+strPrintServer +"\\Printers");
 							string[] subKeys = rk.GetSubKeyNames();
-							// rk is set again on each pass. If no PrinterName matches, rk is left
-							// at the last subkey, and that driver name is returned.
+							// rk is set again on each pass. If no PrinterName matches, rk ends up
+							// null, and no driver name is returned.
 							foreach (string subKey in subKeys) {
 								rk= rkRoot.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\Print\\Providers\\Client Side Rendering Print Provider\\Servers\\"+strPrintServer +"\\Printers\\" + subKey  + "\\DsSpooler");
 								
@@ -486,6 +493,7 @@ namespace PrinterHelper
 								{
 									break;
 								}
+								rk = null;
 							}
 						}
 					}
@@ -555,11 +563,17 @@ namespace PrinterHelper
 					dm.dmDefaultSource = (short)papersource;
 				}
 				Marshal.StructureToPtr(dm,pTemp,false);                
-				// The result of this merge is not checked. Success is reported once the printer
-				// opened and the first DocumentProperties call succeeded.
+				// The merged DEVMODE is stored as this user's default for the printer (level 9).
+				// Success is reported only when the merge and SetPrinter both succeed.
 				retval=DocumentProperties(IntPtr.Zero,hPrinter,szPrinterName,pTemp,pTemp,DM_IN_BUFFER | DM_OUT_BUFFER);
+				PRINTER_INFO_9A printerinfo9 = new PRINTER_INFO_9A();
+				printerinfo9.pDEVMODE = pTemp;
+				IntPtr ptrPrinterInfo9 = Marshal.AllocCoTaskMem(Marshal.SizeOf(printerinfo9));
+				Marshal.StructureToPtr(printerinfo9, ptrPrinterInfo9, false);
+				iRet = (retval >= 0 && SetPrinter(hPrinter, 9, ptrPrinterInfo9, 0) != 0) ? 1 : 0;
+				Marshal.FreeCoTaskMem(ptrPrinterInfo9);
+				Marshal.FreeCoTaskMem(pTemp);
 				ClosePrinter(hPrinter);
-				iRet = 1;
 			}
 			else
 				iRet = 0;
@@ -628,7 +642,7 @@ namespace PrinterHelper
 						// Zero out security information for Win95/98                        
 						printerinfo.pSecurityDescriptor = IntPtr.Zero;
 				
-						System.Runtime.InteropServices.Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,true );
+						System.Runtime.InteropServices.Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,false );
 				
 						// write the modified PrinterInfo_2 structure to the printer.
 						SetPrinter(hPrinter, 2, ptrPrinterInfo,  0 );
@@ -673,7 +687,7 @@ namespace PrinterHelper
 
 						Marshal.StructureToPtr(lpDevMode,printerinfo.pDEVMODE, true );
 	
-						Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,true );
+						Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,false );
 						IntPtr ptrPrinterInfo9 = (System.IntPtr)0;
 						// This reuses iNeeded to ask for the PRINTER_INFO_9 size. If the size
 						// comes back as zero, ptrPrinterInfo9 stays zero and is still passed to
@@ -770,6 +784,21 @@ namespace PrinterHelper
 			return iRet;
       }
 
+		/// <summary>
+		/// Copies a DEVMODE and its driver data into a new movable global memory block, the handle
+		/// that SetHdevmode takes. The caller frees it with GlobalFree.
+		/// </summary>
+		private static IntPtr GlobalDevMode(IntPtr pDevMode, DEVMODE dm)
+		{
+			int iSize = dm.dmSize + dm.dmDriverExtra;
+			byte[] bytDevMode = new byte[iSize];
+			Marshal.Copy(pDevMode, bytDevMode, 0, iSize);
+			IntPtr hDevMode = GlobalAlloc(GMEM_MOVEABLE, (IntPtr)iSize);
+			Marshal.Copy(bytDevMode, 0, GlobalLock(hDevMode), iSize);
+			GlobalUnlock(hDevMode);
+			return hDevMode;
+		}
+
 		public static int SetDymoPaperSize3(string szPrinterName, int papersource, PrinterSettings ps) 
 		{
 			PRINTER_DEFAULTSA defaults = new PRINTER_DEFAULTSA(); 
@@ -829,14 +858,16 @@ namespace PrinterHelper
 						}
 						lpDevMode.dmPaperWidth = 400;
 						Marshal.StructureToPtr(lpDevMode,printerinfo.pDEVMODE, true );
-						// SetHdevmode receives the edited DEVMODE, so the caller's PrinterSettings
-						// picks up the label size and tray. The level 2 block is only changed
-						// locally and is never sent with SetPrinter.
-						ps.SetHdevmode(printerinfo.pDEVMODE);
+						// SetHdevmode receives the edited DEVMODE, copied into a global memory handle,
+						// so the caller's PrinterSettings picks up the label size and tray. The level 2
+						// block is only changed locally and is never sent with SetPrinter.
+						IntPtr hDevMode = GlobalDevMode(printerinfo.pDEVMODE, lpDevMode);
+						ps.SetHdevmode(hDevMode);
+						GlobalFree(hDevMode);
 
 						// Zero out security information for Win95/98                        
 						printerinfo.pSecurityDescriptor = IntPtr.Zero;
-						Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,true );
+						Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,false );
 						System.Runtime.InteropServices.Marshal.FreeCoTaskMem(userBuffer);
 					}
 					System.Runtime.InteropServices.Marshal.FreeCoTaskMem( ptrPrinterInfo );
@@ -906,10 +937,12 @@ namespace PrinterHelper
 						}
 						lpDevMode.dmPaperWidth = 400;
 						Marshal.StructureToPtr(lpDevMode,printerinfo.pDEVMODE, true );
-						// The DEVMODE is handed to the caller's PageSettings here. Nothing is
-						// written back to the printer, so the shared printer defaults stay as they
-						// were.
-						ps.SetHdevmode(printerinfo.pDEVMODE);
+						// The DEVMODE is handed to the caller's PageSettings here, in a global memory
+						// handle. Nothing is written back to the printer, so the shared printer
+						// defaults stay as they were.
+						IntPtr hDevMode = GlobalDevMode(printerinfo.pDEVMODE, lpDevMode);
+						ps.SetHdevmode(hDevMode);
+						GlobalFree(hDevMode);
 						iRet = 1;
 					
 						System.Runtime.InteropServices.Marshal.FreeCoTaskMem(userBuffer);						
@@ -946,7 +979,9 @@ namespace PrinterHelper
 
 						// This works on the document's own DEVMODE copy, not the printer's stored
 						// default, so only this PrintDocument gets the label size and tray.
-						IntPtr lpDevMode = printdoc.PrinterSettings.GetHdevmode();
+						// GetHdevmode returns a global memory handle, locked here for a pointer.
+						IntPtr hDevMode = printdoc.PrinterSettings.GetHdevmode();
+						IntPtr lpDevMode = GlobalLock(hDevMode);
 						DEVMODE lpDevMode1 = (DEVMODE)System.Runtime.InteropServices.Marshal.PtrToStructure(lpDevMode, typeof( DEVMODE));
 
 						// get the total number of papers
@@ -983,7 +1018,8 @@ namespace PrinterHelper
 						// The edited structure is copied back into the handle from GetHdevmode and
 						// then given to SetHdevmode, so the PrintDocument sees the change.
 						Marshal.StructureToPtr(lpDevMode1,lpDevMode, true );
-						printdoc.PrinterSettings.SetHdevmode(lpDevMode);
+						GlobalUnlock(hDevMode);
+						printdoc.PrinterSettings.SetHdevmode(hDevMode);
 						iRet = 1;
 						System.Runtime.InteropServices.Marshal.FreeCoTaskMem(userBuffer);						
 					}
@@ -1013,7 +1049,7 @@ namespace PrinterHelper
 			// the edited fields and writes the result back into the same buffer.
 			int i = DocumentProperties( IntPtr.Zero , hPrinter , szPrinterName , lpDevMode , lpDevMode , (DM_IN_BUFFER | DM_OUT_BUFFER));
 			ClosePrinter(hPrinter);
-			ps.SetHdevmode(lpDevMode);
+			ps.SetHdevmode(hDevMode);
 			GlobalUnlock(hDevMode);
 			// SetHdevmode has already received the settings, so this method frees the handle it
 			// got from GetHdevmode once it is unlocked.
@@ -1095,7 +1131,7 @@ namespace PrinterHelper
 						// Zero out security information for Win95/98                        
 						printerinfo.pSecurityDescriptor = IntPtr.Zero;
 				
-						System.Runtime.InteropServices.Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,true );
+						System.Runtime.InteropServices.Marshal.StructureToPtr(printerinfo, ptrPrinterInfo,false );
 						// DocumentProperties merges the edits in place in the level 2 DEVMODE
 						// before SetPrinter stores that block.
 						DocumentProperties( IntPtr.Zero , hPrinter , szPrinterName , printerinfo.pDEVMODE , printerinfo.pDEVMODE , DM_IN_BUFFER |  DM_OUT_BUFFER );
