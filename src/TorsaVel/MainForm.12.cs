@@ -298,6 +298,13 @@ namespace TorsaVel
 			{
 				HttpRequestCreator requestCreator = new HttpRequestCreator();
 				requestCreator.Proxy = this.GetWebProxyXP();
+				// The request is made again by this creator, with the certificate check of the start, so
+				// that it goes out through the proxy.
+				requestCreator.ValidatingCertificate += new EventHandler<SslCertificateValidationEventArgs>(Rebex_ValidatingCertificate);
+				WebRequest proxyRequest = requestCreator.Create(webRequest.RequestUri);
+				proxyRequest.Timeout = webRequest.Timeout;
+				proxyRequest.Headers.Add(webRequest.Headers);
+				webRequest = proxyRequest;
 			}
 			else
 				webRequest.Proxy = this.GetWebProxy();

@@ -747,17 +747,18 @@ namespace TorsaVel
          PrePrintTransactionResponse ppt = new PrePrintTransactionResponse();
          string serverUrl = ServiceUrls.SecurityCodeServerUrl + "/PrintRequest";
 
-         WebRequest req = WebRequest.Create(serverUrl);
+         // Use the Rebex HTTP request to process the HTTPS
+         HttpRequestCreator httpRequestCreatorObj = new HttpRequestCreator();
+         httpRequestCreatorObj.ValidatingCertificate += new EventHandler<SslCertificateValidationEventArgs>(Rebex_ValidatingCertificate);
+
+         // set up proxy
+         httpRequestCreatorObj.Proxy = GetWebProxyXP();
+
+         WebRequest req = httpRequestCreatorObj.Create(new Uri(serverUrl));
 
          req.Method = "POST";
          req.ContentType = "application/x-www-form-urlencoded";
          req.Timeout = 60000;
-
-         // Use the Rebex HTTP request to process the HTTPS
-         HttpRequestCreator httpRequestCreatorObj = new HttpRequestCreator();
-
-         // set up proxy
-         httpRequestCreatorObj.Proxy = GetWebProxyXP();
 
          try
          {
@@ -848,17 +849,18 @@ namespace TorsaVel
          PostPrintTransactionResponse tr = new PostPrintTransactionResponse();
          string serverUrl = ServiceUrls.SecurityCodeServerUrl + "/PostPrintRequest";
 
-         WebRequest req = WebRequest.Create(serverUrl);
+         // Use the Rebex HTTP request to process the HTTPS
+         HttpRequestCreator httpRequestCreatorObj = new HttpRequestCreator();
+         httpRequestCreatorObj.ValidatingCertificate += new EventHandler<SslCertificateValidationEventArgs>(Rebex_ValidatingCertificate);
+
+         // set up proxy
+         httpRequestCreatorObj.Proxy = GetWebProxyXP();
+
+         WebRequest req = httpRequestCreatorObj.Create(new Uri(serverUrl));
 
          req.Method = "POST";
          req.ContentType = "application/x-www-form-urlencoded";
          req.Timeout = 60000;
-
-         // Use the Rebex HTTP request to process the HTTPS
-         HttpRequestCreator httpRequestCreatorObj = new HttpRequestCreator();
-
-         // set up proxy
-         httpRequestCreatorObj.Proxy = GetWebProxyXP();
 
          try
          {
