@@ -733,9 +733,9 @@ namespace TorsaVel
             request.Status = "Error";
             request.StatusMessage = ex.Message;
          }
-         request.TransactionComplete = true;
          if (ppt.Request != null)
          {
+            request.TransactionComplete = true;
             request.Status = ppt.Request.Status;
             request.StatusMessage = ppt.Request.StatusMessage;
          }
@@ -786,9 +786,9 @@ namespace TorsaVel
             request.Status = "Error";
             request.StatusMessage = ex.Message;
          }
-         request.TransactionComplete = true;
          if (ppt.Request != null)
          {
+            request.TransactionComplete = true;
             request.Status = ppt.Request.Status;
             request.StatusMessage = ppt.Request.StatusMessage;
          }
