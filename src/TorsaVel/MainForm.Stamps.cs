@@ -397,10 +397,10 @@ namespace TorsaVel
 									{
 										StampCount++;
 										string service = ConvertMailServiceToDAZzleXmlSpec(Stamp[intI].PostageRate.MailService);
-										// Each service is appended once, keyed with its trailing
-										// comma so one name cannot match inside another. The final
-										// comma is trimmed below.
-										if (theServices.IndexOf(service + ",") < 0)
+										// Each service is appended once, keyed with the commas on
+										// both sides so one name cannot match inside another. The
+										// final comma is trimmed below.
+										if (("," + theServices).IndexOf("," + service + ",") < 0)
 											theServices = theServices + service + ",";
 									}
 								}
