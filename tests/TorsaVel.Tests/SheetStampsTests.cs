@@ -125,5 +125,73 @@ namespace TorsaVel.Tests
                 Close(form);
             }
         }
+
+        // Answers a sheet print's dialogs: the printer dialog with OK, the postage confirmation with
+        // the named button; closes the others.
+        static Action<Form> Answer(string confirmation, Action<Form> other)
+        {
+            return d =>
+            {
+                if (d is PostageConfirmationForm)
+                    ((Button)d.Controls.Find(confirmation, true)[0]).PerformClick();
+                else if (d.GetType().DeclaringType == typeof(CommonDialog))
+                    ((Button)d.AcceptButton).PerformClick();
+                else
+                {
+                    other(d);
+                    d.Close();
+                }
+            };
+        }
+
+        [Fact]
+        public void PaidSheetPrint_AsksAuthorizationForEachMailClassOnTheSheet()
+        {
+            TestApp.Server.Credit(TestApp.Account, 100m);
+            MainForm form = SheetForm();
+            try
+            {
+                // An international First-Class letter on the first stamp, domestic First-Class after it.
+                Mouse(form, MouseButtons.Right, 0, 0);
+                TestApp.Get<ToolStripMenuItem>(form, "itemLetterIntl").DropDownItems[0].PerformClick();
+                TestApp.Get<ContextMenuStrip>(form, "SheetStampsContextMenu").Close();
+                Assert.Contains(TestApp.Get<SingleStamp2[]>(form, "Stamp"), s => s.PostageRate.MailService == MailService.First && s.PostageRate.Rate > 0);
+
+                // The stand-in answers "GetCode": the activation code form gets the request as sent.
+                PrintRequest request = null;
+                TestApp.WithDialogs(TestApp.Get<Button>(form, "SheetStampsPrintButton").PerformClick, Answer("PrintButton", d =>
+                {
+                    if (d is ActivationCodeForm)
+                        request = TestApp.Get<PrintRequest>(d, "Request");
+                }));
+
+                Assert.Equal(new[] { "FIRST", "INTLFIRST" }, request.MailClasses.Split(',').OrderBy(c => c));
+            }
+            finally
+            {
+                Close(form);
+            }
+        }
+
+        [Fact]
+        public void ATestPrintChosenInTheConfirmationThatFails_LeavesTheNextPrintPaid()
+        {
+            TestApp.Server.Credit(TestApp.Account, 100m);
+            MainForm form = SheetForm();
+            try
+            {
+                // The stamps service cannot be reached.
+                form.ServiceUrls.StampApiUrl = "http://127.0.0.1:1/LabelService/TorsaVelService.asmx";
+                var dialogs = TestApp.WithDialogs(TestApp.Get<Button>(form, "SheetStampsPrintButton").PerformClick, Answer("TestPrintButton", d => { }));
+
+                Assert.Contains(dialogs, d => d is PostageConfirmationForm);
+                Assert.Contains(dialogs, d => d is SYLATRO.Utilities.DetailMessageBox);
+                Assert.False(TestApp.Get<bool>(form, "bTestPrint"));
+            }
+            finally
+            {
+                Close(form);
+            }
+        }
     }
 }
