@@ -177,9 +177,9 @@ namespace TorsaVel
                     // These are the standard Win32 CreateFile arguments: read/write access, shared
                     // read/write, and open-existing. The int result is wrapped as a handle below.
                     int handle = CreateFile(this.myUSB.DevicePathName, 0xC0000000, 3, 0, 3, 0, 0);
-                    // ownsHandle is false, so closing the reader or stream does not close the
-                    // native handle returned by CreateFile.
-                    Microsoft.Win32.SafeHandles.SafeFileHandle usbHandle = new Microsoft.Win32.SafeHandles.SafeFileHandle((IntPtr)handle, false);
+                    // ownsHandle is true, so closing the reader or stream also closes the native
+                    // handle returned by CreateFile.
+                    Microsoft.Win32.SafeHandles.SafeFileHandle usbHandle = new Microsoft.Win32.SafeHandles.SafeFileHandle((IntPtr)handle, true);
                     FileStream usbStream = new FileStream(usbHandle, System.IO.FileAccess.Read, 6);
                     BinaryReader usbReader = new BinaryReader(usbStream);
                     byte[] usbReport = new Byte[6];

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
+using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -17,9 +20,16 @@ namespace TorsaVel.Tests
         [InlineData(0x0c, 0xFE, 150, "1 lb., 8.0 oz.")] // 1.50 lb
         [InlineData(0x02, 0x00, 250, "8.8 oz.")]        // 250 g
         [InlineData(0x03, 0xFF, 20, "4 lb., 7.0 oz.")]  // 2.0 kg
-        public void Weigh_ShowsEachUnitInPoundsAndOunces(byte unit, byte exponent, byte weight, string shown)
+        public void Weigh_ShowsEachUnitInPoundsAndOunces_AndClosesTheScale(byte unit, byte exponent, byte weight, string shown)
         {
-            Assert.Equal(shown, Weigh(0x04, unit, exponent, weight).Shown);
+            Reading reading = Weigh(0x04, unit, exponent, weight);
+
+            Assert.Equal(shown, reading.Shown);
+            // Mono's FileStream leaves a handle it was given open; the handle's finalizer closes it
+            // when the handle owns it.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.DoesNotContain(OpenFiles(), f => f.StartsWith(reading.Device));
         }
 
         [Fact]
@@ -36,6 +46,7 @@ namespace TorsaVel.Tests
         {
             public string Shown;
             public Form Dialog;
+            public string Device;
         }
 
         private static Reading Weigh(byte status, byte unit, byte exponent, byte weight)
@@ -55,7 +66,7 @@ namespace TorsaVel.Tests
             foreach (string piece in new[] { "RateCollection_Postcard", "RateCollection_Letter", "RateCollection_LargeEnvelope", "RateCollection_Package" })
                 Set(form, piece, FormatterServices.GetUninitializedObject(typeof(ImageComboBoxItem)));
 
-            Reading reading = new Reading();
+            Reading reading = new Reading { Device = device };
             label.TextChanged += (s, e) => reading.Shown = reading.Shown ?? (label.Text.Length > 0 ? label.Text : null);
             Timer closer = new Timer { Interval = 200 };
             closer.Tick += (s, e) =>
@@ -73,6 +84,21 @@ namespace TorsaVel.Tests
             closer.Stop();
             File.Delete(device);
             return reading;
+        }
+
+        [DllImport("libc")]
+        private static extern int readlink(string path, byte[] buffer, int size);
+
+        // What this process holds open: the targets of the links in Linux's /proc/self/fd.
+        private static IEnumerable<string> OpenFiles()
+        {
+            byte[] target = new byte[4096];
+            foreach (string fd in Directory.GetFileSystemEntries("/proc/self/fd"))
+            {
+                int length = readlink(fd, target, target.Length);
+                if (length > 0)
+                    yield return Encoding.UTF8.GetString(target, 0, length);
+            }
         }
 
         private static void Set(MainForm form, string field, object value)
