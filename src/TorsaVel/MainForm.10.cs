@@ -228,10 +228,9 @@ namespace TorsaVel
 
                     }
                     this.Cursor = Cursors.Default;
-                    // This is true only when the loop ended through the attempt limit. A break on
-                    // success always leaves attempts at 200 or below, and in that case a break
-                    // happens only once success reaches 2.
-                    if (attempts >= 200)
+                    // This is true only when the loop ended through the attempt limit (201 reads). A
+                    // break on success always leaves attempts at 200 or below.
+                    if (attempts > 200)
                     {
                         this.Cursor = Cursors.Default;
                         MessageBox.Show("Could not read the weight from scale!   ", this.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -298,6 +297,7 @@ namespace TorsaVel
                     // Clearing the path makes the next Weigh click search for a scale again
                     // through GetFirstUsbScalePath, instead of reusing a path that just failed.
                     this.myUSB.DevicePathName = "";
+                    this.Cursor = Cursors.Default;
 
                     DetailMessageBox detMsgBox = new DetailMessageBox(this.AppTitle + " could not read the weight from scale.", ex.Message, this.AppTitle, Icon);
                     detMsgBox.Owner = this;

@@ -628,6 +628,7 @@ namespace TorsaVel
 				Stamp[SheetStampClickedIndex].PostageRate = new PostageRate(aMenuItem.PostageRate);
 				DrawOneSheetStamp(SheetStampClickedIndex);
 			}
+			g.Dispose();
 			BlankSheet.Refresh();
 			UpdateSheetStampsBalanceLabels();
 		}
@@ -669,6 +670,7 @@ namespace TorsaVel
 					Stamp[SheetStampClickedIndex].PostageRate = new PostageRate(f.PostageRate);
 					DrawOneSheetStamp(SheetStampClickedIndex);
 				}
+				g.Dispose();
 				BlankSheet.Refresh();
 				UpdateSheetStampsBalanceLabels();
 			}
@@ -706,6 +708,7 @@ namespace TorsaVel
 				Stamp[SheetStampClickedIndex].PostageRate.Rate = 0.00m;
 				DrawOneSheetStamp(SheetStampClickedIndex);
 			}
+			g.Dispose();
 			BlankSheet.Refresh();
 			UpdateSheetStampsBalanceLabels();
 		}

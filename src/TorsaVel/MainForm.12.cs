@@ -57,6 +57,7 @@ namespace TorsaVel
 
 				StreamReader sr = new StreamReader(objResponse.GetResponseStream());
 				string htmlSource = sr.ReadToEnd().Trim();
+				objResponse.Close();
 
 				// the address follows the colon and ends at the next tag
 				string[] colonParts = htmlSource.Split(':');

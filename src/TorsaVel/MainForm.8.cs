@@ -65,6 +65,8 @@ namespace TorsaVel
          }
          catch (Exception ex)
          {
+            if (objReader != null)
+               objReader.Close();
             Cursor.Current = Cursors.Default;
             SYLATRO.Utilities.DetailMessageBox dmb = new SYLATRO.Utilities.DetailMessageBox("The XML file could not be processed.", ex.Message, AppTitle, Icon);
             dmb.Owner = this;

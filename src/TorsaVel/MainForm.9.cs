@@ -475,6 +475,7 @@ namespace TorsaVel
 				safetyGfx.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
 				safetyGfx.PageUnit = GraphicsUnit.Inch;
 				safetyGfx.DrawImage(stampimage, x, y, new RectangleF(0, 0, stampimage.Width, stampimage.Height), GraphicsUnit.Pixel);
+				safetyGfx.Dispose();
 
 				stampSafetyImages.LabelImages.Add(safetyBmp);
 			}

@@ -594,6 +594,7 @@ namespace TorsaVel
 				RegistryKey rk = Registry.CurrentUser.OpenSubKey("Software\\Quatalix\\InstaPostage");
 				string sStampOffsetX = (string)rk.GetValue("Sheet Print Offset X", "0");
 				string sStampOffsetY = (string)rk.GetValue("Sheet Print Offset Y", "0");
+				rk.Close();
 
 				// Offsets are stored as whole hundredths of an inch, so "25" becomes 0.25 in. A
 				// non-numeric value throws into the catch, and both offsets then stay 0.
