@@ -65,6 +65,8 @@ namespace TorsaVel
          }
          catch (Exception ex)
          {
+            if (objReader != null)
+               objReader.Close();
             Cursor.Current = Cursors.Default;
             SYLATRO.Utilities.DetailMessageBox dmb = new SYLATRO.Utilities.DetailMessageBox("The XML file could not be processed.", ex.Message, AppTitle, Icon);
             dmb.Owner = this;
@@ -733,9 +735,9 @@ namespace TorsaVel
             request.Status = "Error";
             request.StatusMessage = ex.Message;
          }
-         request.TransactionComplete = true;
          if (ppt.Request != null)
          {
+            request.TransactionComplete = true;
             request.Status = ppt.Request.Status;
             request.StatusMessage = ppt.Request.StatusMessage;
          }
@@ -747,17 +749,18 @@ namespace TorsaVel
          PrePrintTransactionResponse ppt = new PrePrintTransactionResponse();
          string serverUrl = ServiceUrls.SecurityCodeServerUrl + "/PrintRequest";
 
-         WebRequest req = WebRequest.Create(serverUrl);
+         // Use the Rebex HTTP request to process the HTTPS
+         HttpRequestCreator httpRequestCreatorObj = new HttpRequestCreator();
+         httpRequestCreatorObj.ValidatingCertificate += new EventHandler<SslCertificateValidationEventArgs>(Rebex_ValidatingCertificate);
+
+         // set up proxy
+         httpRequestCreatorObj.Proxy = GetWebProxyXP();
+
+         WebRequest req = httpRequestCreatorObj.Create(new Uri(serverUrl));
 
          req.Method = "POST";
          req.ContentType = "application/x-www-form-urlencoded";
          req.Timeout = 60000;
-
-         // Use the Rebex HTTP request to process the HTTPS
-         HttpRequestCreator httpRequestCreatorObj = new HttpRequestCreator();
-
-         // set up proxy
-         httpRequestCreatorObj.Proxy = GetWebProxyXP();
 
          try
          {
@@ -785,9 +788,9 @@ namespace TorsaVel
             request.Status = "Error";
             request.StatusMessage = ex.Message;
          }
-         request.TransactionComplete = true;
          if (ppt.Request != null)
          {
+            request.TransactionComplete = true;
             request.Status = ppt.Request.Status;
             request.StatusMessage = ppt.Request.StatusMessage;
          }
@@ -848,17 +851,18 @@ namespace TorsaVel
          PostPrintTransactionResponse tr = new PostPrintTransactionResponse();
          string serverUrl = ServiceUrls.SecurityCodeServerUrl + "/PostPrintRequest";
 
-         WebRequest req = WebRequest.Create(serverUrl);
+         // Use the Rebex HTTP request to process the HTTPS
+         HttpRequestCreator httpRequestCreatorObj = new HttpRequestCreator();
+         httpRequestCreatorObj.ValidatingCertificate += new EventHandler<SslCertificateValidationEventArgs>(Rebex_ValidatingCertificate);
+
+         // set up proxy
+         httpRequestCreatorObj.Proxy = GetWebProxyXP();
+
+         WebRequest req = httpRequestCreatorObj.Create(new Uri(serverUrl));
 
          req.Method = "POST";
          req.ContentType = "application/x-www-form-urlencoded";
          req.Timeout = 60000;
-
-         // Use the Rebex HTTP request to process the HTTPS
-         HttpRequestCreator httpRequestCreatorObj = new HttpRequestCreator();
-
-         // set up proxy
-         httpRequestCreatorObj.Proxy = GetWebProxyXP();
 
          try
          {

@@ -397,10 +397,10 @@ namespace TorsaVel
 									{
 										StampCount++;
 										string service = ConvertMailServiceToDAZzleXmlSpec(Stamp[intI].PostageRate.MailService);
-										// Each service is appended once, keyed with its trailing
-										// comma so one name cannot match inside another. The final
-										// comma is trimmed below.
-										if (theServices.IndexOf(service + ",") < 0)
+										// Each service is appended once, keyed with the commas on
+										// both sides so one name cannot match inside another. The
+										// final comma is trimmed below.
+										if (("," + theServices).IndexOf("," + service + ",") < 0)
 											theServices = theServices + service + ",";
 									}
 								}
@@ -594,6 +594,7 @@ namespace TorsaVel
 				RegistryKey rk = Registry.CurrentUser.OpenSubKey("Software\\Quatalix\\InstaPostage");
 				string sStampOffsetX = (string)rk.GetValue("Sheet Print Offset X", "0");
 				string sStampOffsetY = (string)rk.GetValue("Sheet Print Offset Y", "0");
+				rk.Close();
 
 				// Offsets are stored as whole hundredths of an inch, so "25" becomes 0.25 in. A
 				// non-numeric value throws into the catch, and both offsets then stay 0.
