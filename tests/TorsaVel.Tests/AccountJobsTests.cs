@@ -299,59 +299,20 @@ namespace TorsaVel.Tests
         }
 
         [Fact]
-        public void Preferences_OkWithoutAPassPhrase_KeepsTheDialogOpen()
+        public void Preferences_OkKeepsTheDialogOpen_WithoutAPassPhraseAndForAnAccountOfAnotherKind()
         {
             MainForm form;
             TestApp.ShowMainForm(out form);
             try
             {
-                DialogResult afterOk = DialogResult.Abort;
-                List<Form> dialogs = Preferences(form, dialog =>
-                {
-                    if (dialog is AccountSetupForm)
-                    {
-                        TestApp.Get<TextBox>(dialog, "PassPhraseTB").Text = "";
-                        TestApp.Get<Button>(dialog, "OkButton").PerformClick();
-                        afterOk = dialog.DialogResult;
-                        TestApp.Get<Button>(dialog, "ClButton").PerformClick();
-                    }
-                    else
-                        dialog.Close();
-                });
+                List<Form> dialogs = RefusedOk(form, TestApp.Account, "");
                 Assert.Contains(dialogs, d => TestApp.Text(d) == "Enter your Pass Phrase.");
-                Assert.Equal(DialogResult.None, afterOk);
                 Assert.Equal(TestApp.PassPhrase, TestApp.StoredPassPhrase());
-            }
-            finally
-            {
-                TestApp.Close(form);
-            }
-        }
 
-        [Fact]
-        public void Preferences_AnotherAccount_IsCheckedWithItsOwnAccountInformation()
-        {
-            MainForm form;
-            TestApp.ShowMainForm(out form);
-            try
-            {
-                DialogResult afterOk = DialogResult.Abort;
-                List<Form> dialogs = Preferences(form, dialog =>
-                {
-                    if (dialog is AccountSetupForm)
-                    {
-                        // A web account (software model 2W in stubs/server/data/accounts.txt).
-                        TestApp.Get<TextBox>(dialog, "AcctNumberTB").Text = "3456789";
-                        TestApp.Get<TextBox>(dialog, "PassPhraseTB").Text = "web pass phrase";
-                        TestApp.Get<Button>(dialog, "OkButton").PerformClick();
-                        afterOk = dialog.DialogResult;
-                        TestApp.Get<Button>(dialog, "ClButton").PerformClick();
-                    }
-                    else
-                        dialog.Close();
-                });
+                // A web account (software model 2W in stubs/server/data/accounts.txt), checked with
+                // its own account information.
+                dialogs = RefusedOk(form, "3456789", "web pass phrase");
                 Assert.Contains(dialogs, d => TestApp.Text(d).StartsWith("Check your account setup."));
-                Assert.NotEqual(DialogResult.OK, afterOk);
                 using (RegistryKey key = Registry.CurrentUser.OpenSubKey(TestApp.Settings))
                     Assert.Equal(TestApp.Account, key.GetValue("Account"));
             }
@@ -360,6 +321,27 @@ namespace TorsaVel.Tests
                 TestApp.StoreAccount(TestApp.Account, TestApp.PassPhrase);
                 TestApp.Close(form);
             }
+        }
+
+        // Preferences: OK with this account and pass phrase must leave the dialog open; then Cancel.
+        private static List<Form> RefusedOk(MainForm form, string account, string passPhrase)
+        {
+            DialogResult afterOk = DialogResult.Abort;
+            List<Form> dialogs = Preferences(form, dialog =>
+            {
+                if (dialog is AccountSetupForm)
+                {
+                    TestApp.Get<TextBox>(dialog, "AcctNumberTB").Text = account;
+                    TestApp.Get<TextBox>(dialog, "PassPhraseTB").Text = passPhrase;
+                    TestApp.Get<Button>(dialog, "OkButton").PerformClick();
+                    afterOk = dialog.DialogResult;
+                    TestApp.Get<Button>(dialog, "ClButton").PerformClick();
+                }
+                else
+                    dialog.Close();
+            });
+            Assert.Equal(DialogResult.None, afterOk);
+            return dialogs;
         }
 
         // Account > Preferences... (AccountSetupForm), its dialogs answered by answer.
