@@ -1,6 +1,6 @@
 // Stand-in server (see StandInServer.cs): the answers kept in data files - the zone chart for an
 // origin ZIP (data/zones.txt, read by MainForm.12.cs GetZoneChart as a ZoneData.ZoneChart), the
-// price files (data/prices, downloaded by MainForm.3.cs DownloadPriceFile as XML with a Blob) and
+// price files (data/prices, downloaded by MainForm.PriceFilesPdfAndUpdates.cs DownloadPriceFile as XML with a Blob) and
 // the release manager's CheckVersion (data/version.txt).
 using System;
 using System.IO;

@@ -116,7 +116,7 @@ namespace StandIn
             return urls;
         }
 
-        /// <summary>Points the program at this server (MainForm.2.cs LoadServerEnvironment).</summary>
+        /// <summary>Points the program at this server (MainForm.Constructor.cs LoadServerEnvironment).</summary>
         public void WriteEnvironment(string name)
         {
             string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DYMO Stamps", "Environments");

@@ -27,7 +27,7 @@ namespace TorsaVel.Tests
             MainForm form = null;
             try
             {
-                // No mode stored: sheets (MainForm.2.cs), so the sheets wizard opens. Cancelled,
+                // No mode stored: sheets (MainForm.Constructor.cs), so the sheets wizard opens. Cancelled,
                 // it ends the program there.
                 Exception escaped = null;
                 ThreadExceptionEventHandler caught = (s, e) => escaped = e.Exception;

@@ -67,7 +67,7 @@ namespace TorsaVel.Tests
             }
         }
 
-        /// <summary>The registry values of a signed-in roll account (MainForm.2.cs, MainForm_Load).</summary>
+        /// <summary>The registry values of a signed-in roll account (MainForm.Constructor.cs, MainForm_Load).</summary>
         public static void StoreAccount(string account, string passPhrase)
         {
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(Settings))
