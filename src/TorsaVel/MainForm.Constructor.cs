@@ -77,7 +77,7 @@ namespace TorsaVel
             if (PostageAccount.AccountNumber.Length > 0 && PostageAccount.PassPhrase.Length > 0)
             {
                 getRefill.GetAccountStatus();
-                if (getRefill.AccountStatus.Status == 0)
+                if (getRefill.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.Success)
                 {
                     // The reference ID from the server is trimmed before it is stored as the web
                     // password, so stray padding does not reach later requests.
@@ -303,31 +303,31 @@ namespace TorsaVel
 
                 _imageStream = _assembly.GetManifestResourceStream
                                 ("TorsaVel.torsavel-buypostage.png");
-                buyPostageButton.Image = (Image)new Bitmap(_imageStream);
+                buyPostageButton.Image = new Bitmap(_imageStream);
 
                 _imageStream = _assembly.GetManifestResourceStream
                                ("TorsaVel.torsavel-buysupplies.png");
-                buySuppliesButton.Image = (Image)new Bitmap(_imageStream);
+                buySuppliesButton.Image = new Bitmap(_imageStream);
 
                 _imageStream = _assembly.GetManifestResourceStream
                                ("TorsaVel.torsavel-account.png");
-                accountButton.Image = (Image)new Bitmap(_imageStream);
+                accountButton.Image = new Bitmap(_imageStream);
 
                 _imageStream = _assembly.GetManifestResourceStream
                                ("TorsaVel.torsavel-quickstamps.png");
-                quickStampsButton.Image = (Image)new Bitmap(_imageStream);
+                quickStampsButton.Image = new Bitmap(_imageStream);
 
                 _imageStream = _assembly.GetManifestResourceStream
                                ("TorsaVel.QuickStamp44.png");
-                quickStampButton1.Image = (Image)new Bitmap(_imageStream);
+                quickStampButton1.Image = new Bitmap(_imageStream);
 
                 _imageStream = _assembly.GetManifestResourceStream
                                ("TorsaVel.QuickStamp64.png");
-                quickStampButton2.Image = (Image)new Bitmap(_imageStream);
+                quickStampButton2.Image = new Bitmap(_imageStream);
 
                 _imageStream = _assembly.GetManifestResourceStream
                                ("TorsaVel.QuickStamp495.png");
-                quickStampButton3.Image = (Image)new Bitmap(_imageStream);
+                quickStampButton3.Image = new Bitmap(_imageStream);
 
                 _imageStream = _assembly.GetManifestResourceStream
                                ("TorsaVel.TorsaVel.ico");
@@ -339,23 +339,23 @@ namespace TorsaVel
 
                 _imageStream = _assembly.GetManifestResourceStream
                                ("TorsaVel.Circle1.png");
-                MailpiecePB.Image = (Image)new Bitmap(_imageStream);
+                MailpiecePB.Image = new Bitmap(_imageStream);
 
                 _imageStream = _assembly.GetManifestResourceStream
                                ("TorsaVel.Circle2.png");
-                PostageValuePB.Image = (Image)new Bitmap(_imageStream);
+                PostageValuePB.Image = new Bitmap(_imageStream);
 
                 _imageStream = _assembly.GetManifestResourceStream
                                ("TorsaVel.Circle3.png");
-                NumberSheetsPB.Image = (Image)new Bitmap(_imageStream);
+                NumberSheetsPB.Image = new Bitmap(_imageStream);
 
                 _imageStream = _assembly.GetManifestResourceStream
                                ("TorsaVel.Circle4.png");
-                ReferenceIdPB.Image = (Image)new Bitmap(_imageStream);
+                ReferenceIdPB.Image = new Bitmap(_imageStream);
 
                 _imageStream = _assembly.GetManifestResourceStream
                                ("TorsaVel.Circle5.png");
-                ReviewAndPrintPB.Image = (Image)new Bitmap(_imageStream);
+                ReviewAndPrintPB.Image = new Bitmap(_imageStream);
             }
             catch (Exception ex)
             {
@@ -439,10 +439,10 @@ namespace TorsaVel
                 }
                 // Casting with (int) throws if the stored value is not a DWORD, which jumps to the
                 // registry error dialog.
-                if ((CurrentMode == 2) || (CurrentMode == 3))
-                    CurrentMode = 2;
+                if ((CurrentMode == TORSAVEL) || (CurrentMode == TORSAVELONLY))
+                    CurrentMode = TORSAVEL;
                 if (CurrentMode == 0)
-                    CurrentMode = 4;
+                    CurrentMode = SHEETSTAMPS_356_2;
 
                 // Get whether it is a personal or business account
                 CurrentAccountType = (int)(subKey.GetValue("Account Type", 0));
@@ -459,7 +459,7 @@ namespace TorsaVel
                 }
                 // Account type defaults to 1 when neither the user nor the machine key sets it.
                 if (CurrentAccountType == 0)
-                    CurrentAccountType = 1;
+                    CurrentAccountType = ACCOUNT_TYPE_NOT_DYMO;
 
                 // Close this registry subkey
                 subKey.Close();
@@ -565,7 +565,7 @@ namespace TorsaVel
             // Setup for "Sheet Stamps" mode picture box
             BlankSheet.SuspendLayout();
             BlankSheet.Image =
-               new Bitmap((Image)new
+               new Bitmap(new
                  Bitmap(typeof(MainForm),
                  "Sheet356_2.png"),
                  new Size(BlankSheet.ClientSize.Width,
@@ -722,7 +722,7 @@ namespace TorsaVel
 
                 // In mode 2 the printer controls are moved below the account panel by their
                 // distance from it plus 4 scaled pixels.
-                if (CurrentMode == 2)
+                if (CurrentMode == TORSAVEL)
                 {
                     // Move the printer controls down below the account panel.
                     int offset = (int)(4 * DpiYfactor);
@@ -743,7 +743,7 @@ namespace TorsaVel
         {
             // Mode 2 height drops by the quick stamps toolbar when it is hidden and by the
             // Reference ID group when that is hidden; other modes use the fixed sheet stamps size.
-            if (CurrentMode == 2)
+            if (CurrentMode == TORSAVEL)
             {
                 if (QuickStampsToolStrip.Visible == false)
                     this.Size = new Size(TorsaVelFormSize.Width,

@@ -138,7 +138,7 @@ namespace TorsaVel
 		private void SheetTypeButton_Click(object sender, EventArgs e)
 		{
 		    int previousmode = CurrentMode;
-		    CurrentMode = 4;
+		    CurrentMode = SHEETSTAMPS_356_2;
 		    SetMode(CurrentMode,previousmode);
 		}
 
@@ -167,9 +167,9 @@ namespace TorsaVel
         {
             SetAppTitle();
 
-			if (currentMode == 4)
+			if (currentMode == SHEETSTAMPS_356_2)
 			{
-                if (previousMode == 2)
+                if (previousMode == TORSAVEL)
                 {
                     //save to registry
                     try
@@ -188,7 +188,7 @@ namespace TorsaVel
 				panel1.Visible = false;
 				StampCount = 24;
 				MaxColumnCount = 4;
-				if (previousMode == 4) for (int i = 0; i < StampCount; i++) Stamp[i].Selected = false;
+				if (previousMode == SHEETSTAMPS_356_2) for (int i = 0; i < StampCount; i++) Stamp[i].Selected = false;
 				StampPictureBox = new PictureBox[StampCount];
 				Icon = sheetstampsIcon;
 				SetFormSize();
@@ -200,7 +200,7 @@ namespace TorsaVel
                 UpdateSheetStampsBalanceLabels();
                 DrawStamps356_2();
                 BlankSheet.SendToBack();
-                if (PostageAccount.StatusOK && CurrentAccountType == 3)
+                if (PostageAccount.StatusOK && CurrentAccountType == ACCOUNT_TYPE_DYMO)
                 {
                     string key = "Sheet help for DYMO Stamps users";
                     RegistryKey UserSettings = Registry.CurrentUser.CreateSubKey(@"Software\Quatalix\InstaPostage\Reminders");
@@ -215,7 +215,7 @@ namespace TorsaVel
                     }
                 }
 			}
-			else if (currentMode == 2)
+			else if (currentMode == TORSAVEL)
 			{
 				toolStripContainer1.Visible = true;
 				panel1.Visible = true;
@@ -250,7 +250,7 @@ namespace TorsaVel
                 bDymoPrinterChanged = false;
                 this.OneStampPictureBox.Image = OneStamp.DrawDymoDisplayImage(PostageAccount.DeviceID, this.PostageAccount.MailingZip, PostageAccount.PieceCount);
                 Application.DoEvents();
-                if (PostageAccount.StatusOK && CurrentAccountType != 3)
+                if (PostageAccount.StatusOK && CurrentAccountType != ACCOUNT_TYPE_DYMO)
                 {
                     string key = "Roll help for Printable Postage users";
                     RegistryKey UserSettings = Registry.CurrentUser.CreateSubKey(@"Software\Quatalix\InstaPostage\Reminders");
@@ -266,7 +266,7 @@ namespace TorsaVel
                 }
             }
 
-            if (CurrentAccountType == 3) // Dymo Stamps
+            if (CurrentAccountType == ACCOUNT_TYPE_DYMO) // Dymo Stamps
             {
                 menuSwitchtoSheetStamps.Text = "Switch to Stamp Sheets...";
                 toolStripMenuSheetStampsFileSwitchToRolls.Text = "Switch to Label Rolls...";
@@ -306,7 +306,7 @@ namespace TorsaVel
             for (int s = 0; s < PrinterSettings.InstalledPrinters.Count; s++)
             {
                 drivername = PrinterAttributeHelper.GetDriverNameFromRegistry(PrinterSettings.InstalledPrinters[s]);
-                if (CurrentAccountType == 3 || CurrentAccountType == 2) //Dymo Stamps or Dymo Web Services
+                if (CurrentAccountType == ACCOUNT_TYPE_DYMO || CurrentAccountType == ACCOUNT_TYPE_DYMO_2D) //Dymo Stamps or Dymo Web Services
                 {
                     if (drivername.Equals("DYMO LabelWriter 4XL") ||
                         string.Equals(drivername, "DYMO LabelWriter 400 Turbo", StringComparison.CurrentCultureIgnoreCase) ||
@@ -394,17 +394,17 @@ namespace TorsaVel
 		private void menuSwitchtoSheetStamps_Click(object sender, EventArgs e)
 		{
 			Cursor = Cursors.WaitCursor;
-			if (CurrentMode != 2) 
-				CurrentMode = 2;
+			if (CurrentMode != TORSAVEL) 
+				CurrentMode = TORSAVEL;
 			int previousmode = CurrentMode; 
 			try
 			{
 				//Check last status of registry variable for the last mode of the app... either 2 or 4
 				RegistryKey UserSettings = Registry.CurrentUser.CreateSubKey(@"Software\Quatalix\InstaPostage");
-				CurrentMode = (int)UserSettings.GetValue("SheetMode", 4);
+				CurrentMode = (int)UserSettings.GetValue("SheetMode", SHEETSTAMPS_356_2);
 
-				if(CurrentMode != 4)  
-                    CurrentMode = 4;
+				if(CurrentMode != SHEETSTAMPS_356_2)  
+                    CurrentMode = SHEETSTAMPS_356_2;
 				UserSettings.SetValue("Mode", CurrentMode);
 				UserSettings.Close();
 			}
@@ -488,7 +488,7 @@ namespace TorsaVel
             // setup required account 
             if (PostageAccount.AccountNumber.Length == 0)
             {
-                if (CurrentMode == 2) //rolls
+                if (CurrentMode == TORSAVEL) //rolls
                 {
                     LabelWriterWizardForm lwwf = new LabelWriterWizardForm(this);
                     if (DialogResult.OK == lwwf.ShowDialog() &&
@@ -619,7 +619,7 @@ namespace TorsaVel
             SheetStampsPostageValueCB_SelectedIndexChanged(EventArgs.Empty, EventArgs.Empty);
 
             SetMode(this.CurrentMode, this.CurrentMode);
-            if (CurrentMode == 2)
+            if (CurrentMode == TORSAVEL)
             { CheckForLabelWriter(); }
             try
             {
@@ -749,8 +749,8 @@ namespace TorsaVel
                 if(Stamp[i].Selected) ssc++;
                 if (i == y * MaxColumnCount) { x = 1; y++; }
                 Image b = Stamp[i].DrawDisplayImage356_2();
-                xPos = xOffset + ((x - 1) * (b.Width + (int)xIncrement));
-                yPos = yOffset + ((y - 1) * (b.Height + (int)yIncrement));
+                xPos = xOffset + ((x - 1) * (b.Width + xIncrement));
+                yPos = yOffset + ((y - 1) * (b.Height + yIncrement));
                 Stamp[i].Bounds = new Rectangle(xPos, yPos, b.Width, b.Height);
 
                 GP.DrawImage(b, new Point(xPos, yPos));

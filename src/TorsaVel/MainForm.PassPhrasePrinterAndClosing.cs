@@ -321,7 +321,7 @@ namespace TorsaVel
 				key.SetValue("Mode", this.CurrentMode);
                 key.SetValue("Account Type", this.CurrentAccountType);
                 // In sheets the roll toolbar is hidden with its container (SetMode kept its state).
-                if (this.CurrentMode == 2) key.SetValue("Show QuickStamps Toolbar", this.QuickStampsToolStrip.Visible.ToString());
+                if (this.CurrentMode == TORSAVEL) key.SetValue("Show QuickStamps Toolbar", this.QuickStampsToolStrip.Visible.ToString());
                 key.SetValue("DYMO Printer", this.PrinterCB.Text);
                 key.SetValue("DYMO Twin Turbo Tray", this.PrinterLabelCB.Text);
                 key.SetValue("DYMO Printer Driver", PrinterHelper.PrinterAttributeHelper.GetDriverNameFromRegistry(this.CurrentDymoPrinter));
@@ -343,7 +343,7 @@ namespace TorsaVel
 
 					// Store the Reference ID last used (if there's a non-empty value).
 					ComboBox CB;
-					if (this.CurrentMode == 2)
+					if (this.CurrentMode == TORSAVEL)
 					{
 						CB = this.ReferenceIdCB;
 					}

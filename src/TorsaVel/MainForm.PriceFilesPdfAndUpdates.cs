@@ -573,7 +573,7 @@ namespace TorsaVel
                         labelImage.Save(bmpStream, ImageFormat.Bmp);
                         Image img = Image.GetInstance(bmpStream.ToArray());
                         img.SetAbsolutePosition(0, 0);
-                        img.ScalePercent((float)72 / (float)labelImage.HorizontalResolution * 100);
+                        img.ScalePercent((float)72 / labelImage.HorizontalResolution * 100);
                         cb.AddImage(img);
                         cb.PdfDocument.NewPage();
                     }
@@ -659,16 +659,16 @@ namespace TorsaVel
             }
             else if (VersionControlResponse.UpdateAction == "Optional")
             {
-                bool bShowMessage = false;
+                bool bSkip = false;
                 RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Quatalix\InstaPostage\Reminders");
                 string value = (string)key.GetValue(VersionControlResponse.Version, "False");
                 key.Close();
                 if (value.ToLower() == "true")
                 {
-                    bShowMessage = true;
+                    bSkip = true;
                 }
 
-                if (!bShowMessage)
+                if (!bSkip)
                 {
                     YesNoRemindMsgBox remind = new YesNoRemindMsgBox(Icon, VersionControlResponse.Description,
                         AppTitle, VersionControlResponse.Version);
@@ -690,9 +690,9 @@ namespace TorsaVel
         /// </summary>
         public void SetAppTitle()
         {
-            if (CurrentAccountType == 3 || CurrentAccountType == 2)
+            if (CurrentAccountType == ACCOUNT_TYPE_DYMO || CurrentAccountType == ACCOUNT_TYPE_DYMO_2D)
             {
-                if(CurrentMode == 2)
+                if(CurrentMode == TORSAVEL)
                 {
                     AppTitle = "DYMO Stamps";
                 }

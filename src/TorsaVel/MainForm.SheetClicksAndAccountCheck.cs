@@ -298,7 +298,7 @@ namespace TorsaVel
 
 		private void DoAccountSetup(bool bAppStartUpLogin)
 		{
-			int XAccountMode = CurrentMode;
+			int oldCurrentMode = CurrentMode;
 			int oldCurentAccountType = CurrentAccountType;
 
 			AccountSetupForm dlg = new AccountSetupForm(this);
@@ -322,8 +322,8 @@ namespace TorsaVel
 				SetAppTitle();
 			}
 
-			if (XAccountMode != CurrentMode || oldCurentAccountType != CurrentAccountType)
-				SetMode(CurrentMode, XAccountMode);
+			if (oldCurrentMode != CurrentMode || oldCurentAccountType != CurrentAccountType)
+				SetMode(CurrentMode, oldCurrentMode);
 
 			EnableOrDisableReferenceID();
 
@@ -632,7 +632,7 @@ namespace TorsaVel
 						string sMessage = "The email address that is associated with your Quatalix account is not valid (messages are being rejected). In order to receive postage receipts, service fee receipts, and other information regarding Quatalix postage, please correct your email address by clicking OK or visit our website (www.postage.example) and log in to your account." + Environment.NewLine + Environment.NewLine +
 							"Click OK to log in to your account. ";
 
-						if (CurrentAccountType == 3 || CurrentAccountType == 2)
+						if (CurrentAccountType == ACCOUNT_TYPE_DYMO || CurrentAccountType == ACCOUNT_TYPE_DYMO_2D)
 							sMessage += "From the My Account tab, select Contact Info on the tool bar.";
 						else
 							sMessage += "From the My Account tab, select Update Profile > Contact Information.";
@@ -645,7 +645,7 @@ namespace TorsaVel
 						}
 					}
 				}
-				else if (els.AccountStatus.Status != 0) // If not good, then some other error.
+				else if (els.AccountStatus.Status != (int)QuatalixLabelServer.CGIReturnCodes.Success) // If not good, then some other error.
 				{
 					string appErrorMessage = "An error occurred.  Please contact Quatalix technical support for more information.  \n\nPhone: (555) 555-0100 ext. 100" +
 						"\nEmail: support@postage.example";
@@ -686,17 +686,17 @@ namespace TorsaVel
 
 				// Determine the account type from the account flags.
 				if (eais.AccountInformation != null && eais.AccountInformation.AdditionalAccountInfo != null && eais.AccountInformation.AdditionalAccountInfo.Flags.Substring(2, 1) == "Y")
-					CurrentAccountType = 3;
+					CurrentAccountType = ACCOUNT_TYPE_DYMO;
 				else if (eais.AccountInformation != null && eais.AccountInformation.AdditionalAccountInfo != null && eais.AccountInformation.AdditionalAccountInfo.Flags.Substring(2, 1) == "E")
-					CurrentAccountType = 2;
+					CurrentAccountType = ACCOUNT_TYPE_DYMO_2D;
 				else
-					CurrentAccountType = 1;
+					CurrentAccountType = ACCOUNT_TYPE_NOT_DYMO;
 
 				EnablePrintControls();
 
 				if (!bProcessingXML)
 				{
-					if (CurrentMode == 2)
+					if (CurrentMode == TORSAVEL)
 					{
 						UpdateBalanceLabels();
 						OneStampPictureBox.Image = OneStamp.DrawDymoDisplayImage(PostageAccount.DeviceID, PostageAccount.MailingZip, PostageAccount.PieceCount);

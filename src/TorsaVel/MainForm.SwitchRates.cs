@@ -136,7 +136,7 @@ namespace TorsaVel
             RateCollection_Postcard = new ImageComboBoxItem(3, "Postcard", "Maximum size 4 ¼\" x 6\"", new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular), new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular), 0);
 
             // if the user is coming from a sheetstamp with a blank rate, add that as the first menu item.
-            if (CurrentMode == 4)
+            if (CurrentMode == SHEETSTAMPS_356_2)
             {
                 // The blank rate carries MailService.None and a fixed 0.00m value rather than a
                 // rate looked up by date. It is only offered while CurrentMode is 4, and it comes
@@ -159,15 +159,15 @@ namespace TorsaVel
                 // code prices Canada/Mexico and "FR" prices all other destinations. From 2013 on,
                 // a single entry priced with "CA" replaces both.
                 RateCollection_Postcard.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.FirstClassMailInternational, Shape.Card, 10, "Canada/Mexico ()", "CA", PostageAccount.MeterType, PostageRateDateTime), true, false));
-                RateCollection_Postcard.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.FirstClassMailInternational, Shape.Card, 10, "All Others ()", "FR", PostageAccount.MeterType, PostageRateDateTime), true, CurrentAccountType == 1));
+                RateCollection_Postcard.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.FirstClassMailInternational, Shape.Card, 10, "All Others ()", "FR", PostageAccount.MeterType, PostageRateDateTime), true, CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO));
             }
             else
             {
-                RateCollection_Postcard.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.FirstClassMailInternational, Shape.Card, 10, "International Postcard ()", "CA", PostageAccount.MeterType, PostageRateDateTime), true, CurrentAccountType == 1));
+                RateCollection_Postcard.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.FirstClassMailInternational, Shape.Card, 10, "International Postcard ()", "CA", PostageAccount.MeterType, PostageRateDateTime), true, CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO));
             }
 
             // add "Make Your Own" if the user is able to make custom stamp images
-            if (CurrentAccountType == 1)
+            if (CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO)
             {
                 // The custom-image entry has a zero value. Its added trailing true marks it apart
                 // from real rates. It is appended last, so it never comes between a header and its
@@ -181,7 +181,7 @@ namespace TorsaVel
             RateCollection_Letter = new ImageComboBoxItem(0, "Letter Envelope", "Maximum size 6 ⅛\" x 11 ½\"", new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular), new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular), 0);
 
             // if the user is coming from a sheetstamp with a blank rate, add that as the first menu item.
-            if (CurrentMode == 4)
+            if (CurrentMode == SHEETSTAMPS_356_2)
             {
                 RateCollection_Letter.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.None, Shape.Card, 0, "Blank", 0.00m), false, true));
             }
@@ -211,10 +211,10 @@ namespace TorsaVel
             // International letters and flats are priced with the "CA" country code as a single
             // entry.
             RateCollection_Letter.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.FirstClassMailInternational, Shape.Letter, 10, "First-Class International", "CA", PostageAccount.MeterType, PostageRateDateTime), false, false));
-            RateCollection_Letter.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.FirstClassMailInternational, Shape.Letter, 10, "1 oz. ()", "CA", PostageAccount.MeterType, PostageRateDateTime), true, CurrentAccountType == 1));
+            RateCollection_Letter.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.FirstClassMailInternational, Shape.Letter, 10, "1 oz. ()", "CA", PostageAccount.MeterType, PostageRateDateTime), true, CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO));
 
             // add "Make Your Own" if the user is able to make custom stamp images
-            if (CurrentAccountType == 1)
+            if (CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO)
             {
                 RateCollection_Letter.Add(new PostageValueIndentComboBoxItem( new PostageRate(MailService.Postcard, Shape.Card, 0, "Make Your Own...", 0.00m, true), false, false, false, true));
             }
@@ -225,7 +225,7 @@ namespace TorsaVel
             RateCollection_LargeEnvelope = new ImageComboBoxItem(1, "Large Envelope (Flat)", "Maximum size ¾\" thick, 12\" tall, or 15\" long", new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular), new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular), 0);
 
             // if the user is coming from a sheetstamp with a blank rate, add that as the first menu item.
-            if (CurrentMode == 4)
+            if (CurrentMode == SHEETSTAMPS_356_2)
             {
                 RateCollection_LargeEnvelope.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.None, Shape.Card, 0, "Blank", 0.00m), false, true));
             }
@@ -245,10 +245,10 @@ namespace TorsaVel
             RateCollection_LargeEnvelope.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.First, Shape.Flat, 120, "12 oz. ()", PostageAccount.MeterType, PostageRateDateTime), true, false));
             RateCollection_LargeEnvelope.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.First, Shape.Flat, 130, "13 oz. ()", PostageAccount.MeterType,PostageRateDateTime), true, true));
             RateCollection_LargeEnvelope.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.FirstClassMailInternational, Shape.Flat, 10, "First-Class International", "CA", PostageAccount.MeterType, PostageRateDateTime), false, false));
-            RateCollection_LargeEnvelope.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.FirstClassMailInternational, Shape.Flat, 10, "1 oz. ()", "CA", PostageAccount.MeterType, PostageRateDateTime), true, CurrentAccountType == 1));
+            RateCollection_LargeEnvelope.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.FirstClassMailInternational, Shape.Flat, 10, "1 oz. ()", "CA", PostageAccount.MeterType, PostageRateDateTime), true, CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO));
 
             // add "Make Your Own" if the user is able to make custom stamp images
-            if (CurrentAccountType == 1)
+            if (CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO)
             {
                 RateCollection_LargeEnvelope.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.Postcard, Shape.Card, 0, "Make Your Own...", 0.00m, true), false, false, false, true));
             }
@@ -259,7 +259,7 @@ namespace TorsaVel
             RateCollection_Package = new ImageComboBoxItem(2, "Package", "Length + girth cannot exceed 108\"", new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular), new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular), 0);
 
             // if the user is coming from a sheetstamp with a blank rate, add that as the first menu item.
-            if (CurrentMode == 4)
+            if (CurrentMode == SHEETSTAMPS_356_2)
             {
                 RateCollection_Package.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.None, Shape.Card, 0, "Blank", 0.00m), false, true));
             }
@@ -287,11 +287,11 @@ namespace TorsaVel
             {
                 RateCollection_Package.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.FirstClassMailInternational, Shape.Parcel, 10, "First-Class International", "CA", PostageAccount.MeterType, PostageRateDateTime), false, false));
                 RateCollection_Package.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.FirstClassMailInternational, Shape.Parcel, 10, "1 oz. ()", "CA", PostageAccount.MeterType, PostageRateDateTime), true, false));
-                RateCollection_Package.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.FirstClassMailInternational, Shape.Parcel, 20, "2 oz. ()", "CA", PostageAccount.MeterType, PostageRateDateTime), true, CurrentAccountType == 1));
+                RateCollection_Package.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.FirstClassMailInternational, Shape.Parcel, 20, "2 oz. ()", "CA", PostageAccount.MeterType, PostageRateDateTime), true, CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO));
             }
 
             // add "Make Your Own" if the user is able to make custom stamp images
-            if (CurrentAccountType == 1)
+            if (CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO)
             {
                 RateCollection_Package.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.Postcard, Shape.Card, 0, "Make Your Own...", 0.00m, true), false, false, false, true));
             }
@@ -302,7 +302,7 @@ namespace TorsaVel
             RateCollection_FlatRateEnvelope = new ImageComboBoxItem(4, "Flat Rate Envelope", "For Priority Mail or Priority Mail Express Flat Rate packaging", new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular), new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular), 0);
 
             // if the user is coming from a sheetstamp with a blank rate, add that as the first menu item.
-            if (CurrentMode == 4)
+            if (CurrentMode == SHEETSTAMPS_356_2)
             {
                 RateCollection_FlatRateEnvelope.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.None, Shape.Card, 0, "Blank", 0.00m), false, true));
             }
@@ -314,10 +314,10 @@ namespace TorsaVel
             RateCollection_FlatRateEnvelope.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.PriorityLegalFlatRateEnvelope, Shape.LegalFlatRateEnvelope, 160, "Legal Flat Rate Envelope ()", PostageAccount.MeterType, PostageRateDateTime), true, true));
             RateCollection_FlatRateEnvelope.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.ExpressFlatRateEnvelope, Shape.FlatRateEnvelope, 160, "Priority Mail Express", PostageAccount.MeterType, PostageRateDateTime), false, false));
             RateCollection_FlatRateEnvelope.Add(new PostageValueIndentComboBoxItem(new PostageRate( MailService.ExpressFlatRateEnvelope, Shape.FlatRateEnvelope, 160, "Flat Rate Envelope ()", PostageAccount.MeterType, PostageRateDateTime), true, false));
-            RateCollection_FlatRateEnvelope.Add(new PostageValueIndentComboBoxItem( new PostageRate( MailService.ExpressLegalFlatRateEnvelope, Shape.LegalFlatRateEnvelope, 160, "Legal Flat Rate Envelope ()", PostageAccount.MeterType, PostageRateDateTime), true, CurrentAccountType == 1));
+            RateCollection_FlatRateEnvelope.Add(new PostageValueIndentComboBoxItem( new PostageRate( MailService.ExpressLegalFlatRateEnvelope, Shape.LegalFlatRateEnvelope, 160, "Legal Flat Rate Envelope ()", PostageAccount.MeterType, PostageRateDateTime), true, CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO));
 
             // add "Make Your Own" if the user is able to make custom stamp images
-            if (CurrentAccountType == 1)
+            if (CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO)
             {
                 RateCollection_FlatRateEnvelope.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.Postcard, Shape.Card, 0, "Make Your Own...", 0.00m, true), false, false, false, true));
             }
@@ -340,7 +340,7 @@ namespace TorsaVel
             RateCollection_FlatRateBox = new ImageComboBoxItem(5, "Medium Flat Rate Box", description, new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular), new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular), 0);
 
             // if the user is coming from a sheetstamp with a blank rate, add that as the first menu item.
-            if (CurrentMode == 4)
+            if (CurrentMode == SHEETSTAMPS_356_2)
             {
                 RateCollection_FlatRateBox.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.None, Shape.Card, 0, "Blank", 0.00m), false, true));
             }
@@ -348,12 +348,12 @@ namespace TorsaVel
             RateCollection_FlatRateBox.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.PriorityFlatRateBox, Shape.FlatRateBox, 160, "Priority Mail", PostageAccount.MeterType, PostageRateDateTime), false, false));
             // This evaluates to the same value as (CurrentAccountType == 1 || PostageRateDateTime
             // >= PostageRateJan2012).
-            RateCollection_FlatRateBox.Add( new PostageValueIndentComboBoxItem(new PostageRate(MailService.PriorityFlatRateBox, Shape.FlatRateBox, 160, "Medium Flat Rate Box ()", PostageAccount.MeterType, PostageRateDateTime), true, (((CurrentAccountType == 1) || (PostageRateDateTime >= RateDll.PostageRateJan2012)) ? true : false)));
+            RateCollection_FlatRateBox.Add( new PostageValueIndentComboBoxItem(new PostageRate(MailService.PriorityFlatRateBox, Shape.FlatRateBox, 160, "Medium Flat Rate Box ()", PostageAccount.MeterType, PostageRateDateTime), true, (((CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO) || (PostageRateDateTime >= RateDll.PostageRateJan2012)) ? true : false)));
 
             if ((PostageRateDateTime < RateDll.PostageRateJan2016))
             {
                 RateCollection_FlatRateBox.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.ExpressFlatRateBox, Shape.FlatRateBox, 160, "Priority Mail Express", PostageAccount.MeterType, PostageRateDateTime), false, false));
-                RateCollection_FlatRateBox.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.ExpressFlatRateBox, Shape.FlatRateBox, 160, "Flat Rate Box ()", PostageAccount.MeterType, PostageRateDateTime), true, (CurrentAccountType == 1)));
+                RateCollection_FlatRateBox.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.ExpressFlatRateBox, Shape.FlatRateBox, 160, "Flat Rate Box ()", PostageAccount.MeterType, PostageRateDateTime), true, (CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO)));
             }
             else
             {
@@ -363,7 +363,7 @@ namespace TorsaVel
             }
 
             // add "Make Your Own" if the user is able to make custom stamp images
-            if (CurrentAccountType == 1)
+            if (CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO)
             {
                 RateCollection_FlatRateBox.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.Postcard, Shape.Card, 0, "Make Your Own...", 0.00m, true), false, false, false, true));
             }
@@ -373,17 +373,17 @@ namespace TorsaVel
             RateCollection_FlatRateSmallBox = new ImageComboBoxItem(7, "Small Flat Rate Box", "For Priority Mail Flat Rate packaging", new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular), new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular), 0);
 
             // if the user is coming from a sheetstamp with a blank rate, add that as the first menu item.
-            if (CurrentMode == 4)
+            if (CurrentMode == SHEETSTAMPS_356_2)
             {
                 RateCollection_FlatRateSmallBox.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.None, Shape.Card, 0, "Blank", 0.00m), false, true));
             }
 
             RateCollection_FlatRateSmallBox.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.PrioritySmallFlatRateBox, Shape.SmallFlatRateBox, 160, "Priority Mail", PostageAccount.MeterType, PostageRateDateTime), false, false));
-            RateCollection_FlatRateSmallBox.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.PrioritySmallFlatRateBox, Shape.SmallFlatRateBox, 160, "Small Flat Rate Box ()", PostageAccount.MeterType, PostageRateDateTime), true, (CurrentAccountType == 1)));
+            RateCollection_FlatRateSmallBox.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.PrioritySmallFlatRateBox, Shape.SmallFlatRateBox, 160, "Small Flat Rate Box ()", PostageAccount.MeterType, PostageRateDateTime), true, (CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO)));
             
             // add "Make Your Own" if the user is able to make custom stamp images
             #region DYMO Account
-            if (CurrentAccountType == 1)
+            if (CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO)
             {
                 RateCollection_FlatRateSmallBox.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.Postcard, Shape.Card, 0, "Make Your Own...", 0.00m, true), false, false, false, true));
             }
@@ -393,16 +393,16 @@ namespace TorsaVel
             RateCollection_FlatRateLargeBox = new ImageComboBoxItem(6, "Large Flat Rate Box", "For Priority Mail Flat Rate packaging", new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular), new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular), 0);
 
             // if the user is coming from a sheetstamp with a blank rate, add that as the first menu item.
-            if (CurrentMode == 4)
+            if (CurrentMode == SHEETSTAMPS_356_2)
             {
                 RateCollection_FlatRateLargeBox.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.None, Shape.Card, 0, "Blank", 0.00m), false, true));
             }
 
             RateCollection_FlatRateLargeBox.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.PriorityLargeFlatRateBox, Shape.LargeFlatRateBox, 160, "Priority Mail", PostageAccount.MeterType, PostageRateDateTime), false, false));
-            RateCollection_FlatRateLargeBox.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.PriorityLargeFlatRateBox, Shape.LargeFlatRateBox, 160, "Large Flat Rate Box ()", PostageAccount.MeterType, PostageRateDateTime), true, (CurrentAccountType == 1)));
+            RateCollection_FlatRateLargeBox.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.PriorityLargeFlatRateBox, Shape.LargeFlatRateBox, 160, "Large Flat Rate Box ()", PostageAccount.MeterType, PostageRateDateTime), true, (CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO)));
 
             // add "Make Your Own" if the user is able to make custom stamp images
-            if (CurrentAccountType == 1)
+            if (CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO)
             {
                 RateCollection_FlatRateLargeBox.Add(new PostageValueIndentComboBoxItem(new PostageRate(MailService.Postcard, Shape.Card, 0, "Make Your Own...", 0.00m, true), false, false, false, true));
             }
@@ -785,7 +785,7 @@ namespace TorsaVel
 
             // The "Make Your Own" context item follows the same account-type rule as the
             // custom-image entries in the combo lists.
-            itemMakeYourOwn.Visible = (CurrentAccountType == 1);
+            itemMakeYourOwn.Visible = (CurrentAccountType == ACCOUNT_TYPE_NOT_DYMO);
             #endregion
 
             // activate the First-Class Envelope as the current selection
