@@ -71,7 +71,7 @@ namespace TorsaVel
 			}
 
 
-			if (CurrentMode == 4)
+			if (CurrentMode == SHEETSTAMPS_356_2)
 			{
 				bool bStampsEntered = false, bPackagesSelected = false;
 				int stampsSelectedCount = 0;
@@ -287,7 +287,7 @@ namespace TorsaVel
 						}
 
 						//One copy for the real print job
-						PrintStampsDialog.PrinterSettings.Copies = (Int16)1;
+						PrintStampsDialog.PrinterSettings.Copies = 1;
 						printSheet.PrinterSettings = PrintStampsDialog.PrinterSettings;
 						printSheet.DocumentName = "DYMO Printable Postage";
 						printSheet.PrintController = new StandardPrintController();
@@ -315,7 +315,7 @@ namespace TorsaVel
 										"You are about to print",
 										CompletePostageValue.ToString((((CompletePostageValue % 0.01m) > 0) ? "c3" : "c2")),
 										"of postage on your " + PrintStampsDialog.PrinterSettings.PrinterName + ".",
-										"Since " + ((CurrentAccountType == 3) ? "DYMO Stamps" : "DYMO Printable Postage")
+										"Since " + ((CurrentAccountType == ACCOUNT_TYPE_DYMO) ? "DYMO Stamps" : "DYMO Printable Postage")
 										+ " refunds are limited to stamps printed on genuine DYMO labels or DYMO Printable Postage sheets,"
 										+ " we recommend you print a Test Label before printing your stamps to ensure your printer is properly connected.");
 									DialogResult dr = PCForm.ShowDialog();
@@ -387,7 +387,7 @@ namespace TorsaVel
 							StampPrintedAmount = 0;
 
 							//Determine Stamp Count
-							int StampCount = 0;
+							int stampsToPrint = 0;
 							string theServices = string.Empty;
 							for (int intI = 0; intI < this.StampCount; intI++)
 							{
@@ -395,7 +395,7 @@ namespace TorsaVel
 								{
 									if (bPrintSelected == false || (bPrintSelected && Stamp[intI].Selected == true))
 									{
-										StampCount++;
+										stampsToPrint++;
 										string service = ConvertMailServiceToDAZzleXmlSpec(Stamp[intI].PostageRate.MailService);
 										// Each service is appended once, keyed with the commas on
 										// both sides so one name cannot match inside another. The
@@ -409,18 +409,18 @@ namespace TorsaVel
 							// The authorized count covers every copy. Five stamps with index 2
 							// selected (3 copies) gives 15.
 							if (SheetStampsNumberPrintCB.SelectedIndex > 0)
-								StampCount *= (SheetStampsNumberPrintCB.SelectedIndex + 1);
+								stampsToPrint *= (SheetStampsNumberPrintCB.SelectedIndex + 1);
 
 							// An empty list stays empty when no stamp has a rate.
 							theServices = theServices.TrimEnd(new char[] { ',' });
 
 							request.Platform = "Win";
-							request.NumberOfStampsToPrint = StampCount.ToString();
+							request.NumberOfStampsToPrint = stampsToPrint.ToString();
 							request.ID = DateTimeStamp();
 							request.InstallationId = Environment.MachineName;
 							request.AccountNumber = PostageAccount.AccountNumber;
 							request.SoftwareVersion = AppVersion.ToString();
-							if (CurrentMode == 2)
+							if (CurrentMode == TORSAVEL)
 								request.PartNumberOfSupplyStock = "30915";
 							else
 								request.PartNumberOfSupplyStock = "356-2";
@@ -436,7 +436,7 @@ namespace TorsaVel
 							}
 
 							// Printed totals are recorded only once authorization has succeeded.
-							StampPrintedCount = StampCount;
+							StampPrintedCount = stampsToPrint;
 							StampPrintedAmount = CompletePostageValue;
 
 							printStopwatch.Stop();

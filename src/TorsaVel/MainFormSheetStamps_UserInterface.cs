@@ -457,20 +457,20 @@ namespace TorsaVel
             CurrentBalanceLBL.Size = BalanceLabel2.Size;
             CurrentBalanceLBL.Location = BalanceLabel2.Location;
 
-            Label numstampsLabel1 = new Label();
-            numstampsLabel1.TextAlign = ContentAlignment.MiddleLeft;
-            numstampsLabel1.Font = PostageTotalLabel1.Font;
-            numstampsLabel1.BackColor = PostageTotalLabel1.BackColor;
-            numstampsLabel1.ForeColor = PostageTotalLabel1.ForeColor;
-            numstampsLabel1.Text = "Total Print Cost:";
-            SheetStampsAccountPanel.Controls.Add(numstampsLabel1);
-            numstampsLabel1.Size = PostageTotalLabel1.Size;
-            numstampsLabel1.Location = PostageTotalLabel1.Location;
+            Label totalPrintCostCaptionLabel = new Label();
+            totalPrintCostCaptionLabel.TextAlign = ContentAlignment.MiddleLeft;
+            totalPrintCostCaptionLabel.Font = PostageTotalLabel1.Font;
+            totalPrintCostCaptionLabel.BackColor = PostageTotalLabel1.BackColor;
+            totalPrintCostCaptionLabel.ForeColor = PostageTotalLabel1.ForeColor;
+            totalPrintCostCaptionLabel.Text = "Total Print Cost:";
+            SheetStampsAccountPanel.Controls.Add(totalPrintCostCaptionLabel);
+            totalPrintCostCaptionLabel.Size = PostageTotalLabel1.Size;
+            totalPrintCostCaptionLabel.Location = PostageTotalLabel1.Location;
 
             TotalPrintCostLBL = new Label();
             // As with the balance label, this computed size is replaced by PostageTotalLabel2.Size
             // further down.
-            TotalPrintCostLBL.Size = new Size(SheetStampsAccountPanel.Width - numstampsLabel1.Right - (int)(15 * DpiXfactor), numstampsLabel1.Height);
+            TotalPrintCostLBL.Size = new Size(SheetStampsAccountPanel.Width - totalPrintCostCaptionLabel.Right - (int)(15 * DpiXfactor), totalPrintCostCaptionLabel.Height);
             TotalPrintCostLBL.TextAlign = ContentAlignment.MiddleRight;
             TotalPrintCostLBL.Font = PostageTotalLabel2.Font;
             TotalPrintCostLBL.BackColor = PostageTotalLabel2.BackColor;

@@ -1,7 +1,8 @@
 // Stand-in server (see StandInServer.cs): the answers kept in data files - the zone chart for an
-// origin ZIP (data/zones.txt, read by MainForm.12.cs GetZoneChart as a ZoneData.ZoneChart), the
-// price files (data/prices, downloaded by MainForm.PriceFilesPdfAndUpdates.cs DownloadPriceFile as XML with a Blob) and
-// the release manager's CheckVersion (data/version.txt).
+// origin ZIP (data/zones.txt, read by MainForm.ZipZoneAndProxy.cs GetZoneChart as a
+// ZoneData.ZoneChart), the price files (data/prices, downloaded by
+// MainForm.PriceFilesPdfAndUpdates.cs DownloadPriceFile as XML with a Blob) and the release
+// manager's CheckVersion (data/version.txt).
 using System;
 using System.IO;
 using System.Net;

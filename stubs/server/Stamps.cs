@@ -1,9 +1,9 @@
-// Stand-in server (see StandInServer.cs): stamp images (GetStamps and the GetStampsXML post) and
-// print authorization (PrintRequest, PostPrintRequest posts of MainForm.8.cs). A stamp is a plain
-// PNG drawn from the request, and no postage; a sheet request (MediaType "356-2") gets one image per
-// sheet, its stamps laid out as the client shows them. A non-test request is charged against the
-// balance and refused when it is short; a test request (Test "YES") is not charged. Print authorization
-// answers unpaid ("GetCode", then "Deny") unless a test sets ApprovePrinting.
+// Stand-in server (see StandInServer.cs): stamp images (GetStamps and the GetStampsXML post) and print
+// authorization (PrintRequest, PostPrintRequest posts of MainForm.XmlJobAndPrintAuthorization.cs). A
+// stamp is a plain PNG drawn from the request, and no postage; a sheet request (MediaType "356-2") gets
+// one image per sheet, its stamps laid out as the client shows them. A non-test request is charged
+// against the balance and refused when it is short; a test request (Test "YES") is not charged. Print
+// authorization answers unpaid ("GetCode", then "Deny") unless a test sets ApprovePrinting.
 using System;
 using System.Collections.Generic;
 using System.Drawing;

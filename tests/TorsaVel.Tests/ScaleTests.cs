@@ -11,8 +11,9 @@ using Xunit;
 
 namespace TorsaVel.Tests
 {
-    // Weigh (WeighButton_Click, MainForm.10.cs) reads the scale's 6-byte HID reports from its device
-    // path, opened through kernel32 CreateFile (stubs/winapi), and shows the weight in lb and oz.
+    // Weigh (WeighButton_Click, MainForm.MenusAndWeigh.cs) reads the scale's 6-byte HID reports from
+    // its device path, opened through kernel32 CreateFile (stubs/winapi), and shows the weight in lb
+    // and oz.
     public class ScaleTests
     {
         [Theory]

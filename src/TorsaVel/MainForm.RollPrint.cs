@@ -70,7 +70,7 @@ namespace TorsaVel
 			if (!bTestPrint && (OneStamp.PostageRate.MailService == MailService.Express || OneStamp.PostageRate.MailService == MailService.ExpressFlatRateEnvelope
 					 || OneStamp.PostageRate.MailService == MailService.ExpressLegalFlatRateEnvelope))
 			{
-				ExpressMailConfirmationForm fcf = new ExpressMailConfirmationForm(this.Icon, "Since  " + (CurrentAccountType == 3 ? "DYMO Stamps" : "DYMO Printable Postage") + " refunds are limited to stamps printed on genuine DYMO labels" + System.Environment.NewLine + "or DYMO Printable Postage sheets, we recommend you print a Test Label before printing your" + System.Environment.NewLine + "Priority Mail Express Stamp to ensure your printer is properly connected. Also, please be sure you have" + System.Environment.NewLine + "enough blank labels on the roll.");
+				ExpressMailConfirmationForm fcf = new ExpressMailConfirmationForm(this.Icon, "Since  " + (CurrentAccountType == ACCOUNT_TYPE_DYMO ? "DYMO Stamps" : "DYMO Printable Postage") + " refunds are limited to stamps printed on genuine DYMO labels" + System.Environment.NewLine + "or DYMO Printable Postage sheets, we recommend you print a Test Label before printing your" + System.Environment.NewLine + "Priority Mail Express Stamp to ensure your printer is properly connected. Also, please be sure you have" + System.Environment.NewLine + "enough blank labels on the roll.");
 				DialogResult drResult = fcf.ShowDialog();
 				if (drResult == DialogResult.Cancel)
 				{
@@ -94,7 +94,7 @@ namespace TorsaVel
 							warningPrinterName += " (" + PaperTray + ")";
 						// Shows three decimals when the total has a sub-cent part. For example,
 						// 1.234 shows as c3 and 1.23 as c2.
-						PostageConfirmationForm pcf = new PostageConfirmationForm(this.Icon, "You are about to print", ttlamount.ToString((ttlamount % new decimal(.01) > 0) ? "c3" : "c2"), "of postage on your " + warningPrinterName + ".", "Since " + (CurrentAccountType == 3 ? "DYMO Stamps" : "DYMO Printable Postage") + " refunds are limited to stamps printed on genuine DYMO labels or DYMO Printable Postage sheets, we recommend you print a Test Label before printing your stamps to ensure your printer is properly connected. Also, please be sure you have enough blank labels on the roll.");
+						PostageConfirmationForm pcf = new PostageConfirmationForm(this.Icon, "You are about to print", ttlamount.ToString((ttlamount % new decimal(.01) > 0) ? "c3" : "c2"), "of postage on your " + warningPrinterName + ".", "Since " + (CurrentAccountType == ACCOUNT_TYPE_DYMO ? "DYMO Stamps" : "DYMO Printable Postage") + " refunds are limited to stamps printed on genuine DYMO labels or DYMO Printable Postage sheets, we recommend you print a Test Label before printing your stamps to ensure your printer is properly connected. Also, please be sure you have enough blank labels on the roll.");
 						DialogResult drResult = pcf.ShowDialog();
 						if (drResult == DialogResult.Cancel)
 						{
@@ -208,7 +208,7 @@ namespace TorsaVel
 				pr.InstallationId = Environment.MachineName;
 				pr.AccountNumber = PostageAccount.AccountNumber;
 				pr.SoftwareVersion = AppVersion.ToString();
-				if (this.CurrentMode == 2)
+				if (this.CurrentMode == TORSAVEL)
 					pr.PartNumberOfSupplyStock = "30915";	//Simple
 				else
 				{
@@ -235,17 +235,17 @@ namespace TorsaVel
 			}
 
 			if (TotalPrintPages == 1 || bTestPrint)
-				printDocDYMO.DocumentName = (CurrentAccountType == 3 ? "DYMO Stamps" : "DYMO Printable Postage") + " (1 stamp)";
+				printDocDYMO.DocumentName = (CurrentAccountType == ACCOUNT_TYPE_DYMO ? "DYMO Stamps" : "DYMO Printable Postage") + " (1 stamp)";
 			else
-				printDocDYMO.DocumentName = (CurrentAccountType == 3 ? "DYMO Stamps" : "DYMO Printable Postage") + " (" + TotalPrintPages.ToString() + " stamps)";
+				printDocDYMO.DocumentName = (CurrentAccountType == ACCOUNT_TYPE_DYMO ? "DYMO Stamps" : "DYMO Printable Postage") + " (" + TotalPrintPages.ToString() + " stamps)";
 
 			//OK, we are ready to start printing, call the Quatalix label server
-			QuatalixStampsService E = new QuatalixStampsService(this.ServiceUrls.StampApiUrl);
-			E.Proxy = GetWebProxy();
-			E.AccountNumber = PostageAccount.AccountNumber;
-			E.PassPhrase = PostageAccount.PassPhrase;
-			E.ActivationCode = string.Empty;
-			E.ReferenceID = ReferenceIdCB.Text.Trim();
+			QuatalixStampsService stampApi = new QuatalixStampsService(this.ServiceUrls.StampApiUrl);
+			stampApi.Proxy = GetWebProxy();
+			stampApi.AccountNumber = PostageAccount.AccountNumber;
+			stampApi.PassPhrase = PostageAccount.PassPhrase;
+			stampApi.ActivationCode = string.Empty;
+			stampApi.ReferenceID = ReferenceIdCB.Text.Trim();
 			this.stampImages = new LabelImageSet();
 			this.stampSafetyImages = new LabelImageSet();
 
@@ -254,7 +254,7 @@ namespace TorsaVel
 				sw.Reset();
 				sw.Start();
 				logger.Info("Calling API for roll stamps", sw.Elapsed);
-				this.stampImages = E.GetRollStampsPOST2(this.OneStamp, TotalPrintPages, this.bTestPrint);
+				this.stampImages = stampApi.GetRollStampsPOST2(this.OneStamp, TotalPrintPages, this.bTestPrint);
 				sw.Stop();
 				logger.Info("Completed API call for roll stamps.  Time elapsed: {0}", sw.Elapsed);
 				// A non-empty ErrorMessage from the service is raised as an exception, so it takes
@@ -442,7 +442,7 @@ namespace TorsaVel
 			try
 			{
 				grfx.DrawImage(
-					(System.Drawing.Image)stampImages.LabelImages[stampImages.PrintedLabelIndex],
+					stampImages.LabelImages[stampImages.PrintedLabelIndex],
 					new RectangleF(
 						x,
 						y,
@@ -549,23 +549,23 @@ namespace TorsaVel
 			CurrentPrintPage = 0;
 			TotalPrintPages = StampQuantity;
 			if (TotalPrintPages == 1 || bTestPrint)
-				printDocDYMO.DocumentName = (CurrentAccountType == 3 ? "DYMO Stamps" : "DYMO Printable Postage") + " (1 stamp)";
+				printDocDYMO.DocumentName = (CurrentAccountType == ACCOUNT_TYPE_DYMO ? "DYMO Stamps" : "DYMO Printable Postage") + " (1 stamp)";
 			else
-				printDocDYMO.DocumentName = (CurrentAccountType == 3 ? "DYMO Stamps" : "DYMO Printable Postage") + " (" + TotalPrintPages.ToString() + " stamps)";
+				printDocDYMO.DocumentName = (CurrentAccountType == ACCOUNT_TYPE_DYMO ? "DYMO Stamps" : "DYMO Printable Postage") + " (" + TotalPrintPages.ToString() + " stamps)";
 
 			//OK, we are ready to start printing, call the Quatalix label server
-			QuatalixStampsService E = new QuatalixStampsService(this.ServiceUrls.StampApiUrl);
-			E.Proxy = GetWebProxy();
-			E.AccountNumber = PostageAccount.AccountNumber;
-			E.PassPhrase = PostageAccount.PassPhrase;
-			E.RequesterID = "REQUESTER_ID";
-			E.ReferenceID = ReferenceIdCB.Text.Trim();
+			QuatalixStampsService stampApi = new QuatalixStampsService(this.ServiceUrls.StampApiUrl);
+			stampApi.Proxy = GetWebProxy();
+			stampApi.AccountNumber = PostageAccount.AccountNumber;
+			stampApi.PassPhrase = PostageAccount.PassPhrase;
+			stampApi.RequesterID = "REQUESTER_ID";
+			stampApi.ReferenceID = ReferenceIdCB.Text.Trim();
 			this.stampImages = new LabelImageSet();
 			this.stampSafetyImages = new LabelImageSet();
 
 			try
 			{
-				this.stampImages = E.GetRollStamps(this.OneStamp, TotalPrintPages, this.bTestPrint);
+				this.stampImages = stampApi.GetRollStamps(this.OneStamp, TotalPrintPages, this.bTestPrint);
 				PostageAccount.Balance = stampImages.PostageAccountBalance;
 				PostageAccount.PieceCount += stampImages.SuccessCountPostage;
 

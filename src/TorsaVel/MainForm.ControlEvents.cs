@@ -196,7 +196,7 @@ namespace TorsaVel
 		{
 			// Ctrl+A selects all stamps only in mode 4. SuppressKeyPress stops the key from also
 			// reaching the focused control.
-			if (CurrentMode == 4)
+			if (CurrentMode == SHEETSTAMPS_356_2)
 			{
 				if (e.KeyCode == Keys.A && e.Modifiers == Keys.Control)
 				{
@@ -221,9 +221,9 @@ namespace TorsaVel
 		{
 			// CurrentMode is set to 4 first, so that value is what gets stored as "SheetMode"
 			// before the switch.
-			if(CurrentMode != 4)
+			if(CurrentMode != SHEETSTAMPS_356_2)
 			{
-				CurrentMode = 4;
+				CurrentMode = SHEETSTAMPS_356_2;
 			}
 			RegistryKey key;
 			try
@@ -231,7 +231,7 @@ namespace TorsaVel
 				key = Registry.CurrentUser.CreateSubKey(@"Software\Quatalix\InstaPostage");
 				key.SetValue("SheetMode", CurrentMode);
 				// A registry failure is reported but does not stop the switch to mode 2 below.
-				key.SetValue("Mode", 2);
+				key.SetValue("Mode", TORSAVEL);
 			}
 			catch(Exception ex)
 			{
@@ -243,7 +243,7 @@ namespace TorsaVel
 			// prevMode is 4 at this point, so SetMode receives the sheet mode as the previous
 			// mode.
 			int prevMode = CurrentMode;
-			CurrentMode = 2;
+			CurrentMode = TORSAVEL;
 			SetMode(CurrentMode, prevMode);
 
 			// make sure we have a valid printer installed
@@ -263,7 +263,7 @@ namespace TorsaVel
 				string s = String.Empty;
 				// Account types 2 and 3 get a message naming specific LabelWriter models; all
 				// other types get the generic one.
-				if(CurrentAccountType == 3 || CurrentAccountType == 2)
+				if(CurrentAccountType == ACCOUNT_TYPE_DYMO || CurrentAccountType == ACCOUNT_TYPE_DYMO_2D)
 				{
 					s = AppTitle + " could not find an installed DYMO LabelWriter 400 or 450 Turbo, Duo, or Twin Turbo printer.  Please make sure you have the DYMO driver software installed.";
 				}
@@ -278,7 +278,7 @@ namespace TorsaVel
 
 		private void toolStripMenuSheetStampsFilePrint_Click(object sender, EventArgs e)
 		{
-			if (CurrentMode == 4)
+			if (CurrentMode == SHEETSTAMPS_356_2)
 			{
 				// The false flag prints the whole sheet, not just the selected stamps.
 				bPrintSelected = false;
@@ -289,7 +289,7 @@ namespace TorsaVel
 
 		private void toolStripMenuSheetStampsFileTestPrint_Click(object sender, EventArgs e)
 		{
-			if (CurrentMode == 4)
+			if (CurrentMode == SHEETSTAMPS_356_2)
 			{
 				bPrintSelected = false;
 				// bTestPrint is cleared again after the print, which may stop early; the balance
@@ -302,7 +302,7 @@ namespace TorsaVel
 
 		private void toolStripMenuSheetStampsFilePrintSelected_Click(object sender, EventArgs e)
 		{
-			if (CurrentMode == 4)
+			if (CurrentMode == SHEETSTAMPS_356_2)
 			{
 				bPrintSelected = true;
 				PrintStamps(bPrintSelected);

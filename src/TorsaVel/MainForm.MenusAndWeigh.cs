@@ -17,7 +17,7 @@ namespace TorsaVel
         {
             // Account type 3 gets the TorsaVelHelp page. Every other type gets
             // PrintablePostageHelp.
-            if (CurrentAccountType == 3)
+            if (CurrentAccountType == ACCOUNT_TYPE_DYMO)
                 OpenWebPage(ServiceUrls.QuatalixWebsiteServerUrl + "/TorsaVelHelp/");
             else
                 OpenWebPage(ServiceUrls.QuatalixWebsiteServerUrl + "/PrintablePostageHelp/");
@@ -176,7 +176,7 @@ namespace TorsaVel
                 {
                     // These are the standard Win32 CreateFile arguments: read/write access, shared
                     // read/write, and open-existing. The int result is wrapped as a handle below.
-                    int handle = CreateFile(this.myUSB.DevicePathName, 0xC0000000, 3, 0, 3, 0, 0);
+                    int handle = CreateFile(this.myUSB.DevicePathName, GENERIC_READ | GENERIC_WRITE, FILE_SHARE_READ | FILE_SHARE_WRITE, 0, OPEN_EXISTING, 0, 0);
                     // ownsHandle is true, so closing the reader or stream also closes the native
                     // handle returned by CreateFile.
                     Microsoft.Win32.SafeHandles.SafeFileHandle usbHandle = new Microsoft.Win32.SafeHandles.SafeFileHandle((IntPtr)handle, true);
@@ -248,7 +248,7 @@ namespace TorsaVel
                             // mantissa 52 gives 5.2 oz, stored as 52 tenths.
                             sbyte mult10 = (sbyte)usbReport[3];
                             Int16 weighInt = BitConverter.ToInt16(usbReport, 4);
-                            double weigh = weighInt * Math.Pow(10, (double)mult10);
+                            double weigh = weighInt * Math.Pow(10, mult10);
                             // The cast truncates toward zero, so 5.27 oz becomes 52 tenths, not
                             // 53.
                             readWeight = (int)(weigh * 10);
@@ -260,7 +260,7 @@ namespace TorsaVel
                             // The reported value is multiplied by 16 here before converting to
                             // tenths. For example, a value of 1.5 becomes 24 oz, which is 240
                             // tenths.
-                            double weigh = (weighInt * Math.Pow(10, (double)mult10) * 16);
+                            double weigh = (weighInt * Math.Pow(10, mult10) * 16);
                             readWeight = (int)(weigh * 10);
                         }
                         else if (usbReport[2] == 0x02) //grams
@@ -271,14 +271,14 @@ namespace TorsaVel
                             // 28.35 grams per ounce. For example, exponent 0 and mantissa 100
                             // gives 100 g / 28.35 = 3.527 oz, which becomes 35 tenths after
                             // truncation.
-                            double weightInGrams = (weighInt * Math.Pow(10, (double)mult10)) / 28.35;
+                            double weightInGrams = (weighInt * Math.Pow(10, mult10)) / 28.35;
                             readWeight = (int)(weightInGrams * 10);
                         }
                         else if (usbReport[2] == 0x03) //kg
                         {
                             sbyte mult10 = (sbyte)usbReport[3];
                             Int16 weighInt = BitConverter.ToInt16(usbReport, 4);
-                            double weightInKilograms = (weighInt * Math.Pow(10, (double)mult10));
+                            double weightInKilograms = (weighInt * Math.Pow(10, mult10));
 
                             // 2.202 lb per kg. The fractional pound is turned into ounces with
                             // Math.Ceiling, so any part of an ounce rounds up to the next whole
@@ -373,7 +373,7 @@ namespace TorsaVel
                         " (" + priorityFlatRateEnv.ToString(priorityFlatRateEnv % (decimal).01 > 0 ? "c3" : "c2") + ")",
                         " (" + expressFlatRateEnv.ToString(expressFlatRateEnv % (decimal).01 > 0 ? "c3" : "c2") + ")",
                         "USPS does not allow postcard postage for mailpieces at this weight.\n\n" +
-                        (this.CurrentAccountType == 3 ? "DYMO Stamps" : "DYMO Printable Postage") +
+                        (this.CurrentAccountType == ACCOUNT_TYPE_DYMO ? "DYMO Stamps" : "DYMO Printable Postage") +
                         " supports printing Priority Mail or Priority Mail Express postage for mailpieces at this weight.\n\n" +
                         "Select a rate class from the buttons to the right. For Priority Mail or Priority Mail Express Flat Rate postage, you must use the appropriate USPS Flat Rate packaging.\n\n" +
                         "Click Keep Selected Rate to keep the postage amount selected prior to clicking Weigh.");
@@ -406,7 +406,7 @@ namespace TorsaVel
                     if (tenthOunces > 10 && curPostageItem.PostageRate.MailService == MailService.FirstClassMailInternational)
                     {
                         MessageBox.Show("Your international mailpiece weighs over 1 oz.\n\n" +
-                            (this.CurrentAccountType == 3 ? "DYMO Stamps" : "DYMO Printable Postage") +
+                            (this.CurrentAccountType == ACCOUNT_TYPE_DYMO ? "DYMO Stamps" : "DYMO Printable Postage") +
                             " does not support international postage for mailpieces over 1 oz.  \n\nIf this mailpiece is not international, select a domestic mail class and click Weigh again.",
                             this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return;
@@ -465,7 +465,7 @@ namespace TorsaVel
                         " (" + priorityFlatRateEnv.ToString(priorityFlatRateEnv % (decimal).01 > 0 ? "c3" : "c2") + ")",
                         " (" + expressFlatRateEnv.ToString(expressFlatRateEnv % (decimal).01 > 0 ? "c3" : "c2") + ")",
                         "USPS does not allow First-Class postage for mailpieces at this weight.\n\n" +
-                        (this.CurrentAccountType == 3 ? "DYMO Stamps" : "DYMO Printable Postage") +
+                        (this.CurrentAccountType == ACCOUNT_TYPE_DYMO ? "DYMO Stamps" : "DYMO Printable Postage") +
                         " supports printing Priority Mail Express or Priority Mail Flat Rate postage for mailpieces at this weight.\n\n" +
                         "Select a rate class from the buttons to the right. For Priority Mail Express or Priority Mail Flat Rate postage, you must use the appropriate USPS Flat Rate packaging." +
                         "\n\nClick Keep Selected Rate to keep the postage amount selected prior to clicking Weigh.");
@@ -492,7 +492,7 @@ namespace TorsaVel
                     if (tenthOunces > 10 && curPostageItem.PostageRate.MailService == MailService.FirstClassMailInternational)
                     {
                         MessageBox.Show("Your international mailpiece weighs over 1 oz.\n\n" +
-                            (this.CurrentAccountType == 3 ? "DYMO Stamps" : "DYMO Printable Postage") +
+                            (this.CurrentAccountType == ACCOUNT_TYPE_DYMO ? "DYMO Stamps" : "DYMO Printable Postage") +
                         " does not support international postage for mailpieces over 1 oz.  \n\nIf this mailpiece is not international, select a domestic mail class and click Weigh again.",
                         this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return;
@@ -519,7 +519,7 @@ namespace TorsaVel
                         " (" + priorityFlatRateBoxLarge.ToString(priorityFlatRateBoxLarge % (decimal).01 > 0 ? "c3" : "c2") + ")",
                         " (" + expressFlatRateEnv.ToString(expressFlatRateEnv % (decimal).01 > 0 ? "c3" : "c2") + ")",
                         "USPS does not allow First-Class postage for mailpieces at this weight.\n\n" +
-                        (this.CurrentAccountType == 3 ? "DYMO Stamps" : "DYMO Printable Postage") +
+                        (this.CurrentAccountType == ACCOUNT_TYPE_DYMO ? "DYMO Stamps" : "DYMO Printable Postage") +
                         " supports printing Priority Mail Express or Priority Mail Flat Rate postage for mailpieces at this weight.\n\n" +
                         "Select a rate class from the buttons to the right. For Priority Mail Express or Priority Mail Flat Rate postage, you must use the appropriate USPS Flat Rate packaging." +
                         "\n\nClick Keep Selected Rate to keep the postage amount selected prior to clicking Weigh.");
@@ -552,7 +552,7 @@ namespace TorsaVel
                 if (tenthOunces > 10 && curPostageItem.PostageRate.MailService == MailService.FirstClassMailInternational)
                 {
                     MessageBox.Show("Your international mailpiece weighs over 1 oz.\n\n" +
-                        (this.CurrentAccountType == 3 ? "DYMO Stamps" : "DYMO Printable Postage") +
+                        (this.CurrentAccountType == ACCOUNT_TYPE_DYMO ? "DYMO Stamps" : "DYMO Printable Postage") +
                         " does not support international postage for mailpieces over 1 oz.  \n\nIf this mailpiece is not international, select a domestic mail class and click Weigh again.",
                         this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
@@ -582,7 +582,7 @@ namespace TorsaVel
                         " (" + priorityFlatRateBoxLarge.ToString(priorityFlatRateBoxLarge % (decimal).01 > 0 ? "c3" : "c2") + ")",
                         " (" + expressFlatRateEnv.ToString(expressFlatRateEnv % (decimal).01 > 0 ? "c3" : "c2") + ")",
                         "USPS does not allow First-Class postage for mailpieces at this weight\n\n" +
-                        (this.CurrentAccountType == 3 ? "DYMO Stamps" : "DYMO Printable Postage") +
+                        (this.CurrentAccountType == ACCOUNT_TYPE_DYMO ? "DYMO Stamps" : "DYMO Printable Postage") +
                         " supports printing Priority Mail Express or Priority Mail Flat Rate postage for mailpieces at this weight.\n\n" +
                         "Select a rate class from the buttons to the right. For Priority Mail Express or Priority Mail Flat Rate postage, you must use the appropriate USPS Flat Rate packaging." +
                         "\n\nClick Keep Selected Rate to keep the postage amount selected prior to clicking Weigh.");

@@ -49,11 +49,11 @@ namespace TorsaVel
          StreamReader objReader = null;
 
          // Check to be sure InstaPostage is not in an invalid mode.
-         if (CurrentMode == 4) // InstaPostage Web
+         if (CurrentMode == SHEETSTAMPS_356_2) // InstaPostage Web
          {
             // InstaPostage is not available via the InstaPostageWeb service
             int iCurrentMode = CurrentMode;
-            CurrentMode = 2; // Auto Reconciled
+            CurrentMode = TORSAVEL; // Auto Reconciled
             SetMode(CurrentMode, iCurrentMode);
          }
 
@@ -527,7 +527,7 @@ namespace TorsaVel
                }
 
                // Print the stamps
-               XmlPrintTorsaVel(sPrinter, sPrinterTray, Convert.ToInt32(iQuantity));
+               XmlPrintTorsaVel(sPrinter, sPrinterTray, iQuantity);
             }
             else if (sAction == "Buy Postage")
             {
@@ -640,8 +640,7 @@ namespace TorsaVel
                   root.RemoveChild(root["UpdateAvailable"]);
                }
                XmlDocumentFragment verFrag = doc.CreateDocumentFragment();
-               string sXmlFrag = XmlCheckVersion();
-               verFrag.InnerXml = sXmlFrag;
+               verFrag.InnerXml = XmlCheckVersion();
                doc.DocumentElement.AppendChild(verFrag);
             }
 
@@ -674,9 +673,9 @@ namespace TorsaVel
 
       string DateTimeStamp()
       {
-         DateTime week = DateTime.UtcNow;
+         DateTime now = DateTime.UtcNow;
          StringBuilder D = new StringBuilder();
-         D.Append(string.Format("{0:0000}", week.Year) + "-" + string.Format("{0:00}", week.Month) + "-" + string.Format("{0:00}", week.Day) + " " + string.Format("{0:00}", week.Hour) + ":" + string.Format("{0:00}", week.Minute) + ":" + string.Format("{0:00}", week.Second));
+         D.Append(string.Format("{0:0000}", now.Year) + "-" + string.Format("{0:00}", now.Month) + "-" + string.Format("{0:00}", now.Day) + " " + string.Format("{0:00}", now.Hour) + ":" + string.Format("{0:00}", now.Minute) + ":" + string.Format("{0:00}", now.Second));
          return D.ToString();
       }
 

@@ -47,7 +47,7 @@ namespace TorsaVel
 		public string GetPublicIP()
 		{
 			// public address of the machine as seen by the outside world
-			string urlString = string.Empty;
+			string publicIP = string.Empty;
 			try
 			{
 				string checkUrl = "http://checkip.dyndns.org";
@@ -63,14 +63,14 @@ namespace TorsaVel
 				string[] colonParts = htmlSource.Split(':');
 				string afterColon = colonParts[1].Substring(1);
 				string[] tagParts = afterColon.Split('<');
-				urlString = tagParts[0];
+				publicIP = tagParts[0];
 			}
 			catch
 			{
 				// Any failure, including an unexpected reply format, gives an empty string.
-				urlString = string.Empty;
+				publicIP = string.Empty;
 			}
-			return urlString;
+			return publicIP;
 		}
 		#endregion
 		#region "...NON MULTITHREADED BALANCE REFRESH..."
