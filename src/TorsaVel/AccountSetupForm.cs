@@ -932,7 +932,7 @@ namespace TorsaVel
         private void AcctNumberTB_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Allow the Backspace key to get through.
-            if (e.KeyChar == 8)
+            if (e.KeyChar == (char)Keys.Back)
             {
                 e.Handled = false;
                 return;
@@ -1102,7 +1102,7 @@ namespace TorsaVel
                 {
                     ELS.GetAccountStatus();
 
-                    if (ELS.AccountStatus.Status == 0)
+                    if (ELS.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.Success)
                     {
                         // Only on status 0: the web password (taken from ReferenceID), the balance
                         // and the device ID are copied before account information is fetched.
@@ -1152,13 +1152,13 @@ namespace TorsaVel
                 // The status codes are tested only after the try block, so an exception never
                 // reaches this chain. Status 2011 forces a pass phrase change. If that change
                 // succeeds, none of the later branches match and the method returns true.
-                if (ELS.AccountStatus.Status == 2011)
+                if (ELS.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.RequestedPassPhraseChange)
                 {
                     MessageBox.Show("Your Pass Phrase must be changed.", AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     if (!DoPassPhraseChange(true))
                         return false;
                 }
-                else if ((ELS.AccountStatus.Status == 2012) || (ELS.AccountStatus.Status == 12525))
+                else if ((ELS.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.RequestedPassPhraseReset) || (ELS.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.AccountSuspendedMultiFailedLogins))
                 {
                     if (DialogResult.Yes == MessageBox.Show(
                         "This account has been suspended due to multiple login attempts with an incorrect Pass Phrase." + Environment.NewLine + Environment.NewLine +
@@ -1177,53 +1177,49 @@ namespace TorsaVel
 
                     return false;
                 }
-                else if (ELS.AccountStatus.Status == 2013)
+                else if (ELS.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.AccountClosedByAdmin)
                 {
                     MessageBox.Show(ELS.AccountStatus.ErrorMessage, AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return false;
                 }
-                else if ((ELS.AccountStatus.Status == 2014) || (ELS.AccountStatus.Status == 2015))
+                else if ((ELS.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.AccountClosed) || (ELS.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.AccountClosedSelfRequested))
                 {
                     MessageBox.Show("This account is closed. Please contact Quatalix technical support for more information.  \n\nPhone: (555) 010-0100 ext. 130\nEmail: support@postage.example", AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     Application.DoEvents();
                     return false;
                 }
-                else if ((ELS.AccountStatus.Status == 12003) || (ELS.AccountStatus.Status == 12004) || (ELS.AccountStatus.Status == 12100))
+                else if ((ELS.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.DatabaseConnectError) || (ELS.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.GeneralFailedProcess) || (ELS.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.DatabaseUpdateError))
                 {
                     MessageBox.Show("Postage server error. Please contact Quatalix technical support for more information.  \n\nPhone: (555) 010-0100 ext. 130\nEmail: support@postage.example", AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     Application.DoEvents();
                     return false;
                 }
-                else if (ELS.AccountStatus.Status == 12101)
+                else if (ELS.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.SerialNumberInvalid)
                 {
-                    string temp = "The account number is invalid. Please contact Quatalix technical support for more information.  \n\nPhone: (555) 010-0100 ext. 130\nEmail: support@postage.example";
-                    MessageBox.Show(temp, AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show("The account number is invalid. Please contact Quatalix technical support for more information.  \n\nPhone: (555) 010-0100 ext. 130\nEmail: support@postage.example", AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     Application.DoEvents();
                     return false;
                 }
-                else if (ELS.AccountStatus.Status == 12103)
+                else if (ELS.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.AccountInactive)
                 {
-                    string temp = "The account is inactive. Please contact Quatalix technical support for more information.  \n\nPhone: (555) 010-0100 ext. 130\nEmail: support@postage.example";
-                    MessageBox.Show(temp, AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show("The account is inactive. Please contact Quatalix technical support for more information.  \n\nPhone: (555) 010-0100 ext. 130\nEmail: support@postage.example", AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     Application.DoEvents();
                     return false;
                 }
-                else if (ELS.AccountStatus.Status == 12136)
+                else if (ELS.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.ServerBusy)
                 {
-                    string temp = "The account is busy. Please contact Quatalix technical support for more information.  \n\nPhone: (555) 010-0100 ext. 130\nEmail: support@postage.example";
-                    MessageBox.Show(temp, AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show("The account is busy. Please contact Quatalix technical support for more information.  \n\nPhone: (555) 010-0100 ext. 130\nEmail: support@postage.example", AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     Application.DoEvents();
                     return false;
                 }
-                else if (ELS.AccountStatus.Status == 12507)
+                else if (ELS.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.PassPhraseInvalid)
                 {
                     MessageBox.Show("The Pass Phrase is incorrect.", AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
-                else if (ELS.AccountStatus.Status != 0)
+                else if (ELS.AccountStatus.Status != (int)QuatalixLabelServer.CGIReturnCodes.Success)
                 {
-                    string temp = "An error occurred.  Please contact Quatalix technical support for more information.  \n\nPhone: (555) 010-0100 ext. 130\nEmail: support@postage.example";
-                    MessageBox.Show(temp, AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show("An error occurred.  Please contact Quatalix technical support for more information.  \n\nPhone: (555) 010-0100 ext. 130\nEmail: support@postage.example", AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     Application.DoEvents();
                     return false;
                 }
@@ -1340,7 +1336,7 @@ namespace TorsaVel
         {
             TextBox tb = (TextBox)sender;
             // Allow the Backspace key to get through.
-            if (e.KeyChar == 8)
+            if (e.KeyChar == (char)Keys.Back)
             {
                 e.Handled = false;
                 return;
@@ -1365,7 +1361,7 @@ namespace TorsaVel
         {
             try
             {
-                string message = this.mainform.CurrentAccountType == 3 ? "Click Physical Address on the account webpage to edit your Mailing Post Office." : "Click Update Profile, Physical Address & Local Post Office on the account webpage to edit your Mailing Post Office.";
+                string message = this.mainform.CurrentAccountType == MainForm.ACCOUNT_TYPE_DYMO ? "Click Physical Address on the account webpage to edit your Mailing Post Office." : "Click Update Profile, Physical Address & Local Post Office on the account webpage to edit your Mailing Post Office.";
 
                 // The URL is the LinkData of the first link, the one built in the constructor or
                 // in CheckAccountStatus.

@@ -905,9 +905,7 @@ namespace TorsaVel
         private void wizard1_BeforeSwitchPages(object sender, Wizard.BeforeSwitchPagesEventArgs e)
         {
             int newIndex = e.NewIndex;
-            // The before-switch arguments are read as after-switch arguments to get OldIndex, so
-            // this cast only works while the wizard passes an object of that type.
-            int oldIndex = ((Wizard.AfterSwitchPagesEventArgs)e).OldIndex;
+            int oldIndex = e.OldIndex;
             WizardPage pageOld = wizard1.Pages[oldIndex];
             WizardPage pageNew = wizard1.Pages[newIndex];
             if (pageNew == SelectPrinterPage)
@@ -1166,7 +1164,7 @@ namespace TorsaVel
                     
 					// The account information service is called only when the label server
 					// returned 0, and StatusOK is set only when both calls return 0.
-					if (efs.AccountStatus.Status == 0)
+					if (efs.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.Success)
                     {
                         this.PostageAccount.WebPassword = efs.AccountStatus.CertifiedIntermediary.ReferenceID.Trim();
                         this.PostageAccount.Balance = efs.AccountStatus.CertifiedIntermediary.PostageBalance;
@@ -1201,11 +1199,11 @@ namespace TorsaVel
 				// 2012, 2013 and 12525 offer a reset, 2014 and 2015 mean closed, 12101 a bad
 				// account number, 12103 not active, 12507 a wrong pass phrase, and every other
 				// non-zero code, or a failed account information call, an unknown error.
-				if (efs.AccountStatus.Status == 2011)
+				if (efs.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.RequestedPassPhraseChange)
                 {
                     return ACCT_STATUS_PASSPHRASE_RESET_REQUIRED;
                 }
-				else if ((efs.AccountStatus.Status == 2012) || (efs.AccountStatus.Status == 2013) || (efs.AccountStatus.Status == 12525))
+				else if ((efs.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.RequestedPassPhraseReset) || (efs.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.AccountClosedByAdmin) || (efs.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.AccountSuspendedMultiFailedLogins))
                 {
 					DialogResult dr = MessageBox.Show(
 						"This account has been suspended due to multiple login attempts with an incorrect Pass Phrase." + Environment.NewLine + Environment.NewLine +
@@ -1238,7 +1236,7 @@ namespace TorsaVel
                         return ACCT_STATUS_BAD_PASSPHRASE;
                     }
                 }
-				else if ((efs.AccountStatus.Status == 2014) || (efs.AccountStatus.Status == 2015))
+				else if ((efs.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.AccountClosed) || (efs.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.AccountClosedSelfRequested))
                 {
                     System.Windows.Forms.MessageBox.Show(
 					  "This account is closed. Please contact Quatalix technical support for more information.  \n\nPhone: (555) 555-0100 ext. 130\nEmail: support@vendor.example",
@@ -1248,14 +1246,14 @@ namespace TorsaVel
                     Application.DoEvents();
                     return ACCT_STATUS_CLOSED;
 				}
-				else if ((efs.AccountStatus.Status == 12003) || (efs.AccountStatus.Status == 12004) || (efs.AccountStatus.Status == 12100))
+				else if ((efs.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.DatabaseConnectError) || (efs.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.GeneralFailedProcess) || (efs.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.DatabaseUpdateError))
 				{
 					string sMessage = "Postage server error. Please contact Quatalix technical support for more information. Phone: (555) 555-0100 ext. 130. Email: support@vendor.example.";
 					MessageBox.Show(sMessage, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					Application.DoEvents();
 					return ACCT_STATUS_UNKNOWN_ERROR;
 				}
-				else if (efs.AccountStatus.Status == 12101)
+				else if (efs.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.SerialNumberInvalid)
 				{
 					MessageBox.Show(
 						"The account number is invalid. Please contact Quatalix technical support for more information.  \n\nPhone: (555) 555-0100 ext. 130\nEmail: support@vendor.example",
@@ -1265,21 +1263,21 @@ namespace TorsaVel
 					Application.DoEvents();
 					return ACCT_STATUS_BAD_ACCT_NUMBER;
 				}
-				else if (efs.AccountStatus.Status == 12103)
+				else if (efs.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.AccountInactive)
 				{
 					string sMessage = "This account is not active. Please contact Quatalix technical support for more information. " + Environment.NewLine + Environment.NewLine + "Phone: (555) 555-0100 ext. 130" + Environment.NewLine + "Email: support@vendor.example";
 					MessageBox.Show(sMessage, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					Application.DoEvents();
 					return ACCT_STATUS_SUSPENDED;
 				}
-				else if (efs.AccountStatus.Status == 12136)
+				else if (efs.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.ServerBusy)
 				{
 					string sMessage = "The account is busy. Please contact Quatalix technical support for more information.  \n\nPhone: (555) 555-0100 ext. 130\nEmail: support@vendor.example";
 					MessageBox.Show(sMessage, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					Application.DoEvents();
 					return ACCT_STATUS_UNKNOWN_ERROR;
 				}
-				else if (efs.AccountStatus.Status == 12507)
+				else if (efs.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.PassPhraseInvalid)
 				{
 					MessageBox.Show("The Pass Phrase is incorrect.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					Application.DoEvents();
@@ -1287,7 +1285,7 @@ namespace TorsaVel
 					this.PassPhraseTB.Focus();
 					return ACCT_STATUS_BAD_PASSPHRASE;
 				}
-				else if ((efs.AccountStatus.Status != 0) || !this.PostageAccount.StatusOK)
+				else if ((efs.AccountStatus.Status != (int)QuatalixLabelServer.CGIReturnCodes.Success) || !this.PostageAccount.StatusOK)
 				{
 					MessageBox.Show(
 					  "An error occurred.  Please contact Quatalix technical support for more information.  \n\nPhone: (555) 555-0100 ext. 130\nEmail: support@vendor.example",
@@ -1452,7 +1450,7 @@ namespace TorsaVel
         private void AcctNumberTB_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Backspace is always allowed, even at full length.
-            if (e.KeyChar == 8)
+            if (e.KeyChar == (char)Keys.Back)
             {
                 e.Handled = false;
                 return;

@@ -242,7 +242,7 @@ namespace TorsaVel
 		{
 			TextBox tb = (TextBox)sender;
 			// so you can still use Backspace
-			if (e.KeyChar == 8)
+			if (e.KeyChar == (char)Keys.Back)
 			{
 				e.Handled = false;
 				return;

@@ -260,7 +260,7 @@ namespace TorsaVel
                     return;
                 }
                 // Any other non-zero status is reported with its code.
-                if (ELS.ResetSuspendedAccountRequestResponse.Status != 0)
+                if (ELS.ResetSuspendedAccountRequestResponse.Status != (int)QuatalixLabelServer.CGIReturnCodes.Success)
                 {
                     MessageBox.Show("An error ocurred while creating a new Pass Phrase." + Environment.NewLine + Environment.NewLine +
                         "Error code: " + ELS.ResetSuspendedAccountRequestResponse.Status.ToString(), mainform.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);

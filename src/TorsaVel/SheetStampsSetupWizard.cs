@@ -392,7 +392,7 @@ namespace TorsaVel
                 {
                     e1.GetAccountStatus();
 
-                    if (e1.AccountStatus.Status == 0)
+                    if (e1.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.Success)
                     {
                         PostageAccount.WebPassword = e1.AccountStatus.CertifiedIntermediary.ReferenceID.Trim();
                         PostageAccount.Balance = e1.AccountStatus.CertifiedIntermediary.PostageBalance;
@@ -433,11 +433,11 @@ namespace TorsaVel
                 // Label server status codes are mapped to the wizard's ACCT_STATUS values. Any
                 // nonzero code not listed below, or a failed account information call, gives
                 // ACCT_STATUS_UNKNOWN_ERROR with a generic message.
-                if (e1.AccountStatus.Status == 2011)
+                if (e1.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.RequestedPassPhraseChange)
                 {
                     return ACCT_STATUS_PASSPHRASE_RESET_REQUIRED;
                 }
-                else if ((e1.AccountStatus.Status == 2012) || (e1.AccountStatus.Status == 2013) || (e1.AccountStatus.Status == 12525))
+                else if ((e1.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.RequestedPassPhraseReset) || (e1.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.AccountClosedByAdmin) || (e1.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.AccountSuspendedMultiFailedLogins))
                 {
                     if (System.Windows.Forms.DialogResult.Yes == MessageBox.Show("This account has been suspended due to multiple login attempts with an incorrect Pass Phrase." + Environment.NewLine + Environment.NewLine + "Would you like to reset the Pass Phrase? You will then be prompted to enter a new Pass Phrase.", this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                     {
@@ -466,42 +466,42 @@ namespace TorsaVel
                         return ACCT_STATUS_BAD_PASSPHRASE;
                     }
                 }
-                else if ((e1.AccountStatus.Status == 2014) || (e1.AccountStatus.Status == 2015))
+                else if ((e1.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.AccountClosed) || (e1.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.AccountClosedSelfRequested))
                 {
                     MessageBox.Show("This account is closed. Please contact Quatalix technical support for more information.  \n\nPhone: (555) 555-0100 ext. 130\nEmail: support@postagehelp.example", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     Application.DoEvents();
 
                     return ACCT_STATUS_CLOSED;
                 }
-                else if ((e1.AccountStatus.Status == 12003) || (e1.AccountStatus.Status == 12004) || (e1.AccountStatus.Status == 12100))
+                else if ((e1.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.DatabaseConnectError) || (e1.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.GeneralFailedProcess) || (e1.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.DatabaseUpdateError))
                 {
                     string str = "Postage server error. Please contact Quatalix technical support for more information. Phone: (555) 555-0100 ext. 130. Email: support@postagehelp.example.";
                     MessageBox.Show(str, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     Application.DoEvents();
                     return ACCT_STATUS_UNKNOWN_ERROR;
                 }
-                else if (e1.AccountStatus.Status == 12101)
+                else if (e1.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.SerialNumberInvalid)
                 {
                     MessageBox.Show("The account number is invalid. Please contact Quatalix technical support for more information.  \n\nPhone: (555) 555-0100 ext. 130\nEmail: support@postagehelp.example", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     Application.DoEvents();
                     
                     return ACCT_STATUS_BAD_ACCT_NUMBER;
                 }
-                else if (e1.AccountStatus.Status == 12103)
+                else if (e1.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.AccountInactive)
                 {
                     string str = "This account is not active. Please contact Quatalix technical support for more information. " + Environment.NewLine + Environment.NewLine + "Phone: (555) 555-0100 ext. 130" + Environment.NewLine + "Email: support@postagehelp.example";
                     MessageBox.Show(str, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     Application.DoEvents();
                     return ACCT_STATUS_SUSPENDED;
                 }
-                else if (e1.AccountStatus.Status == 12136)
+                else if (e1.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.ServerBusy)
                 {
                     string str = "The account is busy. Please contact Quatalix technical support for more information.  \n\nPhone: (555) 555-0100 ext. 130\nEmail: support@postagehelp.example";
                     MessageBox.Show(str, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     Application.DoEvents();
                     return ACCT_STATUS_UNKNOWN_ERROR;
                 }
-                else if (e1.AccountStatus.Status == 12507)
+                else if (e1.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.PassPhraseInvalid)
                 {
                     MessageBox.Show("The Pass Phrase is incorrect.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     Application.DoEvents();
@@ -510,7 +510,7 @@ namespace TorsaVel
                     PassPhraseTB.Focus();
                     return ACCT_STATUS_BAD_PASSPHRASE;
                 }
-                else if ((e1.AccountStatus.Status != 0) || !PostageAccount.StatusOK)
+                else if ((e1.AccountStatus.Status != (int)QuatalixLabelServer.CGIReturnCodes.Success) || !PostageAccount.StatusOK)
                 {
                     MessageBox.Show("An error occurred.  Please contact Quatalix technical support for more information.  \n\nPhone: (555) 555-0100 ext. 130\nEmail: support@postagehelp.example", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     Application.DoEvents();
@@ -533,15 +533,15 @@ namespace TorsaVel
                     // 2, anything else gives 1. For Flags "NNY" the type is 3.
                     if ((e2.AccountInformation != null) && (e2.AccountInformation.AdditionalAccountInfo.Flags.Substring(2, 1) == "Y"))
                     {
-                        MF.CurrentAccountType = 3;
+                        MF.CurrentAccountType = MainForm.ACCOUNT_TYPE_DYMO;
                     }
                     else if ((e2.AccountInformation != null) && (e2.AccountInformation.AdditionalAccountInfo.Flags.Substring(2, 1) == "E"))
                     {
-                        MF.CurrentAccountType = 2;
+                        MF.CurrentAccountType = MainForm.ACCOUNT_TYPE_DYMO_2D;
                     }
                     else
                     {
-                        MF.CurrentAccountType = 1;
+                        MF.CurrentAccountType = MainForm.ACCOUNT_TYPE_NOT_DYMO;
                     }
                 }
             }
@@ -662,7 +662,7 @@ namespace TorsaVel
             // holds 7 characters, unless a selection will be replaced, and only digits 0-9 are
             // accepted. Together with the 6-character minimum for Next, this limits account
             // numbers to 6 or 7 digits.
-            if (e.KeyChar == 8)
+            if (e.KeyChar == (char)Keys.Back)
             {
                 e.Handled = false;
             }

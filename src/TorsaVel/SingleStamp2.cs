@@ -134,7 +134,7 @@ namespace TorsaVel
             gx.SmoothingMode = SmoothingMode.HighQuality;
             gx.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
-            float scale = ((float)gx.DpiX / 96.0F);
+            float scale = (gx.DpiX / 96.0F);
 
             if (_postageRate.Rate > 0)  // only print values
             {
@@ -153,8 +153,8 @@ namespace TorsaVel
 
                 // Dividing the point size by the DPI scale keeps the text the same pixel size on
                 // screens with high DPI, since the stamp bitmap is measured in pixels.
-                Font _postagerate = new Font("Arial", 24F / scale, FontStyle.Bold);
-                SizeF nametextsize = gx.MeasureString(sPostageAmt, _postagerate, 10000, StringFormat.GenericDefault);
+                Font postageFont = new Font("Arial", 24F / scale, FontStyle.Bold);
+                SizeF nametextsize = gx.MeasureString(sPostageAmt, postageFont, 10000, StringFormat.GenericDefault);
 
                 // The 20 extra pixels leave room for the offset shadow and the text position at
                 // (9, 9).
@@ -171,13 +171,13 @@ namespace TorsaVel
                 gt.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
                 Matrix m = new Matrix(0.25f, 0, 0, .25f, 3, 3);
                 gt.Transform = m;
-                gt.DrawString(sPostageAmt, _postagerate, new SolidBrush(Color.FromArgb(128, Color.Gray)), 0, 0, StringFormat.GenericTypographic);
+                gt.DrawString(sPostageAmt, postageFont, new SolidBrush(Color.FromArgb(128, Color.Gray)), 0, 0, StringFormat.GenericTypographic);
                 gt.Dispose();
 
                 imgs.InterpolationMode = InterpolationMode.HighQualityBicubic;
                 imgs.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
                 imgs.DrawImage(tempphoto, new Rectangle(0, 0, imagetemp.Width, imagetemp.Height), 0, 0, tempphoto.Width, tempphoto.Height, GraphicsUnit.Pixel);
-                imgs.DrawString(sPostageAmt, _postagerate, Brushes.DarkSlateGray, 9, 9, StringFormat.GenericTypographic);
+                imgs.DrawString(sPostageAmt, postageFont, Brushes.DarkSlateGray, 9, 9, StringFormat.GenericTypographic);
                 imgs.Dispose();
 
                 // Centers the amount on the stamp, moved 5 pixels left.
@@ -213,7 +213,7 @@ namespace TorsaVel
             gx.SmoothingMode = SmoothingMode.HighQuality;
             gx.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
-            float scale = ((float)gx.DpiX / 96.0F);
+            float scale = (gx.DpiX / 96.0F);
 
             if (_postageRate.Rate > 0)  // only print values
             {
@@ -233,11 +233,11 @@ namespace TorsaVel
                 // temporary image.
                 string sfraction = (((_postageRate.Rate * 1000) % 10)).ToString("0");
 
-                Font _postagerate = new Font("Arial", 40F / scale, FontStyle.Bold);
-                Font _postagerate2 = new Font("Arial", 25F / scale, FontStyle.Bold);
+                Font postageFont = new Font("Arial", 40F / scale, FontStyle.Bold);
+                Font fractionFont = new Font("Arial", 25F / scale, FontStyle.Bold);
 
-                SizeF nametextsize = gx.MeasureString(sPostageAmt, _postagerate, 10000, StringFormat.GenericDefault);
-                SizeF nametextsize2 = gx.MeasureString(sfraction, _postagerate2, 10000, StringFormat.GenericDefault);
+                SizeF nametextsize = gx.MeasureString(sPostageAmt, postageFont, 10000, StringFormat.GenericDefault);
+                SizeF nametextsize2 = gx.MeasureString(sfraction, fractionFont, 10000, StringFormat.GenericDefault);
 
                 // The height always adds the fraction line, but the width only includes the
                 // fraction when there is one to draw.
@@ -259,7 +259,7 @@ namespace TorsaVel
                 gt.PixelOffsetMode = PixelOffsetMode.HighQuality;
                 Matrix m = new Matrix(0.25f, 0, 0, .25f, 3, 3);
                 gt.Transform = m;
-                gt.DrawString(sPostageAmt, _postagerate, new SolidBrush(Color.FromArgb(128, Color.Gray)), 0, 0, StringFormat.GenericTypographic);
+                gt.DrawString(sPostageAmt, postageFont, new SolidBrush(Color.FromArgb(128, Color.Gray)), 0, 0, StringFormat.GenericTypographic);
                 //Hyphen simulation
                 if (sfraction != "0")
 
@@ -267,19 +267,19 @@ namespace TorsaVel
                     // The underscore and the fraction digit share one position, so the digit sits
                     // over a bar. The offset of width / 16 pulls them slightly back into the
                     // trailing edge of the amount.
-                    gt.DrawString("_", _postagerate2, new SolidBrush(Color.FromArgb(128, Color.Gray)), nametextsize.Width - (nametextsize.Width / 16f), 6, StringFormat.GenericTypographic);
-                    gt.DrawString(sfraction, _postagerate2, new SolidBrush(Color.FromArgb(128, Color.Gray)), (float)nametextsize.Width - ((float)nametextsize.Width / 16F), 6, StringFormat.GenericTypographic);
+                    gt.DrawString("_", fractionFont, new SolidBrush(Color.FromArgb(128, Color.Gray)), nametextsize.Width - (nametextsize.Width / 16f), 6, StringFormat.GenericTypographic);
+                    gt.DrawString(sfraction, fractionFont, new SolidBrush(Color.FromArgb(128, Color.Gray)), nametextsize.Width - (nametextsize.Width / 16F), 6, StringFormat.GenericTypographic);
                 }
                 gt.Dispose();
 
                 imgs.DrawImage(tempphoto, new Rectangle(0, 0, imagetemp.Width, imagetemp.Height), 0, 0, tempphoto.Width, tempphoto.Height, GraphicsUnit.Pixel);
-                imgs.DrawString(sPostageAmt, _postagerate, Brushes.DarkSlateGray, 6, 6, StringFormat.GenericTypographic);
+                imgs.DrawString(sPostageAmt, postageFont, Brushes.DarkSlateGray, 6, 6, StringFormat.GenericTypographic);
                 //Hyphen simulation
                 if (sfraction != "0")
 
                 {
-                    imgs.DrawString("_", _postagerate2, Brushes.DarkSlateGray, nametextsize.Width - (nametextsize.Width / 16F), 6, StringFormat.GenericTypographic);
-                    imgs.DrawString(sfraction, _postagerate2, Brushes.DarkSlateGray, nametextsize.Width - (nametextsize.Width / 16f), 6, StringFormat.GenericTypographic);
+                    imgs.DrawString("_", fractionFont, Brushes.DarkSlateGray, nametextsize.Width - (nametextsize.Width / 16F), 6, StringFormat.GenericTypographic);
+                    imgs.DrawString(sfraction, fractionFont, Brushes.DarkSlateGray, nametextsize.Width - (nametextsize.Width / 16f), 6, StringFormat.GenericTypographic);
 
                 }
                 imgs.Dispose();
@@ -313,7 +313,7 @@ namespace TorsaVel
             float y = 0.05f;  // offset to top.
             // Five-digit, three-digit and presorted sort types all count as presorted mail, which
             // changes the service text and the font size.
-            bool bCarrierRood = ((this.PostageRate.SortType == SortType.FiveDigit) || (this.PostageRate.SortType == SortType.Presorted) || (this.PostageRate.SortType == SortType.ThreeDigit));
+            bool bPresorted = ((this.PostageRate.SortType == SortType.FiveDigit) || (this.PostageRate.SortType == SortType.Presorted) || (this.PostageRate.SortType == SortType.ThreeDigit));
 
             Bitmap bm_dest = new Bitmap(_blankimageDYMO);
 
@@ -384,7 +384,7 @@ namespace TorsaVel
                 else if ((_postageRate.MailService == MailService.First) ||
                          (_postageRate.MailService == MailService.Postcard))
                 {
-                    if (bCarrierRood)
+                    if (bPresorted)
                         ServiceLine1 = "First-Class PRSRT";
                     else
                         ServiceLine1 = "First-Class";
@@ -392,7 +392,7 @@ namespace TorsaVel
                 }
                 else if (_postageRate.MailService == MailService.Standard)
                 {
-                    if (bCarrierRood)
+                    if (bPresorted)
                         ServiceLine1 = "PRSRT STD";
                     else
                         ServiceLine1 = "Standard";
@@ -447,7 +447,7 @@ namespace TorsaVel
                 }
 
                 // Set font size to display carrier route
-                if (bCarrierRood)
+                if (bPresorted)
                 {
                     if ((_postageRate.MailService == MailService.First) ||
                         (_postageRate.MailService == MailService.Postcard))

@@ -89,7 +89,7 @@ namespace TorsaVel {
 
         private void WeightDialogF_Load(object sender, System.EventArgs e) {
             // Beep!
-            MessageBeep((UInt32)0x00000040);
+            MessageBeep(0x00000040);
         }
 
         /// <summary>
