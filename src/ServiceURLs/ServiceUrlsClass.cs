@@ -218,11 +218,7 @@ namespace ServiceURLs
 
         private static XmlSerializer _CreateXmlSerializer(Type type)
         {
-            XmlSerializer xmlserializer = null;
-
-            xmlserializer = new XmlSerializer(type);
-
-            return xmlserializer;
+            return new XmlSerializer(type);
         }
     }
 }

@@ -107,10 +107,9 @@ namespace TorsaVel
       LabelService.PassPhrase = PassPhrase;
       LabelService.AppName = "DYMO Stamps";
       LabelService.AppVersion = AppVersion;
-      EwsLabelService.ChangePassPhraseRequestResponse changePassPhraseRequestResponse = new ChangePassPhraseRequestResponse();
-      changePassPhraseRequestResponse = LabelService.ChangePassPhrase(changePassPhraseRequest);
+      EwsLabelService.ChangePassPhraseRequestResponse changePassPhraseRequestResponse = LabelService.ChangePassPhrase(changePassPhraseRequest);
       // A nonzero Status means failure. The service's error text becomes the exception message.
-      if (changePassPhraseRequestResponse.Status != 0)
+      if (changePassPhraseRequestResponse.Status != (int)CGIReturnCodes.Success)
       {
         throw new Exception(changePassPhraseRequestResponse.ErrorMessage);
       }
@@ -132,10 +131,9 @@ namespace TorsaVel
       LabelService.PassPhrase = PassPhrase;
       LabelService.AppName = "DYMO Stamps";
       LabelService.AppVersion = AppVersion;
-      EwsLabelService.RecreditRequestResponse recreditRequestResponse = new RecreditRequestResponse();
-      recreditRequestResponse = LabelService.BuyPostage(recreditRequest);
+      EwsLabelService.RecreditRequestResponse recreditRequestResponse = LabelService.BuyPostage(recreditRequest);
       // On failure no balance is returned; the exception carries the service's message instead.
-      if (recreditRequestResponse.Status != 0)
+      if (recreditRequestResponse.Status != (int)CGIReturnCodes.Success)
       {
         throw new Exception(recreditRequestResponse.ErrorMessage);
       }

@@ -667,7 +667,7 @@ namespace TorsaVel
             finally
             {
                 // save stamp request response
-                string stampRequestResponseFilename = Path.Combine(torsaVelDataFolder, String.Format("Stamp Response.xml"));
+                string stampRequestResponseFilename = Path.Combine(torsaVelDataFolder, "Stamp Response.xml");
                 if (File.Exists(stampRequestResponseFilename)) 
                 {
                     try { File.Delete(stampRequestResponseFilename); }

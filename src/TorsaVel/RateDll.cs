@@ -309,11 +309,10 @@ namespace TorsaVel
             Boolean dll_Cubic = false;
             Boolean dll_Apo = false;
             int dll_Postage = 0;
-            // The capacities come from unrelated constants: OS_EMINSURED gives 1024 characters and
-            // MAY2009_OPTIONAL_SERVICES gives 100. Both buffers are written by the engine, so
-            // their capacities must stay at least as large as whatever it copies in.
-            StringBuilder dll_StealthText = new StringBuilder(RateDll.OS_EMINSURED);
-            StringBuilder dll_State = new StringBuilder(RateDll.MAY2009_OPTIONAL_SERVICES);
+            // Both buffers are written by the engine, so their capacities must stay at least as
+            // large as whatever it copies in.
+            StringBuilder dll_StealthText = new StringBuilder(1024);
+            StringBuilder dll_State = new StringBuilder(100);
             StringBuilder dll_Country = new StringBuilder(country);
             int returnValue = 0;
 

@@ -153,7 +153,7 @@ namespace TorsaVel.AccountInformationService {
         public string Description;
     }
     
-    // Named by Reference.cs and Reference.2.cs; no line reads their members. The serializer
+    // Named by Reference.cs and RequestsAndResponses.cs; no line reads their members. The serializer
     // needs one member in an enum.
     
     /// <remarks/>
@@ -222,7 +222,7 @@ namespace TorsaVel.AccountInformationService {
         Usps,
     }
     
-    // Named by the delegates of Reference.3.cs.
+    // Named by the delegates of CompletedEventHandlers.cs.
     
     /// <remarks/>
     public partial class AccountAndContractInformationCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
