@@ -391,14 +391,13 @@ namespace PrinterHelper
 				if ( iNeeded > 0 ) 
 				{
 					IntPtr ptrPrinterInfo = System.Runtime.InteropServices.Marshal.AllocCoTaskMem( iNeeded );
-					bool bTest = GetPrinter( hPrinter, 2, ptrPrinterInfo,  iNeeded, ref iNeeded ) == 0;
-					if ( !bTest )
+					if ( GetPrinter( hPrinter, 2, ptrPrinterInfo,  iNeeded, ref iNeeded ) != 0 )
 					{
 						PRINTER_INFO_2A printerinfo =(PRINTER_INFO_2A) System.Runtime.InteropServices.Marshal.PtrToStructure(ptrPrinterInfo,  typeof( PRINTER_INFO_2A));					
 
-						// 0x10 is PRINTER_ATTRIBUTE_NETWORK. For network printers the driver name
-						// is read from the registry instead of from PRINTER_INFO_2.
-						if ( ( printerinfo.dwAttributes & 0x00000010) ==0x00000010)
+						// For network printers the driver name is read from the registry instead
+						// of from PRINTER_INFO_2.
+						if ( ( printerinfo.dwAttributes & PRINTER_ATTRIBUTE_NETWORK) == PRINTER_ATTRIBUTE_NETWORK)
 							szRet = GetDriverNameFromRegistry( szPrinterName );
 						else
 							szRet = printerinfo.szDriverName;
@@ -424,8 +423,7 @@ namespace PrinterHelper
 				if ( iNeeded > 0 ) 
 				{
 					IntPtr ptrPrinterInfo = System.Runtime.InteropServices.Marshal.AllocCoTaskMem( iNeeded );
-					bool bTest = GetPrinter( hPrinter, 2, ptrPrinterInfo,  iNeeded, ref iNeeded ) == 0;
-					if ( !bTest )
+					if ( GetPrinter( hPrinter, 2, ptrPrinterInfo,  iNeeded, ref iNeeded ) != 0 )
 					{
 						// create PrinterInfo_2 structure.
 						PRINTER_INFO_2A printerinfo =(PRINTER_INFO_2A)
@@ -618,10 +616,10 @@ namespace PrinterHelper
 
                         // to get the actual names
                         iNumberOfPapers = DeviceCapabilitiesC(printerinfo.szPrinterName, printerinfo.szPortName, DC_PAPERNAMES, userBuffer, ref lpDevMode );
-                        string names = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(userBuffer, (int)iNumberOfPapers * 64);
+                        string names = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(userBuffer, iNumberOfPapers * 64);
 						for(int i=0;i<iNumberOfPapers-1;i++)
 						{ 
-							if((names.Substring((int)i * 64,64)).StartsWith("30334")) 
+							if((names.Substring(i * 64,64)).StartsWith("30334")) 
 							{
 								lpDevMode.dmPaperSize = pPapers[i];
 								break;
@@ -839,10 +837,10 @@ namespace PrinterHelper
 
 						// to get the actual names
 						iNumberOfPapers = DeviceCapabilitiesC(printerinfo.szPrinterName, printerinfo.szPortName, DC_PAPERNAMES, userBuffer, ref lpDevMode );
-						string names = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(userBuffer, (int)iNumberOfPapers * 64);
+						string names = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(userBuffer, iNumberOfPapers * 64);
 						for(int i=0;i<iNumberOfPapers-1;i++)
 						{ 
-							if((names.Substring((int)i * 64,64)).StartsWith("30334")) 
+							if((names.Substring(i * 64,64)).StartsWith("30334")) 
 							{
 								lpDevMode.dmPaperSize = pPapers[i];
 								break;
@@ -917,13 +915,13 @@ namespace PrinterHelper
 						// Paper names come back as fixed 64-character slots, so name i starts at
 						// offset i * 64. For example, with 5 papers the string is 320 characters
 						// and the third name starts at 128.
-						string names = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(userBuffer, (int)iNumberOfPapers * 64);
+						string names = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(userBuffer, iNumberOfPapers * 64);
 						// The loop stops at iNumberOfPapers - 1, so the last name is never tested.
 						// If no name starts with "30334", dmPaperSize keeps the value the driver
 						// already had.
 						for(int i=0;i<iNumberOfPapers-1;i++)
 						{ 
-							if((names.Substring((int)i * 64,64)).StartsWith("30334")) 
+							if((names.Substring(i * 64,64)).StartsWith("30334")) 
 							{
 								lpDevMode.dmPaperSize = pPapers[i];
 								break;
@@ -999,10 +997,10 @@ namespace PrinterHelper
 
 						// to get the actual names
 						iNumberOfPapers = DeviceCapabilitiesC(printerinfo.szPrinterName, printerinfo.szPortName, DC_PAPERNAMES, userBuffer, ref lpDevMode1 );
-						string names = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(userBuffer, (int)iNumberOfPapers * 64);
+						string names = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(userBuffer, iNumberOfPapers * 64);
 						for(int i=0;i<iNumberOfPapers-1;i++)
 						{ 
-							if((names.Substring((int)i * 64,64)).StartsWith("30334")) 
+							if((names.Substring(i * 64,64)).StartsWith("30334")) 
 							{
 								lpDevMode1.dmPaperSize = pPapers[i];
 								break;
@@ -1094,10 +1092,10 @@ namespace PrinterHelper
 
 						// to get the actual names
 						iNumberOfPapers = DeviceCapabilitiesC(printerinfo.szPrinterName, printerinfo.szPortName, DC_PAPERNAMES, userBuffer, ref lpDevMode );
-						string names = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(userBuffer, (int)iNumberOfPapers * 64);
+						string names = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(userBuffer, iNumberOfPapers * 64);
 						for(int i=0;i<iNumberOfPapers-1;i++)
 						{ 
-							if((names.Substring((int)i * 64,64)).StartsWith("30334")) 
+							if((names.Substring(i * 64,64)).StartsWith("30334")) 
 							{
 								lpDevMode.dmPaperSize = pPapers[i];
 								break;

@@ -58,9 +58,9 @@ namespace ZoneData
         /// <summary>
         /// Throws on a ZIP that Int32.Parse rejects. Returns 0 when no line covers the ZIP.
         /// </summary>
-        public int GetZone(string ZIP, bool useExceptionCode)
+        public int GetZone(string destinationZIP, bool useExceptionCode)
         {
-            int fmZIP = Int32.Parse(ZIP);
+            int fmZIP = Int32.Parse(destinationZIP);
 
             int defaultZone = 0;
 
