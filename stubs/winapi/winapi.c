@@ -2,7 +2,8 @@
  * Stand-in for the Windows calls TorsaVel.exe imports that Mono lacks; TorsaVel.exe.config's
  * dllmap sends gdi32.dll, kernel32.dll and user32.dll here (libwinapi.so, built by the Makefile).
  *   GetDeviceCaps (gdi32)  the printer's physical offset for the sheet print (MainForm.Stamps.cs)
- *   CreateFile (kernel32)  opens the scale's device path for WeighButton_Click (MainForm.MenusAndWeigh.cs)
+ *   CreateFile (kernel32)  opens the scale's device path for WeighButton_Click
+ *                          (MainForm.MenusAndWeigh.cs)
  *   MessageBeep (user32)   the beep of the weight dialogs and ChangePassPhraseForm
  */
 #include <stdint.h>

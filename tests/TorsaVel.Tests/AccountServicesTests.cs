@@ -27,10 +27,10 @@ namespace TorsaVel.Tests
         public void PassPhraseDecidesTheAccountStatus()
         {
             QuatalixLabelServer good = SignIn("sample pass phrase");
-            Assert.Equal(0, good.AccountStatus.Status);
+            Assert.Equal((int)QuatalixLabelServer.CGIReturnCodes.Success, good.AccountStatus.Status);
             Assert.Equal(0m, good.AccountStatus.CertifiedIntermediary.PostageBalance);
             Assert.NotEqual("", good.AccountStatus.CertifiedIntermediary.ReferenceID.Trim());
-            Assert.Equal(12507, SignIn("wrong pass phrase").AccountStatus.Status);
+            Assert.Equal((int)QuatalixLabelServer.CGIReturnCodes.PassPhraseInvalid, SignIn("wrong pass phrase").AccountStatus.Status);
         }
 
         [Fact]
@@ -38,8 +38,8 @@ namespace TorsaVel.Tests
         {
             QuatalixLabelServer labelServer = SignIn("sample pass phrase");
             Assert.True(labelServer.ChangePassPhrase("sample pass phrase", "a new pass phrase"));
-            Assert.Equal(0, SignIn("a new pass phrase").AccountStatus.Status);
-            Assert.Equal(12507, SignIn("sample pass phrase").AccountStatus.Status);
+            Assert.Equal((int)QuatalixLabelServer.CGIReturnCodes.Success, SignIn("a new pass phrase").AccountStatus.Status);
+            Assert.Equal((int)QuatalixLabelServer.CGIReturnCodes.PassPhraseInvalid, SignIn("sample pass phrase").AccountStatus.Status);
         }
 
         [Fact]

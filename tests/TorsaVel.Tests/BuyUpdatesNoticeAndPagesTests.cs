@@ -11,8 +11,8 @@ using Xunit;
 
 namespace TorsaVel.Tests
 {
-    // Buy postage (job 10), check for updates (14), the client notification message (15) and the
-    // web pages (16), through a signed-in MainForm.
+    // Buy postage, check for updates, the client notification message and the web pages, through a
+    // signed-in MainForm.
     public class BuyUpdatesNoticeAndPagesTests
     {
         private static void Call(MainForm form, string method, params object[] args)

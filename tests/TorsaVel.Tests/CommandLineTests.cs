@@ -5,7 +5,7 @@ using Xunit;
 
 namespace TorsaVel.Tests
 {
-    // The command line (job 19): `TorsaVel.exe job.xml` runs the job file through ProcessXML, as
+    // The command line: `TorsaVel.exe job.xml` runs the job file through ProcessXML, as
     // MainForm_Load does in XML mode, and writes the results back into the file.
     public class CommandLineTests
     {

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace TorsaVel.Tests
 {
-    // The rules the stamp jobs rest on: a price the user typed stays as typed, a rate copied to a
+    // The rules stamp printing rests on: a price the user typed stays as typed, a rate copied to a
     // sheet stamp keeps what prices it, and the balance shows to the half cent.
     public class PostageRateTests
     {

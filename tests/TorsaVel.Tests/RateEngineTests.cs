@@ -14,7 +14,7 @@ namespace TorsaVel.Tests
         public RateEngineTests()
         {
             string dir = Path.GetDirectoryName(typeof(RateDll).Assembly.Location);
-            Assert.Equal(0, RateDll.InitializeRE2015());
+            Assert.Equal(RateDll.NO_ERRORS, RateDll.InitializeRE2015());
             Assert.True(RateDll.LoadCountryFileAtPath(new StringBuilder(Path.Combine(dir, "country.dat"))));
             while (!Directory.Exists(Path.Combine(dir, "stubs", "server", "data", "prices")))
                 dir = Path.GetDirectoryName(dir);

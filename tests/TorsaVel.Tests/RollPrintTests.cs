@@ -10,8 +10,8 @@ using Xunit;
 
 namespace TorsaVel.Tests
 {
-    // Roll stamps (jobs 3, 4, 5 and 21): the preview and totals, the paid print through the Print
-    // button and a quick stamp, the activation code asked for by the print authorization.
+    // Roll stamps: the preview and totals, the paid print through the Print button and a quick
+    // stamp, the activation code asked for by the print authorization.
     public class RollPrintTests
     {
         // Print on (OK) through the postage confirmation, close every other dialog.
@@ -126,7 +126,7 @@ namespace TorsaVel.Tests
                         {
                             typed = true;
                             d.Controls["ActivationCodeTB"].Text = "12345";
-                            d.BeginInvoke((Action)(() => ((Button)d.Controls["OkButton"]).PerformClick()));
+                            d.BeginInvoke(() => ((Button)d.Controls["OkButton"]).PerformClick());
                         }
                     }
                     else

@@ -39,8 +39,7 @@ namespace TorsaVel.Tests
             Reading reading = Weigh(0x05, 0x0b, 0, 0);
 
             Assert.Null(reading.Shown);
-            // Mono's message box keeps its text in msgbox_text.
-            Assert.Contains("reset to zero", (string)reading.Dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(reading.Dialog));
+            Assert.Contains("reset to zero", TestApp.Text(reading.Dialog));
         }
 
         private class Reading

@@ -9,8 +9,8 @@ using Xunit;
 
 namespace TorsaVel.Tests
 {
-    // Jobs 8 and 9: stamp sheets (selection, rates, totals) and their print, through a MainForm
-    // started in sheet mode.
+    // Stamp sheets (selection, rates, totals) and their print, through a MainForm started in sheet
+    // mode.
     public class SheetStampsTests
     {
         static void Raise(Control control, string method, EventArgs e)
@@ -33,9 +33,9 @@ namespace TorsaVel.Tests
         static MainForm SheetForm()
         {
             MainForm form;
-            GC.KeepAlive(TestApp.Server); // stores the account (in roll mode) on first use
+            _ = TestApp.Server; // stores the account (in roll mode) on first use
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(TestApp.Settings))
-                key.SetValue("Mode", 4);
+                key.SetValue("Mode", MainForm.SHEETSTAMPS_356_2);
             TestApp.ShowMainForm(out form);
             return form;
         }
@@ -44,7 +44,7 @@ namespace TorsaVel.Tests
         {
             TestApp.WithDialogs(form.Close);
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(TestApp.Settings))
-                key.SetValue("Mode", 2);
+                key.SetValue("Mode", MainForm.TORSAVEL);
         }
 
         [Fact]
@@ -103,15 +103,7 @@ namespace TorsaVel.Tests
                 int pages = 0;
                 TestApp.Get<PrintDocument>(form, "printSheet").PrintPage += (s, e) => pages++;
 
-                var dialogs = TestApp.WithDialogs(TestApp.Get<Button>(form, "SheetStampsPrintButton").PerformClick, d =>
-                {
-                    if (d is PostageConfirmationForm)
-                        ((Button)d.Controls.Find("PrintButton", true)[0]).PerformClick();
-                    else if (d.GetType().DeclaringType == typeof(CommonDialog))
-                        ((Button)d.AcceptButton).PerformClick();
-                    else
-                        d.Close();
-                });
+                var dialogs = TestApp.WithDialogs(TestApp.Get<Button>(form, "SheetStampsPrintButton").PerformClick, Answer("PrintButton", d => { }));
 
                 Assert.Equal(new[] { "DialogForm", "PostageConfirmationForm" }, dialogs.Select(d => d.GetType().Name));
                 Assert.Equal(balance - cost, TestApp.Server.Balance(TestApp.Account));

@@ -75,8 +75,8 @@ namespace TorsaVel.Tests
                 key.SetValue("Account", account);
                 key.SetValue("PassPhrase", Code(passPhrase, account));
                 key.SetValue("Save Password", "True");
-                key.SetValue("Mode", 2);
-                key.SetValue("Account Type", 1);
+                key.SetValue("Mode", MainForm.TORSAVEL);
+                key.SetValue("Account Type", MainForm.ACCOUNT_TYPE_NOT_DYMO);
             }
         }
 
@@ -154,7 +154,7 @@ namespace TorsaVel.Tests
         public static List<Form> ShowMainForm(out MainForm form, Action<Form> answer = null)
         {
             MainForm created = null;
-            StandInServer started = Server;
+            _ = Server;
             List<Form> dialogs = WithDialogs(() => { created = new MainForm(); created.Show(); }, answer);
             form = created;
             return dialogs;

@@ -9,9 +9,9 @@ using Xunit;
 
 namespace TorsaVel.Tests
 {
-    // Jobs 6 (Weigh: the weight dialog the code picks, and the rate chosen in it), 7 (the ZIP code's
-    // zone re-prices First-Class packages), 18 (Reference ID history and "Require Reference ID when
-    // printing") and 20 (closing saves mode, printer, tray and Reference IDs; the next start restores
+    // Weigh (the weight dialog the code picks, and the rate chosen in it), the ZIP code (its zone
+    // re-prices First-Class packages), the Reference ID history and "Require Reference ID when
+    // printing", and closing (it saves mode, printer, tray and Reference IDs; the next start restores
     // them), each through a real MainForm.
     public class WeighZipReferenceRestoreTests
     {
@@ -150,7 +150,7 @@ namespace TorsaVel.Tests
                 TestApp.Close(form);
 
                 TestApp.ShowMainForm(out form);
-                Assert.Equal(2, form.CurrentMode);
+                Assert.Equal(MainForm.TORSAVEL, form.CurrentMode);
                 Assert.Equal(printer, TestApp.Get<ComboBox>(form, "PrinterCB").Text);
                 Assert.Equal("Right Roll", TestApp.Get<ComboBox>(form, "PrinterLabelCB").Text);
                 Assert.Equal("DEPT-20", TestApp.Get<ComboBox>(form, "ReferenceIdCB").Text);
@@ -160,7 +160,7 @@ namespace TorsaVel.Tests
                 TestApp.Close(form);
 
                 TestApp.ShowMainForm(out form);
-                Assert.Equal(4, form.CurrentMode);
+                Assert.Equal(MainForm.SHEETSTAMPS_356_2, form.CurrentMode);
                 Assert.Equal("DEPT-20", TestApp.Get<ComboBox>(form, "SheetStampsReferenceIdCB").Text);
                 // Closing in sheets, where the roll toolbars are hidden, keeps the Quick Stamps toolbar shown.
                 TestApp.WithDialogs(() => typeof(MainForm).GetMethod("toolStripMenuSheetStampsFileSwitchToRolls_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty }));
@@ -169,7 +169,7 @@ namespace TorsaVel.Tests
             finally
             {
                 TestApp.Close(form);
-                SetRegistry("Mode", 2);
+                SetRegistry("Mode", MainForm.TORSAVEL);
                 SetRegistry("DYMO Twin Turbo Tray", "Left Roll");
                 Registry.CurrentUser.DeleteSubKeyTree(TestApp.Settings + @"\Reference ID", false);
             }

@@ -11,16 +11,16 @@ using Xunit;
 
 namespace TorsaVel.Tests
 {
-    // The account jobs as the program runs them against the stand-in server: first run, the account
+    // The account as the program handles it against the stand-in server: first run, the account
     // check, preferences, change and reset of the pass phrase (TestApp holds the signed-in account).
-    public class AccountJobsTests
+    public class AccountTests
     {
         private const string NewPassPhrase = "a changed pass phrase";
 
         [Fact]
         public void FirstRun_WizardChecksTheAccountAndLaterStartsSignInFromTheRegistry()
         {
-            TestApp.Server.ToString();
+            _ = TestApp.Server;
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(TestApp.Settings))
                 foreach (string name in new[] { "Account", "PassPhrase", "Mode" })
                     key.DeleteValue(name, false);
@@ -356,7 +356,7 @@ namespace TorsaVel.Tests
         {
             QuatalixLabelServer client = new QuatalixLabelServer(TestApp.Server.ServiceUrls().LabelServerUrl) { AccountNumber = TestApp.Account, PassPhrase = current };
             client.GetAccountStatus();
-            if (client.AccountStatus.Status == 0)
+            if (client.AccountStatus.Status == (int)QuatalixLabelServer.CGIReturnCodes.Success)
                 client.ChangePassPhrase(current, TestApp.PassPhrase);
             TestApp.StoreAccount(TestApp.Account, TestApp.PassPhrase);
         }
